@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class RPyramid : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () 
+	{
+		Vector2[] UV = transform.GetComponent<MeshFilter>().mesh.uv;
+		if(transform.parent.name.Contains("UD"))
+		{
+			for(int i=0;i<UV.Length;i++)
+			{
+				UV[i] = new Vector2(UV[i].x,UV[i].y / 2.0f * 0.9916667f);
+			}
+		}
+		else
+		{
+			for(int i=0;i<UV.Length;i++)
+			{
+				UV[i] = new Vector2(0.5f + UV[i].x / 2.0f,UV[i].y);
+			}
+		}
+		transform.GetComponent<MeshFilter>().mesh.uv = UV;
+	}
+}
