@@ -133,6 +133,7 @@ public class GalnetixUserManager {
   }
 
   private void SaveUserInfo (UserObject user) {
+    mCurrentUser = user;
     _isLogin = true;
     _userId = user.id;
     SaveLoginState (_isLogin);

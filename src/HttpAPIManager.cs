@@ -26,14 +26,16 @@ public class HttpAPIManager : MonoBehaviour
         }
     }
 
+    private const string DesKey = "gx8deskk";
+
     public static string DesDecryptFromServer(string input)
     {
-        return CommonUtils.DesDecrypt(input, "");
+        return CommonUtils.DesDecrypt(input, DesKey);
     }
 
     public static string DesEncrypt(string source)
     {
-        return CommonUtils.DesEncrypt(source, "DES_KEY_PLACEHOLDER");
+        return CommonUtils.DesEncrypt(source, DesKey);
     }
 
     public static string ComputeGtk(Dictionary<string, string> ps)

@@ -1,7 +1,7 @@
 using WelriRex;
 using System.Collections.Generic;
 using UnityEngine;
-using VRStandardAssets.Utils.VRInput;
+using static VRStandardAssets.Utils.VRInput;
 
 namespace WelriRex
 {
@@ -187,7 +187,7 @@ namespace WelriRex
                     {
                         SendNotification(ApplicationFacade.LOAD_CARD_NEXT_PAGE, LockManager.Instance.GenNextLoadCardListLockId());
 
-                        GalnetixReportManager.ReportBeltetecGazeHome("slideleft");
+                        GalnetixReportManager.ReportKoovrGazeHome("slideleft");
                     }
                     break;
                 case ApplicationFacade.INPUT_SLIDE_RIGHT:
@@ -195,7 +195,7 @@ namespace WelriRex
                     {
                         SendNotification(ApplicationFacade.LOAD_CARD_PREVIOUS_PAGE, LockManager.Instance.GenNextLoadCardListLockId());
 
-                        GalnetixReportManager.ReportBeltetecGazeHome("slideright");
+                        GalnetixReportManager.ReportKoovrGazeHome("slideright");
                     }
                     break;
                 case ApplicationFacade.INPUT_LONG_SLIDE_LEFT:
@@ -205,7 +205,7 @@ namespace WelriRex
                         // returns to NO_SLID on cancel.
                         if (LastSlidState == SLIDESTATE.NO_SLID)
                         {
-                            GalnetixReportManager.ReportBeltetecGazeHome("slowslideleft");
+                            GalnetixReportManager.ReportKoovrGazeHome("slowslideleft");
                         }
 
                         // The selection moves and the floating page count updates before any load
@@ -235,7 +235,7 @@ namespace WelriRex
                     {
                         if (LastSlidState == SLIDESTATE.NO_SLID)
                         {
-                            GalnetixReportManager.ReportBeltetecGazeHome("slowslideright");
+                            GalnetixReportManager.ReportKoovrGazeHome("slowslideright");
                         }
 
                         View.LongPress_SlideRight();

@@ -2,7 +2,7 @@ using PureMVC.Interfaces;
 using UnityEngine;
 using WelriRex;
 using System.Collections.Generic;
-using VRStandardAssets.Utils.VRInput;
+using static VRStandardAssets.Utils.VRInput;
 
 namespace WelriRex
 {
@@ -170,7 +170,7 @@ namespace WelriRex
                     {
                         View.MoveSlider(1, 0.25f);
 
-                        GalnetixReportManager.ReportBeltetecGazeHome("slideup");
+                        GalnetixReportManager.ReportKoovrGazeHome("slideup");
                     }
                     break;
                 case ApplicationFacade.INPUT_SLIDE_DOWN:
@@ -178,7 +178,7 @@ namespace WelriRex
                     {
                         View.MoveSlider(-1, 0.25f);
 
-                        GalnetixReportManager.ReportBeltetecGazeHome("slidedown");
+                        GalnetixReportManager.ReportKoovrGazeHome("slidedown");
                     }
                     break;
                 case ApplicationFacade.REPORT_VODVV:
@@ -202,14 +202,14 @@ namespace WelriRex
                 case ApplicationFacade.REPORT_PLAYTIME:
                     // Nothing is reported when no category is selected.
                     if (View.CurrentSelectItem != null)
-                        GalnetixReportManager.ReportBeltetecPlaytime(View.CurrentSelectItem.categoryData.name);
+                        GalnetixReportManager.ReportKoovrPlaytime(View.CurrentSelectItem.categoryData.name);
                     break;
                 case ApplicationFacade.INPUT_LONG_SLIDE_DOWN:
                     if (View.gameObject.activeInHierarchy)
                     {
                         if (LastSlidState == SLIDESTATE.NO_SLID)
                         {
-                            GalnetixReportManager.ReportBeltetecGazeHome("slowslidedown");
+                            GalnetixReportManager.ReportKoovrGazeHome("slowslidedown");
                         }
 
                         // The body is an int cast to SLIDESTATE. LOW_SLID passes true as the
@@ -233,7 +233,7 @@ namespace WelriRex
                     {
                         if (LastSlidState == SLIDESTATE.NO_SLID)
                         {
-                            GalnetixReportManager.ReportBeltetecGazeHome("slowslideup");
+                            GalnetixReportManager.ReportKoovrGazeHome("slowslideup");
                         }
 
                         var state = (SLIDESTATE)(int)note.Body;

@@ -56,6 +56,7 @@ public class MineMediator : Mediator, IMediator
     public void ShowView()
     {
         ViewMinePanel.Show();
+        RefreshHistory();
     }
 
     public void HideView()

@@ -1,0 +1,4 @@
+public class HttpResponseWithResult<T> : HttpResponseWithoutResult
+{
+    public T result;
+}

@@ -1,0 +1,1 @@
+public delegate void LoginFail(int code, string msg, string captchaKey, string captchaData);

@@ -1,0 +1,1 @@
+public delegate void LoginSuccess(int code, UserObject user);

@@ -1,0 +1,6 @@
+public class ResultsLoginInfo
+{
+    public UserObject user;
+    public string captchaKey;
+    public string captchaData;
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public class ResultsVideoPreviews
+{
+    public int sectiontime;
+    public List<string> previews;
+}

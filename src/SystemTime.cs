@@ -1,0 +1,4 @@
+public class SystemTime
+{
+    public int seconds;
+}

@@ -1,0 +1,7 @@
+namespace WelriRex
+{
+    // GalnetixNote under the name the mediators use
+    public class NotificationNames : GalnetixNote
+    {
+    }
+}

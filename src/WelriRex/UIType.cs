@@ -1,0 +1,8 @@
+namespace WelriRex
+{
+    public enum UIType
+    {
+        Normal,
+        PopUp
+    }
+}

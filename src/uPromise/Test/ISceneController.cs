@@ -1,0 +1,6 @@
+namespace uPromise.Test
+{
+    public interface ISceneController
+    {
+    }
+}

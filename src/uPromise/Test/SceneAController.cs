@@ -1,0 +1,6 @@
+namespace uPromise.Test
+{
+    public class SceneAController : ISceneController
+    {
+    }
+}

@@ -1,0 +1,29 @@
+// Stand-in for PureMVC's Mediator.
+using System.Collections.Generic;
+using PureMVC.Interfaces;
+
+namespace PureMVC.Patterns
+{
+    public class Mediator : Notifier, IMediator, INotifier
+    {
+        public const string NAME = "Mediator";
+
+        public Mediator(string mediatorName, object viewComponent = null)
+        {
+            MediatorName = mediatorName ?? NAME;
+            ViewComponent = viewComponent;
+        }
+
+        public string MediatorName { get; protected set; }
+        public object ViewComponent { get; set; }
+
+        public virtual IEnumerable<string> ListNotificationInterests
+        {
+            get { return new string[0]; }
+        }
+
+        public virtual void HandleNotification(INotification notification) { }
+        public virtual void OnRegister() { }
+        public virtual void OnRemove() { }
+    }
+}

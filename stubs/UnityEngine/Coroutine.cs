@@ -1,0 +1,26 @@
+// Stand-in for UnityEngine.Coroutine: a running routine (with its nested ones); yielding it waits for its end.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour m_Owner;
+        internal readonly IEnumerator m_Root;
+        internal readonly string m_Method;
+        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal object m_Wait;
+        internal int m_WaitFrame;
+        internal float m_WaitUntil;
+        internal bool m_Done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        {
+            m_Owner = owner;
+            m_Root = routine;
+            m_Method = method;
+            m_Stack.Push(routine);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.Font: glyph advances estimated from the size (CJK and other wide characters a full size, ASCII half).
+namespace UnityEngine
+{
+    public sealed class Font : Object
+    {
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
+
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            info = new CharacterInfo { advance = Advance(ch, size) };
+            return true;
+        }
+
+        internal static int Advance(char ch, int size)
+        {
+            return ch < 0x80 ? Mathf.RoundToInt(size * 0.5f) : size;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.MeshCollider.
+namespace UnityEngine
+{
+    public class MeshCollider : Collider
+    {
+    }
+}
