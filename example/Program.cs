@@ -96,7 +96,6 @@ static class Program
 
 	static int Main(string[] args)
 	{
-		Host.OnLog += s => Console.WriteLine(s);
 		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
 		Frames(2f);
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;

@@ -11,15 +11,13 @@ namespace UnityEngine
         internal bool m_InScene;
         internal Transform m_Transform;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             m_Transform = new Transform();
             Attach(m_Transform);
             m_InScene = !PlayerLoop.Building;
             if (m_InScene) PlayerLoop.Roots.Add(this);
-            foreach (Type t in components) AddComponent(t);
         }
 
         internal void Attach(Component c)

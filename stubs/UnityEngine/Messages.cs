@@ -31,6 +31,8 @@ namespace UnityEngine
             return found;
         }
 
+        internal static bool Has(MonoBehaviour m, string name) { return Find(m.GetType(), name, false) != null; }
+
         internal static bool TryCall(MonoBehaviour m, string name, object arg, bool withArg, out object result)
         {
             result = null;

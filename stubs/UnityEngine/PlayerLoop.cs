@@ -93,6 +93,7 @@ namespace UnityEngine
                     s_FixedAccum -= Time.fixedDeltaTime;
                     Broadcast("FixedUpdate", false);
                 }
+                if (s_FixedAccum > Time.fixedDeltaTime) s_FixedAccum = 0f;
                 Broadcast("Update", false);
                 RunInvokes();
                 RunCoroutines(false);
@@ -108,11 +109,9 @@ namespace UnityEngine
         static void Broadcast(string message, bool camerasOnly)
         {
             foreach (MonoBehaviour m in s_Live.ToArray())
-                if (m.m_Live && m.m_Started && (!camerasOnly || m.m_GameObject.GetComponent(typeof(Camera)) != null))
+                if (m.m_Live && m.m_Started && (!camerasOnly || Messages.Has(m, message) && m.m_GameObject.GetComponent(typeof(Camera)) != null))
                     Messages.Lifecycle(m, message);
         }
-
-        internal static IEnumerable<MonoBehaviour> Live() { return s_Live.ToArray(); }
 
         // --- coroutines ---
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -272,7 +271,9 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject r in Roots.ToArray()) DestroyNow(r);
+            // OnDestroy code may create objects (singletons): those go in the next pass.
+            for (int pass = 0; pass < 10 && Roots.Count > 0; pass++)
+                foreach (GameObject r in Roots.ToArray()) DestroyNow(r);
             Roots.Clear();
             s_Live.Clear();
             s_Coroutines.Clear();
