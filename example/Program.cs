@@ -11,8 +11,12 @@ static class Program
 
 	static void Frames(float seconds)
 	{
+		// The network answers within a frame: each frame waits for the requests under way.
 		for (int i = 0, n = Math.Max(1, (int)Math.Round(seconds / Dt)); i < n && !Host.QuitRequested; i++)
+		{
 			Host.Step(Dt);
+			while (Host.Pending) System.Threading.Thread.Sleep(1);
+		}
 	}
 
 	// A press of the touchpad: down at the centre, moved to (dx, dy) over the hold, released.

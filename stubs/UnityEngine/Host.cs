@@ -42,6 +42,13 @@ namespace UnityEngine
 
         public static void Post(Action action) { s_Posted.Enqueue((s_Generation, action)); }
 
+        // Work off the frame thread (requests, media loads): Begin when it starts, End with what the frame
+        // thread runs when it is done. A host that wants an instant network steps on once Pending is false.
+        static int s_Pending;
+        public static bool Pending { get { return System.Threading.Volatile.Read(ref s_Pending) > 0; } }
+        public static void Begin() { System.Threading.Interlocked.Increment(ref s_Pending); }
+        public static void End(Action action) { Post(action); System.Threading.Interlocked.Decrement(ref s_Pending); }
+
         public static void SetButton(string name, bool held) { Input.Set(name, held); }
         public static void SetKey(KeyCode key, bool held) { Input.Set(Input.KeyId(key), held); }
         public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }

@@ -41,6 +41,7 @@ namespace UnityEngine
                     if (req.Content != null && h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) req.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
                     else req.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
+            Host.Begin();
             Task.Run(() => Send(req));
         }
 
@@ -58,8 +59,7 @@ namespace UnityEngine
             }
             catch (Exception e) { err = e.Message; }
             finally { req.Dispose(); }
-            if (m_Cancel.IsCancellationRequested) return;
-            Host.Post(() => { m_Bytes = body; error = err; m_Done = true; });
+            Host.End(() => { if (!m_Cancel.IsCancellationRequested) { m_Bytes = body; error = err; m_Done = true; } });
         }
 
         public void Dispose() { m_Cancel.Cancel(); }

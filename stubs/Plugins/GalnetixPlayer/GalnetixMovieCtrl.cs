@@ -30,11 +30,13 @@ namespace GalnetixPlayer
             durationMs = 0;
             positionMs = 0;
             SetState(MEDIAPLAYER_STATE.NOT_READY);
-            http.GetStringAsync(url).ContinueWith(task =>
+            Host.Begin();
+            var read = url.StartsWith("http") ? http.GetStringAsync(url) : System.IO.File.ReadAllTextAsync(url.Replace("file://", ""));
+            read.ContinueWith(task =>
             {
                 string body = task.IsCompletedSuccessfully ? task.Result : null;
                 string error = body == null ? task.Exception.GetBaseException().Message : null;
-                Host.Post(() => Loaded(id, body, error, seekToMs));
+                Host.End(() => Loaded(id, body, error, seekToMs));
             });
         }
 
