@@ -100,6 +100,8 @@ static class Program
 
 	static int Main(string[] args)
 	{
+		// Unity's scene: a camera with the screen fade is there before the app object wakes and fades it in.
+		new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<GalnetixScreenFadeOut>();
 		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
 		Frames(2f);
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;

@@ -41,7 +41,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
             material.SetFloat("_Alpha", fade_timer / FADE_TIME * maxAlpha);
         }
 
-        if (fade_timer > FADE_TIME && flag == 1)
+        if (fade_timer >= FADE_TIME && flag == 1)
         {
             fade_timer = 0f;
             progress_timer = 0;
@@ -66,7 +66,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
             material.SetFloat("_Alpha", maxAlpha - fade_timer / FADE_TIME);
         }
 
-        if (fade_timer > FADE_TIME && flag == 3)
+        if (fade_timer >= FADE_TIME && flag == 3)
         {
             fade_timer = 0;
             flag = 0;

@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using VRStandardAssets.Utils;
 
 /// <summary>
 /// Calls onHover(name) when the gaze enters a registered object's collider and onUnhover(name) when
-/// it leaves. Moving from one registered object to another unhovers the old one first.
+/// it leaves.
 /// </summary>
-public class PanelHoverManager : SingletonMono<PanelHoverManager>
+public class PanelHoverManager : GazeHoverManager<PanelHoverManager>
 {
     private class Entry
     {
@@ -17,9 +16,6 @@ public class PanelHoverManager : SingletonMono<PanelHoverManager>
     }
 
     private Dictionary<GameObject, Entry> m_Panels = new Dictionary<GameObject, Entry>();
-    private VREyeRaycaster m_Raycaster;
-    private GameObject m_Current;       // the registered object under gaze, if any
-    private bool m_HitThisFrame;
 
     public void RegisterPanelHoverEvent(GameObject go, Action<string> onHover, Action<string> onUnhover, string name)
     {
@@ -29,65 +25,27 @@ public class PanelHoverManager : SingletonMono<PanelHoverManager>
     public void RemovePanelHoverEvent(GameObject go)
     {
         m_Panels.Remove(go);
-        if (m_Current == go)
+        Forget(go);
+    }
+
+    protected override bool IsRegistered(GameObject go)
+    {
+        return m_Panels.ContainsKey(go);
+    }
+
+    protected override void Hover(GameObject go, RaycastHit hit, bool entered)
+    {
+        Entry entry = m_Panels[go];
+        if (entered && entry.onHover != null)
         {
-            m_Current = null;
+            entry.onHover(entry.name);
         }
     }
 
-    void Update()
+    protected override void Unhover(GameObject go)
     {
-        // The raycaster lives in the Screens view, which appears after this manager.
-        if (m_Raycaster == null)
-        {
-            m_Raycaster = FindObjectOfType<VREyeRaycaster>();
-            if (m_Raycaster != null)
-            {
-                m_Raycaster.OnRaycasthit += HandleHit;
-            }
-        }
-    }
-
-    private void HandleHit(RaycastHit hit)
-    {
-        m_HitThisFrame = true;
-        GameObject go = hit.collider.gameObject;
-        if (go == m_Current)
-        {
-            return;
-        }
-        Unhover();
         Entry entry;
-        if (m_Panels.TryGetValue(go, out entry))
-        {
-            m_Current = go;
-            if (entry.onHover != null)
-            {
-                entry.onHover(entry.name);
-            }
-        }
-    }
-
-    void LateUpdate()
-    {
-        // No hit this frame: the gaze left every collider.
-        if (!m_HitThisFrame)
-        {
-            Unhover();
-        }
-        m_HitThisFrame = false;
-    }
-
-    private void Unhover()
-    {
-        if (m_Current == null)
-        {
-            return;
-        }
-        Entry entry;
-        GameObject last = m_Current;
-        m_Current = null;
-        if (m_Panels.TryGetValue(last, out entry) && entry.onUnhover != null)
+        if (m_Panels.TryGetValue(go, out entry) && entry.onUnhover != null)
         {
             entry.onUnhover(entry.name);
         }

@@ -91,14 +91,15 @@ namespace UnityEngine
                 for (int n = 0; s_FixedAccum >= Time.fixedDeltaTime && n < 10; n++)
                 {
                     s_FixedAccum -= Time.fixedDeltaTime;
-                    Broadcast("FixedUpdate", false);
+                    Broadcast("FixedUpdate", null);
                 }
                 if (s_FixedAccum > Time.fixedDeltaTime) s_FixedAccum = 0f;
-                Broadcast("Update", false);
+                Broadcast("Update", null);
                 RunInvokes();
                 RunCoroutines(false);
-                Broadcast("LateUpdate", false);
-                Broadcast("OnPostRender", true);
+                Broadcast("LateUpdate", null);
+                Broadcast("OnWillRenderObject", typeof(Renderer));
+                Broadcast("OnPostRender", typeof(Camera));
                 InEndOfFrame = true;
                 RunCoroutines(true);
                 RunDestroys();
@@ -106,11 +107,18 @@ namespace UnityEngine
             finally { InFrame = InEndOfFrame = false; }
         }
 
-        static void Broadcast(string message, bool camerasOnly)
+        // To every live script, or only to those beside an enabled component of the given type (a renderer drawn, a camera).
+        static void Broadcast(string message, Type beside)
         {
             foreach (MonoBehaviour m in s_Live.ToArray())
-                if (m.m_Live && m.m_Started && (!camerasOnly || Messages.Has(m, message) && m.m_GameObject.GetComponent(typeof(Camera)) != null))
+                if (m.m_Live && m.m_Started && (beside == null || Messages.Has(m, message) && IsOn(m.m_GameObject.GetComponent(beside))))
                     Messages.Lifecycle(m, message);
+        }
+
+        static bool IsOn(Component c)
+        {
+            Renderer r = c as Renderer;
+            return c != null && (r == null || r.enabled);
         }
 
         // --- coroutines ---

@@ -126,7 +126,8 @@ namespace GalnetixPlayer
         {
             if (state == newState) return;
             state = newState;
-            Debug.Log("GalnetixMovieCtrl: " + newState + (Url != null ? " " + Url : ""));
+            bool drawn = newState == MEDIAPLAYER_STATE.READY && m_TargetMaterial != null && m_TargetMaterial.Length > 0;
+            Debug.Log("GalnetixMovieCtrl: " + newState + (Url != null ? " " + Url : "") + (drawn ? " on " + m_TargetMaterial[0].name : ""));
         }
     }
 }

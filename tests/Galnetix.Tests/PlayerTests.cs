@@ -1,0 +1,291 @@
+using System.Diagnostics;
+using System.Text;
+using System.Text.RegularExpressions;
+using GalnetixPlayer;
+using Server;
+using UnityEngine;
+using WelriRex;
+using Xunit;
+
+namespace Galnetix.Tests;
+
+public class PlayerTests : IDisposable
+{
+	const string Movie = "Screens(Clone)/Player/ControlMovie/VideoControlPlayPanelMovie/";
+	const string Vr = "Screens(Clone)/Player/Control360/VideoControlPlayPanel360/";
+	// The home opens on its second locker (3D): its Card0 is the 3D left-right movie 2002, whose next is 2003.
+	const string PlayMovie = "gaze Screens(Clone)/Home/HomeCardListPanel/Card0\ntap\nwait 3\n";
+	const string ToEnd = "gaze " + Movie + "seekBar 0.95 0.5\ntap\nwait 3\n";
+
+	public PlayerTests() => Dispose();
+
+	// The player's flags are static, as in the app: each in-process test starts and leaves them as a fresh app has them.
+	public void Dispose()
+	{
+		GalneTixPlayerManager.PLAY_SCENE = GalneTixPlayerManager.PLAYING = GalneTixPlayerManager.LIVE_HOUSE_SCENE = false;
+		GalneTixPlayerManager.PLAY_NEXT_SECENE = GalneTixPlayerManager.CLICK_NEXT_BTN = GalneTixPlayerManager.PLAY_LIVE_READY_SCENE = false;
+		GalneTixPlayerManager.AUTO_PLAY_NEXT_VIDEO = true;
+		GalnetixPlayerNetworkManager.NETWORK_SCENE = false;
+		GlobalConfig.VRMode_GazeControl = false;
+	}
+
+	static void InOrder(string output, params string[] parts)
+	{
+		int at = 0;
+		foreach (string part in parts)
+		{
+			int i = output.IndexOf(part, at, StringComparison.Ordinal);
+			Assert.True(i >= 0, "missing after " + at + ": " + part + "\n" + output);
+			at = i + part.Length;
+		}
+	}
+
+	// The output from one mark to the next.
+	static string Between(string output, string from, string to)
+	{
+		int i = output.IndexOf(from, StringComparison.Ordinal);
+		Assert.True(i >= 0, from + "\n" + output);
+		int j = output.IndexOf(to, i + from.Length, StringComparison.Ordinal);
+		return output.Substring(i, (j < 0 ? output.Length : j) - i);
+	}
+
+	// Job 9: a card plays its video on the screen of its format; a tap on empty space brings back the
+	// hidden controls; pause and play; the seek bar previews the time under the gaze and seeks there;
+	// a swipe seeks 10 s; at the end the next video counts down and plays; previous; exit goes home.
+	[Fact]
+	public void Play_CardToScreenControlsCountdownAndExit()
+	{
+		string output = ExampleRun.Run(PlayMovie + "gaze " + Movie + "vrCollider\ntap\ngaze none\nswipe left\ntap\nshow\n"
+			+ "gaze " + Movie + "btnPause\ntap\ngaze " + Movie + "btnPlay\ntap\ngaze " + Movie + "seekBar 0.5 0.5\nshow\n"
+			+ ToEnd + "show\nwait 8\ngaze " + Vr + "btnLast\ntap\nwait 2\ngaze " + Movie + "btnExit\ntap\nwait 2\nshow\n");
+		InOrder(output, "=====PagePlayVideo Active", "READY http://media.vrback.example/v/2002/mp4.mp4?", "on ScreenPlane3DLR",
+			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: 00:10/00:40", "koovrGazeMovie: seek",
+			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:1", "PAUSED", "koovrGazeMovie: pause", "PLAYING", "koovrGazeMovie: play",
+			"currentPos/textCurrentPos = 00:20", "koovrGazeMovie: seek", "END http://media.vrback.example/v/2002/",
+			"NextVideoPanel/countDown = ", "秒后，继续播放", "NextVideoPanel/nextVideo = 雪山滑行", "> wait 8",
+			"READY http://media.vrback.example/v/2003/", "on ScreenPlane3DUD", "PLAYING", "> gaze " + Vr + "btnLast",
+			"READY http://media.vrback.example/v/2002/", "> gaze " + Movie + "btnExit", "=====PagePlayVideo Hide",
+			"STOPPED", "=====PageHomeDiscovery Active", "> show", "HomeCardListPanel/Card0/title = 海底世界");
+	}
+
+	// Job 10: the movie panel's lock button hides the controls and shows the hint; a tap repeats the hint;
+	// a double tap unlocks and shows the controls; back unlocks too and stays in the player.
+	[Fact]
+	public void Lock_HintTapRepeatsDoubleTapAndBackUnlock()
+	{
+		string lockView = "gaze " + Movie + "btnLockView\ntap\ngaze none\n";
+		string output = ExampleRun.Run(PlayMovie + lockView + "show\nwait 2.5\nshow\ntap\nshow\ndoubletap\nshow\n" + lockView + "back\nwait 1\nshow\n");
+		string hint = "Toast(Clone)/noteGo/txtMsg = 按返回键或点击下方解锁按钮可以退出锁定视角";
+		string locked = Between(output, "=====PageLockScreen Active", "> wait 2.5");
+		Assert.Contains(hint, locked);
+		Assert.DoesNotContain(Movie, locked);
+		Assert.DoesNotContain(hint, Between(output, "> wait 2.5", "> tap"));
+		InOrder(output, "> tap", "> show", hint, "> doubletap", "=====PageLockScreen Hide", "> show", Movie + "btnPause",
+			"> back", "=====PageLockScreen Hide", "> show", Movie + "btnPause");
+		Assert.DoesNotContain("PagePlayVideo Hide", output);
+	}
+
+	// Job 11: mobile data pauses the video and asks; Continue resumes. A video started on mobile data
+	// waits behind the panel and Wi-Fi starts it; on mobile data again Back stops it and goes home.
+	[Fact]
+	public void NetworkGuard_PausesAsksContinuesResumesOnWifiAndGoesBack()
+	{
+		string output = ExampleRun.Run(PlayMovie + "network cellular\nshow\ngaze NetworkChangePanel(Clone)/ButtonContinue\ntap\n"
+			+ "gaze none\nback\nwait 2\n" + PlayMovie + "network wifi\nnetwork cellular\ngaze NetworkChangePanel(Clone)/ButtonBack\ntap\nwait 2\n");
+		InOrder(output, "PLAYING http://media.vrback.example/v/2002/", "> network cellular", "show Network Panel", "PAUSED",
+			"> show", "NetworkChangePanel(Clone)/ButtonContinue", "> tap", "hide Network Panel", "PLAYING", "> back", "=====PageHomeDiscovery Active",
+			"> tap", "should not play", "show Network Panel", "> network wifi", "hide Network Panel", "READY http://media.vrback.example/v/2002/",
+			"PLAYING", "> network cellular", "show Network Panel", "PAUSED", "> tap", "hide Network Panel", "=====PagePlayVideo Hide", "STOPPED",
+			"=====PageHomeDiscovery Active");
+	}
+
+	// A live that waits 5 s after its server starts, plays 3 s, is ended 2 s, then has its replay.
+	const string LiveData = @"{ ""imageHost"": ""http://img.x"", ""mediaHost"": ""http://media.x"", ""liveHost"": ""http://live.x"", ""audioHost"": ""http://audio.x"",
+  ""users"": [], ""categories"": [], ""bullets"": [], ""lockers"": [ { ""id"": ""11"", ""name"": ""A"", ""items"": [] }, { ""id"": ""12"", ""name"": ""B"", ""items"": [""4001""] } ],
+  ""contents"": [ { ""type"": 3, ""id"": ""4001"", ""name"": ""直播"", ""duration"": 60.0, ""transcodingType"": 1, ""dimensionType"": 1, ""playCount"": 12800,
+    ""replayCount"": 320, ""waitSeconds"": 5, ""playSeconds"": 3, ""formatSeconds"": 2 } ] }";
+
+	// Job 12: the example against a server of its own whose live moves 0 -> 1 -> 2 -> 3 while it is open
+	// (commands are fed as the server's clock moves): the countdown, then the stream with the watchers and
+	// the time since it began, then the ending, then the replay; back goes home.
+	[Fact]
+	public void Live_FollowsTheServersStatus()
+	{
+		string dir = ExampleRun.NewDevice(), data = Path.Combine(dir, "data.json");
+		File.WriteAllText(data, LiveData);
+		var server = ServerApp.Build(0, data);
+		server.StartAsync().Wait();
+		var clock = Stopwatch.StartNew();
+		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+			{ WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true };
+		psi.Environment["http_proxy"] = "http://127.0.0.1:" + ServerApp.Port(server);
+		var output = new StringBuilder();
+		using (var p = Process.Start(psi))
+		{
+			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
+			p.BeginOutputReadLine();
+			void Feed(double at, string commands)
+			{
+				while (clock.Elapsed.TotalSeconds < at) Thread.Sleep(20);
+				p.StandardInput.Write(commands.Replace(";", "\n") + "\nsync\n");
+				p.StandardInput.Flush();
+			}
+			Feed(0, "gaze Screens(Clone)/Home/HomeCardListPanel/Card0;tap;wait 1;show");
+			while (!output.ToString().Contains("? sync") && clock.Elapsed.TotalSeconds < 20) Thread.Sleep(20);
+			Assert.True(clock.Elapsed.TotalSeconds < 5, "the live opened after it began");
+			Feed(5.5, "wait 6;show");
+			Feed(8.5, "wait 6;show");
+			Feed(10.5, "wait 6;show;back;wait 1");
+			p.StandardInput.Close();
+			p.WaitForExit();
+		}
+		server.StopAsync().Wait();
+		InOrder(output.ToString(), "=====PagePlayVideo Active", "> show", "TopInfo/textTitle = 直播", "TopInfo/textSubTitle = ", "秒后开始",
+			"centerInfo/textCountDown = 00:0", "? sync", "PLAYING http://live.x/live/4001.m3u8", "> show", "textSubTitle = 12800人在看",
+			"livePlaying/liveDuration = 00:0", "? sync", "STOPPED http://live.x/live/4001.m3u8", "> show", "textSubTitle = 直播已结束",
+			"centerInfo/textFinish = ", "? sync", "PLAYING http://media.x/replay/4001/replay.mp4", "> show", "textSubTitle = 320次",
+			"> back", "=====PageHomeDiscovery Active");
+	}
+
+	// Job 19: the analytics events of a play reach the Umeng stand-in (home, VV with the locker's name,
+	// the panel's gaze events, the play time and its percent on leaving) and the play log reaches the
+	// server: the video heads Mine's history with one play more than the home showed.
+	[Fact]
+	public void Reports_ReachUmengAndThePlayLogTheServer()
+	{
+		string output = ExampleRun.Run("show\ngaze Screens(Clone)/Home/HomeCardListPanel/Card1\ntap\nwait 3\ngaze none\nback\nwait 2\n"
+			+ "gaze Screens(Clone)/Home/TabPanel/btnMine\ntap\nwait 2\nshow\n");
+		InOrder(output, "Umeng event KoovrHome: fromHome", "Umeng event koovrGazeMovie: active", "Umeng event vodVV: 3D",
+			"Umeng event vodVV: vodVV=3D value=0", "> back", "Umeng event koovrPlaytime: koovrPlaytime=3D value=",
+			"Umeng event koovrPlaytimePercent: koovrPlaytimePercent=3D value=", "> show", "HistoryCardListPanel/Card0/title = 雪山滑行");
+		int Plays(string card) => int.Parse(Regex.Match(output, card + @"/info = (\d+)次播放").Groups[1].Value);
+		Assert.Equal(Plays("HomeCardListPanel/Card1") + 1, Plays("HistoryCardListPanel/Card0"));
+	}
+
+	// The rule of the next-video flags: the next button and the prompt's Continue play the next video at
+	// once; the prompt's Back closes it, and no next video comes when its count would have ended.
+	[Theory]
+	[InlineData("gaze " + Movie + "btnNext\ntap\n", "READY http://media.vrback.example/v/2003/")]
+	[InlineData(ToEnd + "gaze " + Movie + "NextVideoPanel/ButtonContinue\ntap\n", "READY http://media.vrback.example/v/2003/")]
+	[InlineData(ToEnd + "gaze " + Movie + "NextVideoPanel/ButtonBack\ntap\n", Movie + "btnPlay = ")]
+	public void NextVideoFlags_NextAndContinuePlayAtOnce_BackStays(string actions, string shows)
+	{
+		string output = ExampleRun.Run(PlayMovie + actions + "wait 9\nshow\n");
+		string atOnce = output.Substring(output.LastIndexOf("> tap", StringComparison.Ordinal)), later = Between(output, "> wait 9", "(end");
+		atOnce = atOnce.Substring(0, atOnce.IndexOf("> wait 9", StringComparison.Ordinal));
+		Assert.Contains(shows, shows.StartsWith("READY") ? atOnce : later);
+		Assert.DoesNotContain("READY", later);
+		Assert.DoesNotContain("NextVideoPanel", later);
+	}
+
+	// ---- in-process: the app as the example starts it, driven frame by frame as the example does
+
+	static void Run(float seconds)
+	{
+		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Frames.Dt)); i++)
+		{
+			Host.Step(Frames.Dt);
+			while (Host.Pending) Thread.Sleep(1);
+		}
+	}
+
+	static void App()
+	{
+		Frames.Device();
+		new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<GalnetixScreenFadeOut>();
+		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
+		Run(1f);
+	}
+
+	static void Press()
+	{
+		Host.MousePosition = Vector3.zero;
+		Host.SetButton("Fire1", true);
+		Run(Frames.Dt);
+		Host.SetButton("Fire1", false);
+		Run(Frames.Dt);
+	}
+
+	static void Tap(string path)
+	{
+		Host.Aim(path, new Vector2(.5f, .5f));
+		Run(.1f);
+		Press();
+		Run(.4f);
+	}
+
+	static string Screen(int type, int transcoding, int dimension, int rotate, int width, int height)
+	{
+		var vo = new ContentItemVO { type = type, data = new ContentData { id = "x", transcodingType = transcoding,
+			dimensionType = dimension, rotateType = rotate, width = width, height = height } };
+		GalneTixPlayerManager.Instance.PlayVideo(vo, false);
+		return GalnetixScreenManager.Instance.CurrentScreens[0].name;
+	}
+
+	// The rule of the screen choice: a video's projection (transcodingType), 3D layout (dimensionType),
+	// 180° (rotateType) and its frame per eye (wider than 2:1 is 21:9) pick the screen; a live is a sphere.
+	[Theory]
+	[InlineData(1, 0, 1, 0, 1920, 1080, "ScreenPlane")]
+	[InlineData(2, 3, 3, 0, 3840, 1080, "ScreenPlane3DLR")]
+	[InlineData(1, 0, 2, 0, 1920, 2160, "ScreenPlane3DUD")]
+	[InlineData(2, 3, 1, 0, 2560, 1080, "ScreenPlane219")]
+	[InlineData(2, 3, 3, 0, 5120, 1080, "ScreenPlane2193DLR")]
+	[InlineData(1, 0, 2, 0, 2560, 2160, "ScreenPlane2193DUD")]
+	[InlineData(1, 1, 1, 0, 3840, 1920, "ScreenSphere")]
+	[InlineData(1, 1, 3, 0, 3840, 1920, "ScreenSphere3DLR")]
+	[InlineData(1, 1, 2, 0, 3840, 3840, "ScreenSphere3DUD")]
+	[InlineData(1, 1, 1, 2, 3840, 1920, "Screen180")]
+	[InlineData(1, 1, 3, 2, 3840, 1920, "Screen1803DLR")]
+	[InlineData(1, 2, 1, 0, 3072, 2048, "ScreenCube")]
+	[InlineData(1, 5, 1, 0, 3840, 1920, "ScreenPyramid")]
+	[InlineData(1, 5, 2, 0, 3840, 3840, "ScreenPyramid3DUD")]
+	[InlineData(3, 0, 1, 0, 0, 0, "ScreenSphere")]
+	public void ScreenChoice_FollowsTheVideosFormat(int type, int transcoding, int dimension, int rotate, int width, int height, string screen)
+	{
+		App();
+		Assert.Equal(screen, Screen(type, transcoding, dimension, rotate, width, height));
+	}
+
+	// The rule of lock and unlock: locking shows the lock page over the player and then hides the controls,
+	// and the screen turns with the head; a double tap, back, or in gaze mode the unlock button (shown only
+	// while the gaze rests on its panel) closes the lock page first, so the player is on top again and
+	// shows its controls, and the screen is back where it was.
+	[Theory]
+	[InlineData("doubletap")]
+	[InlineData("back")]
+	[InlineData("button")]
+	public void LockUnlock_PageFirstThenControls(string unlock)
+	{
+		GlobalConfig.VRMode_GazeControl = unlock == "button";
+		App();
+		Tap("Screens(Clone)/Home/HomeCardListPanel/Card0");
+		Run(3f);
+		Transform screen = GalnetixScreenManager.Instance.CurrentScreens[0].transform.parent.parent;
+		GameObject controls = GameObject.Find(Movie.TrimEnd('/'));
+		Quaternion at = screen.rotation;
+		Tap(Movie + "btnLockView");
+		Assert.True(WelriRexPage.IsTopPage<PageLockScreen>());
+		Assert.False(controls.activeSelf);
+		Transform head = PlatformManager.instance.getTrackingCameraTransform();
+		head.rotation = Quaternion.Euler(0, 60, 0);
+		Run(.1f);
+		Assert.Equal(60f, (screen.rotation * Quaternion.Inverse(at)).eulerAngles.y, 1);
+		head.rotation = Quaternion.identity;
+		Host.AimNone();
+		if (unlock == "doubletap") { Press(); Press(); }
+		if (unlock == "back") { Host.SetButton("Cancel", true); Run(Frames.Dt); Host.SetButton("Cancel", false); }
+		if (unlock == "button")
+		{
+			var button = UnityEngine.Object.FindObjectOfType<UnlockScreenPanel>().btnUnlock.gameObject;
+			Assert.False(button.activeSelf);
+			Host.Aim("UnlockPanel(Clone)/panel", new Vector2(.5f, .5f));
+			Run(.1f);
+			Assert.True(button.activeSelf);
+			Tap("UnlockPanel(Clone)/panel/btnUnlock");
+		}
+		Run(.5f);
+		Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
+		Assert.True(controls.activeSelf);
+		Assert.True(Math.Abs(Quaternion.Dot(at, screen.rotation)) > .9999f);
+	}
+}
