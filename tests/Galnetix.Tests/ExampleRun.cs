@@ -12,7 +12,11 @@ public static class ExampleRun
 {
 	static readonly Lazy<int> ServerPort = new(() =>
 	{
-		WebApplication app = ServerApp.Build(0);
+		// The shared server's live and live house keep waiting for the whole run (about 100 hours more
+		// than data.json says): tests of their status changes start a server of their own.
+		string data = Path.Combine(Directory.CreateTempSubdirectory("galnetix-server-").FullName, "data.json");
+		File.WriteAllText(data, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")).Replace("\"waitSeconds\": ", "\"waitSeconds\": 3600"));
+		WebApplication app = ServerApp.Build(0, data);
 		app.StartAsync().Wait();
 		return ServerApp.Port(app);
 	});
