@@ -356,7 +356,7 @@ public class ContentItemVO
 			return String.Format ("{0:F1}万人在看", count / tenTousand);
 		} else {
 			// 超大数值
-			return String.Format ("{0:F1}万人在看", count / hundredMillion);
+			return String.Format ("{0:F1}亿人在看", count / hundredMillion);
 		}
 	}
 

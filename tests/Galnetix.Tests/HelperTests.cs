@@ -174,6 +174,38 @@ public class HelperTests
 		Assert.Equal(expected, got);
 	}
 
+	// ContentItemVO's wording: counts switch to 万 and 亿, the countdown rounds minutes up and shows days alone.
+	[Theory]
+	[InlineData("play", 10000, "10000")]
+	[InlineData("play", 25000, "2.5万")]
+	[InlineData("play", 150000000, "1.5亿")]
+	[InlineData("online", 9999, "9999人在看")]
+	[InlineData("online", 25000, "2.5万人在看")]
+	[InlineData("online", 200000000, "2.0亿人在看")]
+	[InlineData("countdown", 59, "1分钟后")]
+	[InlineData("countdown", 3725, "1小时3分钟后")]
+	[InlineData("countdown", 90000, "1天后")]
+	public void ItemWording(string kind, int n, string expected)
+	{
+		var vo = new ContentItemVO { type = 1, data = new ContentData { playCount = n, onlineCount = n, countDown = n } };
+		Assert.Equal(expected, kind == "play" ? vo.PlayCountWording() : kind == "online" ? vo.OnlineCountWording() : vo.CountDownWording());
+	}
+
+	// A video handed over by the Android side: panoramas play as movies, the URL is unescaped, no category is -1;
+	// its login info sets the user from the user JSON, and an empty guid falls back to the device's.
+	[Fact]
+	public void NativeHandover_VideoAndLogin()
+	{
+		var vo = new ContentItemVO();
+		vo.translateAndroidModel(new NativeVideoModel { transcodingType = 3, videoID = "v9", videoTitle = "t", realUrl = "http:\\/\\/m\\/a.mp4", isLocal = true });
+		Assert.True(vo.isMovie);
+		Assert.Equal(("v9", "http://m/a.mp4", -1, true), (vo.data.id, vo.data.urlFromNative, vo.data.categoryIdFromNative, vo.data.isFromNative));
+		Frames.Device();
+		GalnetixUserManager.Instance.SetLoginInfo(true, "{\"id\":\"1002\",\"name\":\"Bob\"}", null, "");
+		Assert.Equal(("1002", SystemInfo.deviceUniqueIdentifier), (GalnetixUserManager.Instance.userId, GalnetixUserManager.Instance.guid));
+		GalnetixUserManager.Instance.SetLoginInfo(false, null, null, null);
+	}
+
 	// DES with the key the server holds: the app's passport reads back on the server, the server's replies in the app.
 	[Fact]
 	public void Des_RoundTripsWithTheServersKey()
