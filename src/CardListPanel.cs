@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using VRStandardAssets.Utils;
@@ -60,7 +61,7 @@ public class CardListPanel : MonoBehaviour
 		totalPage = Math.Max(total, 1);
 	}
 
-	public void LoadCardList(System.Collections.Generic.IList<ContentItemVO> items)
+	public void LoadCardList(IList<ContentItemVO> items)
 	{
 		for (int i = 0; i < Cards.Length; i++)
 		{

@@ -16,7 +16,7 @@ public class GalnetixLocalVideosManager : SingletonMono<GalnetixLocalVideosManag
     // transcodingType of the last local video played; -1 before the first
     public int LastTranscoding { get; set; } = -1;
 
-    public static string VideoFolder
+    private static string VideoFolder
     {
         get { return Path.Combine(Application.persistentDataPath, "Movies"); }
     }

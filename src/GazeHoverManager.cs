@@ -1,22 +1,33 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using VRStandardAssets.Utils;
 
 /// <summary>
-/// Follows VREyeRaycaster's hits over registered objects: Hover every frame the gaze is on one,
-/// Unhover once when it leaves. Moving from one registered object to another unhovers the old one first.
+/// Follows VREyeRaycaster's hits over registered objects: hover(hit, entered) every frame the gaze is
+/// on one, unhover once when it leaves. Moving from one registered object to another unhovers the old one first.
 /// </summary>
 public abstract class GazeHoverManager<T> : SingletonMono<T> where T : MonoBehaviour
 {
+    private class Entry
+    {
+        public Action<RaycastHit, bool> hover;
+        public Action unhover;
+    }
+
+    private Dictionary<GameObject, Entry> m_Entries = new Dictionary<GameObject, Entry>();
     private VREyeRaycaster m_Raycaster;
     private GameObject m_Current;       // the registered object under gaze, if any
     private bool m_HitThisFrame;
 
-    protected abstract bool IsRegistered(GameObject go);
-    protected abstract void Hover(GameObject go, RaycastHit hit, bool entered);
-    protected abstract void Unhover(GameObject go);
-
-    protected void Forget(GameObject go)
+    protected void Register(GameObject go, Action<RaycastHit, bool> hover, Action unhover)
     {
+        m_Entries[go] = new Entry { hover = hover, unhover = unhover };
+    }
+
+    protected void Remove(GameObject go)
+    {
+        m_Entries.Remove(go);
         if (m_Current == go)
         {
             m_Current = null;
@@ -44,14 +55,14 @@ public abstract class GazeHoverManager<T> : SingletonMono<T> where T : MonoBehav
         if (entered)
         {
             Leave();
-            if (IsRegistered(go))
+            if (m_Entries.ContainsKey(go))
             {
                 m_Current = go;
             }
         }
         if (go == m_Current)
         {
-            Hover(go, hit, entered);
+            m_Entries[go].hover(hit, entered);
         }
     }
 
@@ -71,8 +82,11 @@ public abstract class GazeHoverManager<T> : SingletonMono<T> where T : MonoBehav
         {
             return;
         }
-        GameObject last = m_Current;
+        Entry entry = m_Entries[m_Current];
         m_Current = null;
-        Unhover(last);
+        if (entry.unhover != null)
+        {
+            entry.unhover();
+        }
     }
 }

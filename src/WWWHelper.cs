@@ -11,7 +11,7 @@ using Debug = UnityEngine.Debug;
 /// </summary>
 public class WWWHelper
 {
-    public const float TIMEOUT = 10f;
+    private const float TIMEOUT = 10f;
 
     static WWWHelper _instance;
     public static WWWHelper Instance

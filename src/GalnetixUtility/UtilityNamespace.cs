@@ -1,7 +1,4 @@
+// YKAllCategoryItem imports this namespace; nothing in it is used.
 namespace GalnetixUtility
 {
-    // YKAllCategoryItem imports this namespace; nothing in it is used.
-    internal static class UtilityNamespace
-    {
-    }
 }

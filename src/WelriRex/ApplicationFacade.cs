@@ -69,10 +69,6 @@ namespace WelriRex
             RegisterProxy(new CardListProxy());
 
             GameObject screens = GameObject.Find("Screens(Clone)");
-            if (screens == null)
-            {
-                screens = GameObject.Find("Screens");
-            }
 
             CardListPanel homeCards = Panel<CardListPanel>(screens, "HomeCardListPanel");
             CardListPanel subCards = Panel<CardListPanel>(screens, "SubCardListPanel");

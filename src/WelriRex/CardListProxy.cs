@@ -16,7 +16,7 @@ namespace WelriRex
     public class CardListProxy : Proxy
     {
         new public const string NAME = "CardListProxy";
-        public const int PAGE_SIZE = 4;
+        private const int PAGE_SIZE = 4;
 
         public IList<ContentItemVO> Items { get; private set; }
 
@@ -151,16 +151,8 @@ namespace WelriRex
 
             if (current.isLocalVideo)
             {
-                IList<ContentItemVO> locals = GalnetixLocalVideosManager.Instance.GetLocalVideos();
-                int index = -1;
-                for (int i = 0; i < locals.Count; i++)
-                {
-                    if (locals[i].videoID == current.videoID)
-                    {
-                        index = i;
-                    }
-                }
-                index += step;
+                List<ContentItemVO> locals = GalnetixLocalVideosManager.Instance.GetLocalVideos();
+                int index = locals.FindIndex(item => item.videoID == current.videoID) + step;
                 if (index >= 0 && index < locals.Count)
                 {
                     SendNotification(GalnetixNote.START_PLAY_VIDEO, locals[index]);

@@ -54,12 +54,7 @@ namespace WelriRex
             get { return stack.Count > 0 ? stack[stack.Count - 1] : null; }
         }
 
-        public static void ShowPage<T>() where T : WelriRexPage, new()
-        {
-            ShowPage<T>(null);
-        }
-
-        public static void ShowPage<T>(WelriRexIntent intent) where T : WelriRexPage, new()
+        public static void ShowPage<T>(WelriRexIntent intent = null) where T : WelriRexPage, new()
         {
             WelriRexPage page;
             if (!pages.TryGetValue(typeof(T), out page))

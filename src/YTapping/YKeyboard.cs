@@ -8,15 +8,10 @@ namespace YTapping
     public class YKeyboard : MonoBehaviour
     {
         /// <summary>
-        /// Shows the keyboard; with a target it takes the target's place, else it keeps its own.
+        /// Shows the keyboard where it stands; LoginPanel, the one caller, gives no target.
         /// </summary>
         public void Show(Transform target)
         {
-            if (target != null)
-            {
-                transform.position = target.position;
-                transform.rotation = target.rotation;
-            }
             gameObject.SetActive(true);
         }
 

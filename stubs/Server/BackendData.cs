@@ -9,7 +9,7 @@ namespace Server;
 public class BackendData
 {
     public record Reply(int Code, string Msg, JsonNode Result);
-    record Play(string VideoID, int Seconds, int QuitPoint, double Percent);
+    record Play(string VideoID, int QuitPoint);
 
     // Keys of the data file that only the server reads; the rest of a content entry is the app's ContentData.
     static readonly HashSet<string> ServerKeys = new() { "type", "items", "owner", "channelId", "lockerId", "waitSeconds", "playSeconds", "formatSeconds" };
@@ -17,7 +17,6 @@ public class BackendData
     readonly JsonObject root;
     readonly DateTime started = DateTime.Now;
     readonly Dictionary<string, List<Play>> plays = new();           // per userID, oldest first
-    readonly Dictionary<string, int> exposures = new();
     readonly Dictionary<string, int> failures = new();               // per passport
     readonly Dictionary<string, string> captchas = new();            // captchaKey -> code
     readonly Dictionary<string, HashSet<string>> follows = new();    // follower -> followed user ids
@@ -32,7 +31,6 @@ public class BackendData
     static string Str(Dictionary<string, string> p, string key) => p.TryGetValue(key, out var v) && v != null ? v : "";
     static int Num(Dictionary<string, string> p, string key, int dflt) => int.TryParse(Str(p, key), out int i) ? i : dflt;
     static int Int(JsonNode n) => n == null ? 0 : n.GetValue<int>();
-    static long Unix(DateTime t) => new DateTimeOffset(t).ToUnixTimeSeconds();
     static string Time(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
     string Host(string key) => (string)root[key];
@@ -47,12 +45,7 @@ public class BackendData
         .FirstOrDefault(c => (string)c["id"] == id && c["items"] != null);
     IEnumerable<JsonObject> Members(JsonObject col) => col["items"].AsArray().Select(n => Content((string)n)).Where(c => c != null);
 
-    int Plays(string videoID)
-    {
-        return plays.Values.Sum(list => list.Count(x => x.VideoID == videoID));
-    }
-
-    int PlayCount(JsonObject c) => IsVideo(c) ? Int(c["playCount"]) + Plays((string)c["id"]) : 0;
+    int PlayCount(JsonObject c) => IsVideo(c) ? Int(c["playCount"]) + plays.Values.Sum(list => list.Count(x => x.VideoID == (string)c["id"])) : 0;
 
     // Live status from the time since the server started: 0 before waitSeconds, 1 for playSeconds, 2 for formatSeconds, then 3.
     int Phase(JsonObject c, out int countDown, out int pastTime, out DateTime begin)
@@ -65,128 +58,79 @@ public class BackendData
         return t < wait ? 0 : t < wait + play ? 1 : t < wait + play + format ? 2 : 3;
     }
 
-    static JsonArray Stream(string url) => new(new JsonObject { ["quality"] = 1, ["address"] = url });
+    static JsonArray Stream(string url) => new(new JsonObject { ["address"] = url });
 
-    JsonObject UserJson(JsonObject u)
+    // A self channel (type 5): a user and the plays of their videos.
+    JsonObject ChannelItem(JsonObject u)
     {
-        string img = Host("imageHost") + "/user/" + (string)u["id"];
-        return new JsonObject
-        {
-            ["id"] = (string)u["id"], ["name"] = (string)u["name"], ["avatar"] = img + "/avatar.png", ["avatar_large"] = img + "/avatar_large.png",
-            ["description"] = (string)u["description"], ["latestPublished"] = (string)u["latestPublished"],
-            ["imUsr"] = (string)u["imUsr"], ["imPwd"] = (string)u["imPwd"], ["isRecommend"] = (bool)u["isRecommend"],
-        };
-    }
-
-    // A self channel (type 5): a user and their videos.
-    JsonObject ChannelItem(JsonObject u, string follower)
-    {
-        var d = UserJson(u);
         string id = (string)u["id"];
-        var own = Videos.Where(v => (string)v["owner"] == id).ToList();
-        d["intro"] = (string)u["description"];
-        d["videoCount"] = own.Count;
-        d["playedCount"] = own.Sum(PlayCount);
-        d["focusedCount"] = follows.Values.Count(s => s.Contains(id));
-        d["isFocused"] = follows.TryGetValue(follower, out var set) && set.Contains(id);
-        return new JsonObject { ["type"] = 5, ["lockerId"] = 0, ["timestamp"] = Unix(DateTime.Now), ["data"] = d };
+        var d = new JsonObject { ["id"] = id, ["name"] = (string)u["name"], ["playedCount"] = Videos.Where(v => (string)v["owner"] == id).Sum(PlayCount) };
+        return new JsonObject { ["type"] = 5, ["data"] = d };
     }
 
-    // A ContentItemVO: {type, lockerId, timestamp, data: ContentData}.
-    JsonObject Item(JsonObject c, int type, int lockerId = 0)
+    // A ContentItemVO: {type, lockerId, data: ContentData}. Lockers and categories have no type: they are albums (4).
+    JsonObject Item(JsonObject c)
     {
         string id = (string)c["id"];
+        int type = c["type"] == null ? 4 : Int(c["type"]);
         string img = Host("imageHost") + "/content/" + id;
         var d = new JsonObject();
         foreach (var kv in c)
             if (!ServerKeys.Contains(kv.Key)) d[kv.Key] = kv.Value?.DeepClone();
-        d["smallPic"] ??= img + "/small.jpg";
         d["middlePic"] ??= img + "/middle.jpg";
         d["bigPic"] ??= img + "/big.jpg";
         d["icon"] ??= img + "/icon.png";
-        d["pics"] ??= new JsonObject { ["poster_448_672"] = img + "/poster.jpg", ["bullet_cover"] = img + "/bullet.jpg" };
-        if (IsVideo(c))
-        {
-            d["playCount"] = PlayCount(c);
-            var owner = User((string)c["owner"]);
-            if (owner != null) d["user"] = UserJson(owner);
-            if (c["published"] != null)
-                d["publishedTimestamp"] = Unix(DateTime.ParseExact((string)c["published"], "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture));
-        }
-        if (c["items"] != null)
-        {
-            var members = Members(c).ToList();
-            d["contentTotal"] = members.Count;
-            d["videoTotal"] = members.Count;
-            d["playTotal"] = members.Sum(PlayCount);
-        }
-        if (type == 3)
+        d["pics"] ??= new JsonObject { ["bullet_cover"] = img + "/bullet.jpg" };
+        if (IsVideo(c)) d["playCount"] = PlayCount(c);
+        if (c["items"] != null) d["playTotal"] = Members(c).Sum(PlayCount);
+        if (type is 3 or 8)
         {
             int status = Phase(c, out int countDown, out int pastTime, out DateTime begin);
-            d["liveStatus"] = status;
             d["countDown"] = countDown;
-            d["pastTime"] = pastTime;
-            d["beginTime"] = Time(begin);
-            d["streams"] = status == 1 ? Stream(Host("liveHost") + "/live/" + id + ".m3u8")
-                : status == 3 ? Stream(Host("mediaHost") + "/replay/" + id + "/replay.mp4") : new JsonArray();
+            if (type == 3)
+            {
+                d["liveStatus"] = status;
+                d["pastTime"] = pastTime;
+                d["beginTime"] = Time(begin);
+                d["streams"] = status == 1 ? Stream(Host("liveHost") + "/live/" + id + ".m3u8")
+                    : status == 3 ? Stream(Host("mediaHost") + "/replay/" + id + "/replay.mp4") : new JsonArray();
+            }
+            else
+            {
+                d["status"] = Math.Min(2, status);
+                d["subtitle"] ??= begin.ToString("HH:mm", CultureInfo.InvariantCulture) + " 开唱";
+                d["bgm"] ??= Host("audioHost") + "/bgm/" + id + ".mp3";
+                d["pic1"] ??= img + "/pic1.jpg";
+                d["pic2"] ??= img + "/pic2.jpg";
+                d["pic3"] ??= img + "/pic3.jpg";
+                d["streams"] = Stream(Host("liveHost") + "/livehouse/" + id + ".flv");
+            }
         }
-        if (type == 8)
-        {
-            d["status"] = Math.Min(2, Phase(c, out int countDown, out int pastTime, out DateTime begin));
-            d["countDown"] = countDown;
-            d["pastTime"] = pastTime;
-            d["beginTime"] = Time(begin);
-            d["subtitle"] ??= begin.ToString("HH:mm", CultureInfo.InvariantCulture) + " 开唱";
-            d["bgm"] ??= Host("audioHost") + "/bgm/" + id + ".mp3";
-            d["pic1"] ??= img + "/pic1.jpg";
-            d["pic2"] ??= img + "/pic2.jpg";
-            d["pic3"] ??= img + "/pic3.jpg";
-            d["streams"] = Stream(Host("liveHost") + "/livehouse/" + id + ".flv");
-        }
-        return new JsonObject { ["type"] = type, ["lockerId"] = c["lockerId"] != null ? Int(c["lockerId"]) : lockerId, ["timestamp"] = Unix(DateTime.Now), ["data"] = d };
+        return new JsonObject { ["type"] = type, ["lockerId"] = Int(c["lockerId"]), ["data"] = d };
     }
-
-    JsonObject Item(JsonObject c) => Item(c, Int(c["type"]));
 
     // Pages count from 1 (pn), pl items a page.
     static JsonObject Page(IEnumerable<JsonObject> items, Dictionary<string, string> p, int defaultPl)
     {
         var list = items.ToList();
         int pn = Math.Max(1, Num(p, "pn", 1)), pl = Math.Max(1, Num(p, "pl", defaultPl));
-        return new JsonObject
-        {
-            ["contents"] = new JsonArray(list.Skip((pn - 1) * pl).Take(pl).ToArray<JsonNode>()),
-            ["total"] = list.Count, ["pn"] = pn, ["pl"] = pl, ["totalPage"] = Math.Max(1, (list.Count + pl - 1) / pl),
-        };
+        return new JsonObject { ["contents"] = new JsonArray(list.Skip((pn - 1) * pl).Take(pl).ToArray<JsonNode>()), ["total"] = list.Count };
     }
 
     // /discover/getLockers
     public Reply GetLockers(Dictionary<string, string> p) =>
-        Ok(Page(All("lockers").Select(l => Item(l, 4, int.Parse((string)l["id"]))), p, 20));
+        Ok(Page(All("lockers").Select(Item), p, 20));
 
     // /discover/getLockerContents and /category/getVideosOfCategory
     public Reply CollectionContents(Dictionary<string, string> p, string idKey)
     {
         var col = Collection(Str(p, idKey));
-        if (col == null) return Fail(2004, "内容不存在");
-        int lockerId = All("lockers").Contains(col) ? int.Parse((string)col["id"]) : 0;
-        return Ok(Page(Members(col).Select(c => Item(c, Int(c["type"]), lockerId)), p, 4));
+        return col == null ? Fail(2004, "内容不存在") : Ok(Page(Members(col).Select(Item), p, 4));
     }
 
     // /category/getCategories
-    public Reply GetCategories(Dictionary<string, string> p)
-    {
-        int channel = Num(p, "channelId", 0);
-        bool totals = Str(p, "withTotal").Equals("true", StringComparison.OrdinalIgnoreCase);
-        var cats = All("categories").Where(c => Int(c["channelId"]) == channel).Select(c => Item(c, 4)).ToList();
-        if (!totals)
-            foreach (var c in cats)
-            {
-                var d = c["data"].AsObject();
-                d.Remove("contentTotal"); d.Remove("videoTotal"); d.Remove("playTotal");
-            }
-        return Ok(Page(cats, p, 20));
-    }
+    public Reply GetCategories(Dictionary<string, string> p) =>
+        Ok(Page(All("categories").Where(c => Int(c["channelId"]) == Num(p, "channelId", 0)).Select(Item), p, 20));
 
     // /recommand/recommandonly/sortedByVv
     public Reply SortedByVv(Dictionary<string, string> p) => Ok(Page(Videos.OrderByDescending(PlayCount).Select(Item), p, 20));
@@ -195,7 +139,7 @@ public class BackendData
     public Reply GetBullets(Dictionary<string, string> p)
     {
         var items = root["bullets"].AsArray().Select(n => Content((string)n)).Where(c => c != null).Select(Item).ToArray<JsonNode>();
-        return Ok(new JsonObject { ["contents"] = new JsonArray(items), ["total"] = items.Length });
+        return Ok(new JsonObject { ["contents"] = new JsonArray(items) });
     }
 
     // /video/getPreviews: sheets of 10x10 frames, sectiontime seconds apart.
@@ -215,25 +159,17 @@ public class BackendData
     {
         string user = Str(p, "userID"), vid = Str(p, "videoID");
         if (Content(vid) == null) return Fail(2004, "视频不存在");
-        int seconds = Num(p, "seconds", 0);
-        double.TryParse(Str(p, "percent").Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double percent);
         if (!plays.TryGetValue(user, out var list)) plays[user] = list = new List<Play>();
-        list.Add(new Play(vid, seconds, Num(p, "quitPoint", seconds), percent));
-        Console.WriteLine($"[server] play log: user '{user}' video {vid}, {seconds} s, {percent}");
-        return Ok(new JsonObject { ["videoID"] = vid, ["playCount"] = PlayCount(Content(vid)) });
+        list.Add(new Play(vid, Num(p, "quitPoint", 0)));
+        Console.WriteLine($"[server] play log: user '{user}' video {vid}, {Str(p, "seconds")} s, {Str(p, "percent")}");
+        return Ok(new JsonObject { ["videoID"] = vid });
     }
 
     // /playlog/latest: the user's history, latest first, one entry a video.
     public Reply PlayLogLatest(Dictionary<string, string> p)
     {
         var ids = plays.TryGetValue(Str(p, "userID"), out var list) ? list.Select(x => x.VideoID).Reverse().Distinct().ToList() : new List<string>();
-        var items = ids.Select(Content).Where(c => c != null).Select(c =>
-        {
-            var item = Item(c);
-            item["data"]["isPlayed"] = true;
-            return item;
-        });
-        return Ok(Page(items, p, 50));
+        return Ok(Page(ids.Select(Content).Where(c => c != null).Select(Item), p, 50));
     }
 
     // /playlog/findLastQuit
@@ -241,16 +177,11 @@ public class BackendData
     {
         string vid = Str(p, "videoID");
         var last = plays.TryGetValue(Str(p, "userID"), out var list) ? list.LastOrDefault(x => x.VideoID == vid) : null;
-        return Ok(new JsonObject { ["videoID"] = vid, ["quitPoint"] = last?.QuitPoint ?? 0, ["seconds"] = last?.Seconds ?? 0, ["percent"] = last?.Percent ?? 0 });
+        return Ok(new JsonObject { ["quitPoint"] = last?.QuitPoint ?? 0 });
     }
 
-    // /playlog/exposedVideo
-    public Reply Exposed(Dictionary<string, string> p)
-    {
-        var vids = Str(p, "vids").Split(',', StringSplitOptions.RemoveEmptyEntries);
-        foreach (var v in vids) exposures[v] = exposures.GetValueOrDefault(v) + 1;
-        return Ok(new JsonObject { ["count"] = vids.Length });
-    }
+    // /playlog/exposedVideo: nothing reads the exposures back.
+    public Reply Exposed(Dictionary<string, string> p) => Ok(null);
 
     // /recommand/recommandonly/next and /previous: the neighbour in the category (or all videos), wrapping round.
     public Reply Neighbour(Dictionary<string, string> p, int step)
@@ -268,11 +199,7 @@ public class BackendData
         var c = Content(Str(p, "vid"));
         if (c == null || !IsVideo(c)) return Fail(2004, "视频不存在");
         string file = Str(p, "encodingType") + "_" + Str(p, "transcodingType") + "_" + Str(p, "sharding");
-        return Ok(new JsonObject
-        {
-            ["vid"] = (string)c["id"], ["url"] = Host("mediaHost") + "/v/" + (string)c["id"] + "/ali_" + file + ".mp4", ["fileid"] = (string)c["id"] + "_ali_" + file,
-            ["duration"] = c["duration"].DeepClone(),
-        });
+        return Ok(new JsonObject { ["url"] = Host("mediaHost") + "/v/" + (string)c["id"] + "/ali_" + file + ".mp4" });
     }
 
     // http://play-api.example/common/v5/play: {data} = AES of the PlayInfo that GetVideoPath reads.
@@ -280,8 +207,7 @@ public class BackendData
     {
         var c = Content(Str(p, "id"));
         if (c == null || !IsVideo(c)) return new JsonObject { ["e"] = new JsonObject { ["code"] = -6001, ["desc"] = "video not found" } }.ToJsonString();
-        string id = (string)c["id"], media = Host("mediaHost") + "/v/" + id + "/";
-        JsonArray Address(string format, string ext) => new(new JsonObject { ["url"] = media + format + "." + ext, ["fileid"] = id + "_" + format + "_0" });
+        string id = (string)c["id"];
         byte[] ip = (client ?? IPAddress.Loopback).MapToIPv4().GetAddressBytes();
         var info = new JsonObject
         {
@@ -291,11 +217,8 @@ public class BackendData
                 ["sid"] = Codec.Md5(id + DateTime.Now.Ticks).Substring(0, 16), ["token"] = Codec.Md5(Str(p, "_t_") + id).Substring(0, 8),
                 ["oip"] = ((long)ip[0] << 24 | (long)ip[1] << 16 | (long)ip[2] << 8 | ip[3]).ToString(CultureInfo.InvariantCulture),
             },
-            ["results"] = new JsonObject
-            {
-                ["mp4"] = Address("mp4", "mp4"), ["m3u8"] = Address("m3u8", "m3u8"), ["m3u8_mp4"] = Address("m3u8_mp4", "m3u8"),
-                ["m3u8_hd"] = Address("m3u8_hd", "m3u8"), ["m3u8_flv"] = Address("m3u8_flv", "m3u8"), ["hd2"] = Address("hd2", "flv"), ["flvhd"] = Address("flvhd", "flv"),
-            },
+            // the app asks for mp4 only
+            ["results"] = new JsonObject { ["mp4"] = new JsonArray(new JsonObject { ["url"] = Host("mediaHost") + "/v/" + id + "/mp4.mp4", ["fileid"] = id + "_mp4_0" }) },
         };
         return new JsonObject { ["data"] = Codec.AesEncrypt(info.ToJsonString(ServerApp.Json)) }.ToJsonString(ServerApp.Json);
     }
@@ -313,26 +236,11 @@ public class BackendData
         return c == null ? Fail(2004, "直播不存在") : Ok(Item(c));
     }
 
-    // /live/stream
-    public Reply LiveStream(Dictionary<string, string> p)
-    {
-        var c = Live(p, "zid", 3);
-        if (c == null) return Fail(2004, "直播不存在");
-        var d = Item(c)["data"];
-        return Ok(new JsonObject { ["id"] = (string)c["id"], ["liveStatus"] = d["liveStatus"].DeepClone(), ["streams"] = d["streams"].DeepClone() });
-    }
-
-    // /playlog/playLive and /livehouse/report: the client's report in, the current status out.
+    // /live/stream, /playlog/playLive and /livehouse/report: the show's id (the app reads nothing of these replies).
     public Reply LiveReport(Dictionary<string, string> p, string key, int type)
     {
         var c = Live(p, key, type);
-        if (c == null) return Fail(2004, "直播不存在");
-        int status = Phase(c, out int countDown, out int pastTime, out _);
-        return Ok(new JsonObject
-        {
-            ["id"] = (string)c["id"], [type == 3 ? "liveStatus" : "status"] = type == 3 ? status : Math.Min(2, status),
-            ["countDown"] = countDown, ["pastTime"] = pastTime,
-        });
+        return c == null ? Fail(2004, "直播不存在") : Ok(new JsonObject { ["id"] = (string)c["id"] });
     }
 
     // /livehouse/findNewest: the first live house not yet ended, else the last one.
@@ -376,7 +284,16 @@ public class BackendData
         }
         failures.Remove(passport);
         Console.WriteLine($"[server] login: {passport} is user {(string)user["id"]}");
-        return Ok(new JsonObject { ["user"] = UserJson(user) });
+        string img = Host("imageHost") + "/user/" + (string)user["id"];
+        return Ok(new JsonObject
+        {
+            ["user"] = new JsonObject
+            {
+                ["id"] = (string)user["id"], ["name"] = (string)user["name"], ["avatar"] = img + "/avatar.png", ["avatar_large"] = img + "/avatar_large.png",
+                ["description"] = (string)user["description"], ["latestPublished"] = (string)user["latestPublished"],
+                ["imUsr"] = (string)user["imUsr"], ["imPwd"] = (string)user["imPwd"], ["isRecommend"] = (bool)user["isRecommend"],
+            },
+        });
     }
 
     // /subscribe/create and /subscribe/destroy (accessToken = the follower's id)
@@ -387,7 +304,7 @@ public class BackendData
         if (User(target) == null) return Fail(2004, "用户不存在");
         if (!follows.TryGetValue(follower, out var set)) follows[follower] = set = new HashSet<string>();
         if (follow) set.Add(target); else set.Remove(target);
-        return Ok(new JsonObject { ["userID"] = target, ["isFocused"] = follow });
+        return Ok(new JsonObject { ["isFocused"] = follow });
     }
 
     HashSet<string> Followed(string user)
@@ -398,13 +315,12 @@ public class BackendData
     // /subscribe/followings?userID
     public Reply Followings(Dictionary<string, string> p)
     {
-        string user = Str(p, "userID");
-        var followed = Followed(user);
-        return Ok(Page(All("users").Where(u => followed.Contains((string)u["id"])).Select(u => ChannelItem(u, user)), p, 20));
+        var followed = Followed(Str(p, "userID"));
+        return Ok(Page(All("users").Where(u => followed.Contains((string)u["id"])).Select(ChannelItem), p, 20));
     }
 
     // /recommand/recommandonly/users
-    public Reply RecommendUsers(Dictionary<string, string> p) => Ok(Page(All("users").Select(u => ChannelItem(u, "")), p, 20));
+    public Reply RecommendUsers(Dictionary<string, string> p) => Ok(Page(All("users").Select(ChannelItem), p, 20));
 
     IEnumerable<JsonObject> Recommended => Videos.Where(v => (bool?)v["isRecommended"] == true);
     IEnumerable<JsonObject> Newest(IEnumerable<JsonObject> videos) => videos.OrderByDescending(v => (string)v["published"], StringComparer.Ordinal);

@@ -6,8 +6,8 @@ namespace Server;
 
 public static class Codec
 {
-    public const string DesKey = "gx8deskk";          // HttpAPIManager's DES key, also the Android DesHelper's
-    public const string AesKey = "YOUR_AES_KEY_16B";  // AESHelper.key (play API, ECB, zero padding)
+    const string DesKey = "gx8deskk";          // HttpAPIManager's DES key, also the Android DesHelper's
+    const string AesKey = "YOUR_AES_KEY_16B";  // AESHelper.key (play API, ECB, zero padding)
 
     // A 1x1 transparent PNG: every image URL and the captcha.
     public static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");

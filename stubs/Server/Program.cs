@@ -13,15 +13,14 @@ public static class ServerApp
 
     internal static readonly JsonSerializerOptions Json = new() { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
-    // Server [port, default 8765] [data file, default data.json beside the program]
+    // Server [port, default 8765]
     public static void Main(string[] args)
     {
-        int port = args.Length > 0 ? int.Parse(args[0]) : 8765;
-        Build(port, args.Length > 1 ? args[1] : null).Run();
+        Build(args.Length > 0 ? int.Parse(args[0]) : 8765).Run();
     }
 
-    // Port 0 picks a free port: start the app, then read it with Port(app).
-    public static WebApplication Build(int port = 0, string dataPath = null)
+    // Port 0 picks a free port: start the app, then read it with Port(app). The data file defaults to data.json beside the program.
+    public static WebApplication Build(int port, string dataPath = null)
     {
         var builder = WebApplication.CreateSlimBuilder();
         builder.Logging.ClearProviders();
@@ -45,7 +44,7 @@ public static class ServerApp
         Api(app, data, "/playlog/exposedVideo", Sign.Gtk, data.Exposed);
         Api(app, data, "/playlog/latest", Sign.AndroidGtk, data.PlayLogLatest);
         Api(app, data, "/playlog/playLive", Sign.Gtk, p => data.LiveReport(p, "zid", 3));
-        Api(app, data, "/live/stream", Sign.Gtk, data.LiveStream);
+        Api(app, data, "/live/stream", Sign.Gtk, p => data.LiveReport(p, "zid", 3));
         Api(app, data, "/live/detail", Sign.Gtk, data.LiveDetail);
         Api(app, data, "/livehouse/findNewest", Sign.Gtk, data.LiveHouseNewest);
         Api(app, data, "/livehouse/report", Sign.Gtk, p => data.LiveReport(p, "lhID", 8));
@@ -114,7 +113,7 @@ public static class ServerApp
     static IResult Media(BackendData data, string path)
     {
         string ext = Path.GetExtension(path).ToLowerInvariant();
-        if (ext is ".png" or ".jpg" or ".jpeg")
+        if (ext is ".png" or ".jpg")
             return Results.Bytes(Codec.Png, "image/png");
         double? seconds = null;
         if (ext is ".mp4" or ".m3u8" or ".flv" or ".mp3")

@@ -12,9 +12,8 @@ namespace UnityEngine
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                if (m_GameObject != null && m_GameObject.m_InScene) PlayerLoop.RefreshComponent(this);
+                if (m_GameObject.m_InScene) PlayerLoop.RefreshComponent(this);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
 }

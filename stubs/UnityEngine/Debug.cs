@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug: lines go to the console and Host.OnLog ("[W] " warnings, "[E] " errors); drawing does nothing.
+// Stand-in for UnityEngine.Debug: lines go to the console ("[W] " warnings, "[E] " errors); drawing does nothing.
 using System;
 
 namespace UnityEngine
@@ -7,12 +7,11 @@ namespace UnityEngine
     {
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
-        public static void Log(object message) { Host.Log(Text(message)); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { Host.Log("[W] " + Text(message)); }
-        public static void LogError(object message) { Host.Log("[E] " + Text(message)); }
+        public static void Log(object message) { Console.WriteLine(Text(message)); }
+        public static void LogWarning(object message) { Log("[W] " + Text(message)); }
+        public static void LogError(object message) { Log("[E] " + Text(message)); }
         public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogException(Exception exception) { Host.Log("[E] " + exception); }
+        public static void LogException(Exception exception) { Log("[E] " + exception); }
 
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }

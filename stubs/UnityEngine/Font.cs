@@ -7,13 +7,8 @@ namespace UnityEngine
 
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
-            info = new CharacterInfo { advance = Advance(ch, size) };
+            info = new CharacterInfo { advance = ch < 0x80 ? Mathf.RoundToInt(size * 0.5f) : size };
             return true;
-        }
-
-        internal static int Advance(char ch, int size)
-        {
-            return ch < 0x80 ? Mathf.RoundToInt(size * 0.5f) : size;
         }
     }
 }

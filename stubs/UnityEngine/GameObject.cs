@@ -28,8 +28,6 @@ namespace UnityEngine
 
         public Transform transform { get { return m_Transform; } }
         public GameObject gameObject { get { return this; } }
-        public string tag { get; set; } = "Untagged";
-        public bool CompareTag(string t) { return tag == t; }
 
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
@@ -52,9 +50,8 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
-            foreach (object a in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type r in ((RequireComponent)a).Types())
-                    if (GetComponent(r) == null) AddComponent(r);
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             if (typeof(Transform).IsAssignableFrom(type))
                 return type.IsInstanceOfType(m_Transform) ? m_Transform : m_Transform.ReplaceWith((Transform)Activator.CreateInstance(type, true));
             Component c = (Component)Activator.CreateInstance(type, true);
@@ -70,12 +67,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-                if ((c.GetType().Name == type || c.GetType().FullName == type) && !c.m_Destroyed) return c;
-            return null;
-        }
 
         public Component[] GetComponents(Type type)
         {
@@ -87,7 +78,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
         // Depth first from this object; inactive objects only when asked.
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             List<Component> l = new List<Component>();
             Collect(type, includeInactive, l);
@@ -100,9 +91,8 @@ namespace UnityEngine
             foreach (Transform child in m_Transform.m_Children.ToArray())
                 child.m_GameObject.Collect(type, includeInactive, l);
         }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
+        public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             Component[] all = GetComponentsInChildren(type, includeInactive);
             return all.Length > 0 ? all[0] : null;
@@ -110,42 +100,24 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                Component c = t.m_GameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
         // Calls the named method (any visibility) on every MonoBehaviour of this object.
-        public void SendMessage(string methodName) { SendMessage(methodName, null); }
         public void SendMessage(string methodName, object value)
         {
             if (!Messages.Send(this, methodName, value))
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        // "name" anywhere, "a/b/c" as a chain of parents, "/a/b" from a root; active objects only.
+        // "name" anywhere, or "a/b/c" as a chain of parents; active objects only.
         public static GameObject Find(string name)
         {
-            if (name == null) return null;
-            bool rooted = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
+            string[] parts = name.Split('/');
             foreach (GameObject go in PlayerLoop.AllSceneObjects())
             {
                 if (go.name != parts[parts.Length - 1] || !go.activeInHierarchy) continue;
                 Transform t = go.m_Transform;
                 int i = parts.Length - 2;
-                for (; i >= 0; i--)
-                {
-                    t = t.m_Parent;
-                    if (t == null || t.name != parts[i]) break;
-                }
-                if (i < 0 && (!rooted || t.m_Parent == null)) return go;
+                while (i >= 0 && (t = t.m_Parent) != null && t.name == parts[i]) i--;
+                if (i < 0) return go;
             }
             return null;
         }

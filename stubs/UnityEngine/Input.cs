@@ -5,19 +5,15 @@ namespace UnityEngine
 {
     public static class Input
     {
-        static readonly Dictionary<string, bool> s_Buttons = new Dictionary<string, bool>();
-        static readonly HashSet<string> s_PendingDown = new HashSet<string>(), s_PendingUp = new HashSet<string>();
+        static readonly HashSet<string> s_Held = new HashSet<string>(), s_PendingDown = new HashSet<string>(), s_PendingUp = new HashSet<string>();
         static HashSet<string> s_Down = new HashSet<string>(), s_Up = new HashSet<string>();
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
-        internal static void Set(string id, bool held)
+        internal static void Set(string name, bool held)
         {
-            bool was;
-            s_Buttons.TryGetValue(id, out was);
-            if (was == held) return;
-            s_Buttons[id] = held;
-            (held ? s_PendingDown : s_PendingUp).Add(id);
+            if (held ? s_Held.Add(name) : s_Held.Remove(name)) (held ? s_PendingDown : s_PendingUp).Add(name);
         }
+
         internal static void SetAxis(string name, float value) { s_Axes[name] = value; }
 
         internal static void Latch()
@@ -30,25 +26,20 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Buttons.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Down.Clear(); s_Up.Clear(); s_Axes.Clear();
+            s_Held.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Down.Clear(); s_Up.Clear(); s_Axes.Clear();
         }
 
-        static bool Held(string id) { bool b; return s_Buttons.TryGetValue(id, out b) && b; }
-        static string Key(KeyCode k) { return "key:" + k; }
+        internal static string Key(KeyCode k) { return "key:" + k; }
         static string Mouse(int b) { return "Fire" + (b + 1); }   // mouse buttons 0,1,2 are Fire1,Fire2,Fire3 as in the default input axes
 
-        public static bool GetButton(string buttonName) { return Held(buttonName); }
         public static bool GetButtonDown(string buttonName) { return s_Down.Contains(buttonName); }
         public static bool GetButtonUp(string buttonName) { return s_Up.Contains(buttonName); }
-        public static bool GetKey(KeyCode key) { return Held(Key(key)); }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(Key(key)); }
         public static bool GetKeyUp(KeyCode key) { return s_Up.Contains(Key(key)); }
-        public static bool GetMouseButton(int button) { return Held(Mouse(button)); }
+        public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(Mouse(button)); }
         public static bool GetMouseButtonUp(int button) { return s_Up.Contains(Mouse(button)); }
         public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
         public static Vector3 mousePosition { get { return Host.MousePosition; } }
-
-        internal static string KeyId(KeyCode key) { return Key(key); }
     }
 }

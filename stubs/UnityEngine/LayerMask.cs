@@ -1,13 +1,8 @@
-// Stand-in for UnityEngine.LayerMask.
+// Stand-in for UnityEngine.LayerMask: views set no layers, so every mask is empty.
 namespace UnityEngine
 {
     public struct LayerMask
     {
-        int m_Mask;
-
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { LayerMask m; m.m_Mask = intVal; return m; }
+        public static implicit operator int(LayerMask mask) { return 0; }
     }
 }

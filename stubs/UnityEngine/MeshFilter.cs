@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.MeshFilter: sharedMesh is the asset, mesh an own copy made on first read.
+// Stand-in for UnityEngine.MeshFilter: mesh is an own copy of the asset, made on first read.
 namespace UnityEngine
 {
     public sealed class MeshFilter : Component
     {
         [SerializeField] Mesh m_Mesh;
         bool m_Instanced;
-
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; m_Instanced = false; } }
 
         public Mesh mesh
         {
@@ -19,7 +17,6 @@ namespace UnityEngine
                 }
                 return m_Mesh;
             }
-            set { m_Mesh = value; m_Instanced = true; }
         }
     }
 }

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 
 namespace UnityEngine
@@ -21,7 +20,7 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
                 foreach (MethodInfo mi in t.GetMethods(Flags))
                 {
-                    if (mi.Name != name || mi.IsGenericMethodDefinition) continue;
+                    if (mi.Name != name) continue;
                     int n = mi.GetParameters().Length;
                     if (n == (withArg ? 1 : 0)) { found = mi; break; }
                     if (n <= 1 && other == null) other = mi;
@@ -31,32 +30,16 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Has(MonoBehaviour m, string name) { return Find(m.GetType(), name, false) != null; }
-
         internal static bool TryCall(MonoBehaviour m, string name, object arg, bool withArg, out object result)
         {
             result = null;
             MethodInfo mi = Find(m.GetType(), name, withArg);
             if (mi == null) return false;
             ParameterInfo[] ps = mi.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { Convert(arg, ps[0].ParameterType) };
+            object[] args = ps.Length == 0 ? null : new[] { arg };
             try { result = mi.Invoke(m, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             return true;
-        }
-
-        static object Convert(object arg, Type type)
-        {
-            if (arg == null || type.IsInstanceOfType(arg)) return arg;
-            if (type.IsEnum && arg is string) return Enum.Parse(type, (string)arg);
-            return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
-        }
-
-        internal static object Call(MonoBehaviour m, string name, object arg, bool withArg)
-        {
-            object r;
-            TryCall(m, name, arg, withArg, out r);
-            return r;
         }
 
         // Engine-called messages; an IEnumerator result (e.g. IEnumerator Start) runs as a coroutine.

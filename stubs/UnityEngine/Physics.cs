@@ -3,22 +3,19 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(ray.origin, out hitInfo); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(ray.origin, out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Cast(out hitInfo); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Cast(out hitInfo); }
 
         // A default quad spans -0.5..0.5 in x and y: the uv picks the point on it.
-        static bool Cast(Vector3 origin, out RaycastHit hit)
+        static bool Cast(out RaycastHit hit)
         {
             hit = new RaycastHit();
             Collider c = Host.s_AimCollider;
             if (c == null || !c.enabled || !c.gameObject.m_InScene || !c.gameObject.activeInHierarchy) return false;
             Vector2 uv = Host.s_AimUV;
-            Transform t = c.transform;
             hit.collider = c;
             hit.textureCoord = uv;
-            hit.point = t.TransformPoint(new Vector3(uv.x - 0.5f, uv.y - 0.5f, 0f));
-            hit.normal = t.TransformDirection(Vector3.back);
-            hit.distance = (hit.point - origin).magnitude;
+            hit.point = c.transform.TransformPoint(new Vector3(uv.x - 0.5f, uv.y - 0.5f, 0f));
             return true;
         }
     }

@@ -17,6 +17,7 @@ namespace UnityEngine
         static readonly List<InvokeCall> s_Invokes = new List<InvokeCall>();
         static readonly List<Object> s_Destroys = new List<Object>();
         static float s_FixedAccum;
+        const float FixedStep = 0.02f;   // Time.fixedDeltaTime
 
         class InvokeCall { public MonoBehaviour Owner; public string Method; public float Due, Rate; }
 
@@ -88,12 +89,12 @@ namespace UnityEngine
                     if (!any) break;
                 }
                 s_FixedAccum += Time.deltaTime;
-                for (int n = 0; s_FixedAccum >= Time.fixedDeltaTime && n < 10; n++)
+                for (int n = 0; s_FixedAccum >= FixedStep && n < 10; n++)
                 {
-                    s_FixedAccum -= Time.fixedDeltaTime;
+                    s_FixedAccum -= FixedStep;
                     Broadcast("FixedUpdate", null);
                 }
-                if (s_FixedAccum > Time.fixedDeltaTime) s_FixedAccum = 0f;
+                if (s_FixedAccum > FixedStep) s_FixedAccum = 0f;
                 Broadcast("Update", null);
                 RunInvokes();
                 RunCoroutines(false);
@@ -107,30 +108,23 @@ namespace UnityEngine
             finally { InFrame = InEndOfFrame = false; }
         }
 
-        // To every live script, or only to those beside an enabled component of the given type (a renderer drawn, a camera).
+        // To every live script, or only to those beside a component of the given type (a renderer drawn, a camera).
         static void Broadcast(string message, Type beside)
         {
             foreach (MonoBehaviour m in s_Live.ToArray())
-                if (m.m_Live && m.m_Started && (beside == null || Messages.Has(m, message) && IsOn(m.m_GameObject.GetComponent(beside))))
+                if (m.m_Live && m.m_Started && (beside == null || m.m_GameObject.GetComponent(beside) != null))
                     Messages.Lifecycle(m, message);
         }
 
-        static bool IsOn(Component c)
-        {
-            Renderer r = c as Renderer;
-            return c != null && (r == null || r.enabled);
-        }
-
         // --- coroutines ---
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.m_GameObject.m_InScene || !owner.m_GameObject.activeInHierarchy || owner.m_Destroyed)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine(owner, routine, method);
+            Coroutine c = new Coroutine(owner, routine);
             s_Coroutines.Add(c);
             Advance(c);
             return c;
@@ -171,7 +165,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator && !(y is CustomYieldInstruction)) { c.m_Stack.Push((IEnumerator)y); continue; }
+                if (y is IEnumerator) { c.m_Stack.Push((IEnumerator)y); continue; }
                 c.m_Wait = y;
                 c.m_WaitFrame = Time.frameCount;
                 WaitForSeconds ws = y as WaitForSeconds;
@@ -196,7 +190,6 @@ namespace UnityEngine
             foreach (Coroutine c in s_Coroutines.ToArray())
             {
                 if (c.m_Done) continue;
-                if (c.m_Owner == null) { Finish(c); continue; }
                 if (Ready(c, endOfFrame)) Advance(c);
             }
         }
@@ -210,16 +203,11 @@ namespace UnityEngine
         {
             s_Invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_Invokes.Exists(i => i.Owner == owner && (method == null || i.Method == method));
-        }
         static void RunInvokes()
         {
             foreach (InvokeCall i in s_Invokes.ToArray())
             {
                 if (!s_Invokes.Contains(i)) continue;
-                if (i.Owner == null) { s_Invokes.Remove(i); continue; }
                 if (Time.time < i.Due) continue;
                 if (i.Rate > 0f) i.Due += i.Rate; else s_Invokes.Remove(i);
                 object r;
@@ -243,7 +231,6 @@ namespace UnityEngine
         internal static void DestroyNow(Object obj)
         {
             if (obj == null) return;
-            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'. Destroy the game object instead."); return; }
             GameObject go = obj as GameObject;
             Component comp = obj as Component;
             if (go == null && comp == null) { obj.m_Destroyed = true; return; }

@@ -1,14 +1,10 @@
-// Stand-in for UnityEngine.Ray.
+// Stand-in for UnityEngine.Ray (Physics.Raycast does not follow it: see Host.Aim).
 namespace UnityEngine
 {
     public struct Ray
     {
-        Vector3 m_Origin;
-        Vector3 m_Direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; }
 
-        public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
-
-        public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-        public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+        public Vector3 origin { get; }
     }
 }

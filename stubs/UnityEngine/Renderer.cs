@@ -6,14 +6,9 @@ namespace UnityEngine
         [SerializeField] Material m_Material;
         bool m_Instanced;
 
-        [SerializeField] bool m_Enabled = true;
-
-        public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-
         public Material sharedMaterial
         {
             get { return m_Material ?? (m_Material = new Material((Shader)null) { name = "Default-Material" }); }
-            set { m_Material = value; m_Instanced = false; }
         }
 
         public Material material

@@ -6,7 +6,7 @@ namespace UnityEngine
         Color[] m_Pixels;
         static Texture2D s_Black;
 
-        public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
         public static Texture2D blackTexture
         {

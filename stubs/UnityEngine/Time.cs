@@ -1,31 +1,24 @@
-// Stand-in for UnityEngine.Time: advanced by Host.Step, scaled by timeScale.
+// Stand-in for UnityEngine.Time: advanced by Host.Step; nothing scales time, so unscaled is the same.
 namespace UnityEngine
 {
     public static class Time
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
+        public static float unscaledDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
 
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
-            unscaledTime += dt;
-            deltaTime = dt * timeScale;
-            time += deltaTime;
+            deltaTime = dt;
+            time += dt;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            time = deltaTime = 0f;
             frameCount = 0;
-            timeScale = 1f;
-            fixedDeltaTime = 0.02f;
         }
     }
 }

@@ -15,9 +15,8 @@ namespace UnityEngine
         protected internal Transform() { }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = Quaternion.Normalize(value); } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } }
 
         public Vector3 position
         {
@@ -27,14 +26,12 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-            set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+            set { m_LocalRotation = Quaternion.Normalize(m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value); }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -46,29 +43,23 @@ namespace UnityEngine
             if (m_Parent != null) p = m_Parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         static Vector3 Div(Vector3 a, Vector3 s)
         {
             return new Vector3(s.x == 0f ? 0f : a.x / s.x, s.y == 0f ? 0f : a.y / s.y, s.z == 0f ? 0f : a.z / s.z);
         }
 
-        public void Translate(Vector3 translation) { position += TransformDirection(translation); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers) { localRotation = m_LocalRotation * Quaternion.Euler(eulers); }
-        public void Rotate(Vector3 axis, float angle) { localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis); }
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
+        public void Rotate(Vector3 eulers) { m_LocalRotation = Quaternion.Normalize(m_LocalRotation * Quaternion.Euler(eulers)); }
+        public void Rotate(Vector3 axis, float angle) { m_LocalRotation = Quaternion.Normalize(m_LocalRotation * Quaternion.AngleAxis(angle, axis)); }
 
-        public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
+        public Transform parent { get { return m_Parent; } }
         public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        // The world position, rotation and scale stay.
+        public void SetParent(Transform p)
         {
             if (p == m_Parent) return;
-            for (Transform t = p; t != null; t = t.m_Parent)
-                if (t == this) { Debug.LogError("SetParent: a transform can't be parented to its own child"); return; }
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             GameObject go = m_GameObject;
@@ -77,12 +68,9 @@ namespace UnityEngine
             m_Parent = p;
             if (p != null) p.m_Children.Add(this);
             else if (go.m_InScene) PlayerLoop.Roots.Add(go);
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                m_LocalScale = p == null ? scale : Div(scale, p.lossyScale);
-            }
+            position = pos;
+            rotation = rot;
+            m_LocalScale = p == null ? scale : Div(scale, p.lossyScale);
             if (go.m_InScene) PlayerLoop.Refresh(go);
         }
 

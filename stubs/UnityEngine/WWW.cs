@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.WWW: an HttpClient request (honours http_proxy) completed on the frame thread via Host.Post.
+// Stand-in for UnityEngine.WWW: an HttpClient request (honours http_proxy) completed on the frame thread via Host.End.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -10,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_Client = new HttpClient();
         readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
@@ -26,21 +25,19 @@ namespace UnityEngine
         public AudioClip audioClip { get { return new AudioClip { name = url ?? "" }; } }
         public override bool keepWaiting { get { return !m_Done; } }
 
-        public WWW(string url) : this(url, null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url) : this(url, null) { }
+        // A form is posted url-encoded.
+        public WWW(string url, WWWForm form)
         {
             this.url = url;
             Uri uri;
             if (url == null || !Uri.TryCreate(url, UriKind.Absolute, out uri)) { error = "malformed URL"; m_Done = true; return; }
-            HttpRequestMessage req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri);
-            if (postData != null) req.Content = new ByteArrayContent(postData);
-            if (headers != null)
-                foreach (KeyValuePair<string, string> h in headers)
-                {
-                    if (req.Content != null && h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) req.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
-                    else req.Headers.TryAddWithoutValidation(h.Key, h.Value);
-                }
+            HttpRequestMessage req = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, uri);
+            if (form != null)
+            {
+                req.Content = new ByteArrayContent(form.data);
+                req.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+            }
             Host.Begin();
             Task.Run(() => Send(req));
         }

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.WWWForm: fields sent url-encoded.
 using System;
-using System.Collections.Generic;
 using System.Text;
 
 namespace UnityEngine
@@ -16,9 +15,5 @@ namespace UnityEngine
         }
 
         public byte[] data { get { return Encoding.UTF8.GetBytes(m_Body.ToString()); } }
-        public Dictionary<string, string> headers
-        {
-            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-        }
     }
 }

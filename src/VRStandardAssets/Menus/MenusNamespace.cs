@@ -1,7 +1,4 @@
+// CgiManager imports this namespace; nothing in it is used.
 namespace VRStandardAssets.Menus
 {
-    // CgiManager imports this namespace; nothing in it is used.
-    internal static class MenusNamespace
-    {
-    }
 }

@@ -1,6 +1,6 @@
 // Stand-in for DOTween's static class: keeps the running tweens and starts their hidden updater.
+using System;
 using System.Collections.Generic;
-using DG.Tweening.Core;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -10,16 +10,13 @@ namespace DG.Tweening
         static readonly List<Tweener> tweens = new List<Tweener>();
         static DOTweenComponent updater;
 
-        public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
+        public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return Add(new Tweener(null, duration, () =>
-            {
-                float start = getter();
-                return t => setter(start + (endValue - start) * t);
-            }));
+            return To(null, getter, setter, endValue, duration, Mathf.Lerp);
         }
 
-        internal static Tweener Add(Tweener tween)
+        // A tween of target's value from what getter gives when it starts to endValue.
+        internal static Tweener To<T>(object target, Func<T> getter, Action<T> setter, T endValue, float duration, Func<T, T, float, T> lerp)
         {
             if (updater == null)
             {
@@ -28,6 +25,11 @@ namespace DG.Tweening
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 updater = go.AddComponent<DOTweenComponent>();
             }
+            Tweener tween = new Tweener(target, duration, () =>
+            {
+                T start = getter();
+                return t => setter(lerp(start, endValue, t));
+            });
             tweens.Add(tween);
             return tween;
         }
@@ -38,20 +40,16 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.killed);
         }
 
-        internal static int Complete(object target)
+        internal static void Complete(object target)
         {
-            int n = 0;
             foreach (Tweener tween in tweens.ToArray())
-                if (tween.target == target && !tween.killed) { tween.Complete(); n++; }
-            return n;
+                if (tween.target == target) tween.Complete();
         }
 
-        internal static int Kill(object target)
+        internal static void Kill(object target)
         {
-            int n = 0;
             foreach (Tweener tween in tweens)
-                if (tween.target == target && !tween.killed) { tween.killed = true; n++; }
-            return n;
+                if (tween.target == target) tween.killed = true;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for DOTween's Tweener: interpolates one value over frame time, with ease, delay, loops and auto-kill.
 using System;
-using UnityEngine;
 
 namespace DG.Tweening
 {
@@ -13,8 +12,8 @@ namespace DG.Tweening
         Ease ease = Ease.OutQuad;
         float delay, elapsed;
         int loops = 1, loopsDone;
-        bool autoKill = true, playing = true, complete;
-        TweenCallback onComplete;
+        bool autoKill = true, playing = true;
+        Action onComplete;
         internal bool killed;
 
         internal Tweener(object target, float duration, Func<Action<float>> setup)
@@ -28,17 +27,15 @@ namespace DG.Tweening
         public Tweener SetDelay(float delay) { this.delay = delay; return this; }
         public Tweener SetLoops(int loops) { this.loops = loops; return this; }   // -1 = forever, restarting each loop
         public Tweener SetAutoKill(bool autoKillOnCompletion) { autoKill = autoKillOnCompletion; return this; }
-        public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
+        public Tweener OnComplete(Action action) { onComplete = action; return this; }
 
         public bool IsPlaying() { return playing && !killed; }
         public void Pause() { playing = false; }
-        public void Play() { if (!complete) playing = true; }
-        public void Kill(bool complete = false) { if (complete) Complete(); killed = true; }
 
         // Jumps to the end and fires OnComplete; no effect on infinite loops (as DOTween).
-        public void Complete()
+        internal void Complete()
         {
-            if (killed || complete || loops < 0) return;
+            if (killed || loops < 0) return;
             if (apply == null) apply = setup();
             apply(1f);
             Finish();
@@ -74,7 +71,6 @@ namespace DG.Tweening
 
         void Finish()
         {
-            complete = true;
             playing = false;
             if (autoKill) killed = true;
             if (onComplete != null) onComplete();

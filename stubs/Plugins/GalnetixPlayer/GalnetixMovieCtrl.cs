@@ -23,13 +23,10 @@ namespace GalnetixPlayer
         int durationMs;   // 0 = live stream, never ends
         int loadId;
 
-        public void Load(string url, int seekToMs = 0)
+        public void Load(string url, int seekToMs)
         {
-            int id = ++loadId;
-            Url = url;
-            durationMs = 0;
-            positionMs = 0;
-            SetState(MEDIAPLAYER_STATE.NOT_READY);
+            Reset(url);
+            int id = loadId;
             Host.Begin();
             var read = url.StartsWith("http") ? http.GetStringAsync(url) : System.IO.File.ReadAllTextAsync(url.Replace("file://", ""));
             read.ContinueWith(task =>
@@ -83,8 +80,14 @@ namespace GalnetixPlayer
 
         public void UnLoad()
         {
+            Reset(null);
+        }
+
+        // A new load (or none): earlier loads still under way are ignored when they finish.
+        void Reset(string url)
+        {
             loadId++;
-            Url = null;
+            Url = url;
             durationMs = 0;
             positionMs = 0;
             SetState(MEDIAPLAYER_STATE.NOT_READY);

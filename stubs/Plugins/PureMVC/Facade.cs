@@ -11,7 +11,7 @@ namespace PureMVC.Patterns
         protected static volatile IFacade m_instance;
         protected static readonly object m_staticSyncRoot = new object();
 
-        readonly Dictionary<string, IProxy> proxies = new Dictionary<string, IProxy>();
+        readonly Dictionary<string, Proxy> proxies = new Dictionary<string, Proxy>();
         readonly Dictionary<string, IMediator> mediators = new Dictionary<string, IMediator>();
         readonly Dictionary<string, List<IMediator>> observers = new Dictionary<string, List<IMediator>>();
         readonly Dictionary<string, Type> commands = new Dictionary<string, Type>();
@@ -19,9 +19,7 @@ namespace PureMVC.Patterns
         protected Facade()
         {
             m_instance = this;
-            InitializeModel();
             InitializeController();
-            InitializeView();
         }
 
         public static IFacade Instance
@@ -35,36 +33,17 @@ namespace PureMVC.Patterns
             }
         }
 
-        protected virtual void InitializeModel() { }
         protected virtual void InitializeController() { }
-        protected virtual void InitializeView() { }
 
-        public void RegisterProxy(IProxy proxy)
+        public void RegisterProxy(Proxy proxy)
         {
             proxies[proxy.ProxyName] = proxy;
-            proxy.OnRegister();
         }
 
-        public IProxy RetrieveProxy(string proxyName)
+        public Proxy RetrieveProxy(string proxyName)
         {
-            IProxy proxy;
+            Proxy proxy;
             return proxies.TryGetValue(proxyName, out proxy) ? proxy : null;
-        }
-
-        public IProxy RemoveProxy(string proxyName)
-        {
-            IProxy proxy = RetrieveProxy(proxyName);
-            if (proxy != null)
-            {
-                proxies.Remove(proxyName);
-                proxy.OnRemove();
-            }
-            return proxy;
-        }
-
-        public bool HasProxy(string proxyName)
-        {
-            return proxies.ContainsKey(proxyName);
         }
 
         public void RegisterMediator(IMediator mediator)
@@ -86,19 +65,13 @@ namespace PureMVC.Patterns
             return mediators.TryGetValue(mediatorName, out mediator) ? mediator : null;
         }
 
-        public IMediator RemoveMediator(string mediatorName)
+        public void RemoveMediator(string mediatorName)
         {
             IMediator mediator = RetrieveMediator(mediatorName);
-            if (mediator == null) return null;
+            if (mediator == null) return;
             mediators.Remove(mediatorName);
             foreach (List<IMediator> list in observers.Values) list.Remove(mediator);
             mediator.OnRemove();
-            return mediator;
-        }
-
-        public bool HasMediator(string mediatorName)
-        {
-            return mediators.ContainsKey(mediatorName);
         }
 
         public void RegisterCommand(string notificationName, Type commandType)
@@ -106,17 +79,12 @@ namespace PureMVC.Patterns
             commands[notificationName] = commandType;
         }
 
-        public void RemoveCommand(string notificationName)
+        public void SendNotification(string notificationName, object body = null)
         {
-            commands.Remove(notificationName);
-        }
-
-        public void SendNotification(string notificationName, object body = null, string type = null)
-        {
-            INotification note = new Notification(notificationName, body, type);
+            INotification note = new Notification(notificationName, body);
             Type commandType;
             if (commands.TryGetValue(notificationName, out commandType))
-                ((ICommand)Activator.CreateInstance(commandType)).Execute(note);
+                ((SimpleCommand)Activator.CreateInstance(commandType)).Execute(note);
             List<IMediator> list;
             if (observers.TryGetValue(notificationName, out list))
                 foreach (IMediator mediator in list.ToArray()) mediator.HandleNotification(note);

@@ -3,6 +3,6 @@ namespace PureMVC.Interfaces
 {
     public interface INotifier
     {
-        void SendNotification(string notificationName, object body = null, string type = null);
+        void SendNotification(string notificationName, object body = null);
     }
 }

@@ -4,18 +4,18 @@ using PureMVC.Interfaces;
 
 namespace PureMVC.Patterns
 {
-    public class Mediator : Notifier, IMediator, INotifier
+    public class Mediator : Notifier, IMediator
     {
         public const string NAME = "Mediator";
 
-        public Mediator(string mediatorName, object viewComponent = null)
+        public Mediator(string mediatorName, object viewComponent)
         {
-            MediatorName = mediatorName ?? NAME;
+            MediatorName = mediatorName;
             ViewComponent = viewComponent;
         }
 
-        public string MediatorName { get; protected set; }
-        public object ViewComponent { get; set; }
+        public string MediatorName { get; }
+        public object ViewComponent { get; }
 
         public virtual IEnumerable<string> ListNotificationInterests
         {

@@ -5,20 +5,13 @@ namespace PureMVC.Patterns
 {
     public class Notification : INotification
     {
-        public Notification(string name, object body = null, string type = null)
+        public Notification(string name, object body)
         {
             Name = name;
             Body = body;
-            Type = type;
         }
 
-        public string Name { get; private set; }
-        public object Body { get; set; }
-        public string Type { get; set; }
-
-        public override string ToString()
-        {
-            return "Notification " + Name + " body=" + Body + " type=" + Type;
-        }
+        public string Name { get; }
+        public object Body { get; }
     }
 }

@@ -5,9 +5,9 @@ namespace PureMVC.Patterns
 {
     public class Notifier : INotifier
     {
-        public virtual void SendNotification(string notificationName, object body = null, string type = null)
+        public void SendNotification(string notificationName, object body = null)
         {
-            Facade.SendNotification(notificationName, body, type);
+            Facade.SendNotification(notificationName, body);
         }
 
         protected IFacade Facade

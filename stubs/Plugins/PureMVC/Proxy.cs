@@ -1,22 +1,15 @@
-// Stand-in for PureMVC's Proxy.
-using PureMVC.Interfaces;
-
+// Stand-in for PureMVC's Proxy: a named holder of model data.
 namespace PureMVC.Patterns
 {
-    public class Proxy : Notifier, IProxy, INotifier
+    public class Proxy : Notifier
     {
         public const string NAME = "Proxy";
 
-        public Proxy(string proxyName, object data = null)
+        public Proxy(string proxyName)
         {
-            ProxyName = proxyName ?? NAME;
-            Data = data;
+            ProxyName = proxyName;
         }
 
-        public string ProxyName { get; protected set; }
-        public object Data { get; set; }
-
-        public virtual void OnRegister() { }
-        public virtual void OnRemove() { }
+        public string ProxyName { get; }
     }
 }

@@ -9,26 +9,18 @@ namespace VRStandardAssets.Utils
         public event Action OnOver;
         public event Action OnOut;
         public event Action OnClick;
-        public event Action OnDoubleClick;
-        public event Action OnUp;
-        public event Action OnDown;
 
-        protected bool m_IsOver;
-
-        public bool IsOver
-        {
-            get { return m_IsOver; }
-        }
+        public bool IsOver { get; private set; }
 
         public void Over()
         {
-            m_IsOver = true;
+            IsOver = true;
             if (OnOver != null) OnOver();
         }
 
         public void Out()
         {
-            m_IsOver = false;
+            IsOver = false;
             if (OnOut != null) OnOut();
         }
 
@@ -37,19 +29,9 @@ namespace VRStandardAssets.Utils
             if (OnClick != null) OnClick();
         }
 
-        public void DoubleClick()
-        {
-            if (OnDoubleClick != null) OnDoubleClick();
-        }
-
-        public void Up()
-        {
-            if (OnUp != null) OnUp();
-        }
-
-        public void Down()
-        {
-            if (OnDown != null) OnDown();
-        }
+        // The raycaster passes these on too; nothing listens to them here.
+        public void DoubleClick() { }
+        public void Up() { }
+        public void Down() { }
     }
 }

@@ -7,19 +7,19 @@ namespace uPromise
 {
     public static class PromiseFactory
     {
-        static PromiseRunner runner;
+        static MonoBehaviour runner;   // the hidden object that runs the actions' coroutines
 
-        public static Promise<T> StartNewDeferred<T>(Action<Deferred<T>> action, float delay)
+        public static Promise<T> StartNewDeferred<T>(Action<Promise<T>> action, float delay)
         {
-            Deferred<T> deferred = new Deferred<T>();
+            Promise<T> promise = new Promise<T>();
             if (runner == null)
             {
                 GameObject go = new GameObject("[uPromise]");
                 UnityEngine.Object.DontDestroyOnLoad(go);
-                runner = go.AddComponent<PromiseRunner>();
+                runner = go.AddComponent<MonoBehaviour>();
             }
-            runner.StartCoroutine(Run(() => action(deferred), delay));
-            return deferred.Promise;
+            runner.StartCoroutine(Run(() => action(promise), delay));
+            return promise;
         }
 
         static IEnumerator Run(Action action, float delay)

@@ -1,27 +1,27 @@
-// Stand-in for uPromise's Promise<T>: a value that arrives later; Done callbacks run once it does.
+// Stand-in for uPromise's Promise<T>: a value that arrives later; Done callbacks run once it is resolved.
 using System;
 using System.Collections.Generic;
 
 namespace uPromise
 {
-    public class Promise<T> : Promise
+    public class Promise<T>
     {
         readonly List<Action<T>> callbacks = new List<Action<T>>();
-
-        public T Value { get; private set; }
+        bool resolved;
+        T value;
 
         public Promise<T> Done(Action<T> callback)
         {
-            if (IsResolved) callback(Value);
+            if (resolved) callback(value);
             else callbacks.Add(callback);
             return this;
         }
 
-        internal void Resolve(T value)
+        public void Resolve(T value)
         {
-            if (IsResolved) return;
-            Value = value;
-            IsResolved = true;
+            if (resolved) return;
+            this.value = value;
+            resolved = true;
             foreach (Action<T> callback in callbacks) callback(value);
             callbacks.Clear();
         }

@@ -7,6 +7,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
 
-        public virtual Color color { get { return m_Color; } set { m_Color = value; } }
+        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 }

@@ -7,6 +7,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] float m_PreferredWidth = -1f;
 
-        public virtual float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
+        public float preferredWidth { get { return m_PreferredWidth; } set { m_PreferredWidth = value; } }
     }
 }

@@ -1,20 +1,16 @@
-// Stand-in for UnityEngine.UI.Slider: the value, kept within minValue..maxValue.
+// Stand-in for UnityEngine.UI.Slider: the value, kept within 0..1.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class Slider : UIBehaviour
     {
-        [SerializeField] float m_MinValue;
-        [SerializeField] float m_MaxValue = 1f;
         [SerializeField] float m_Value;
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
         public float value
         {
             get { return m_Value; }
-            set { m_Value = float.IsNaN(value) ? m_MinValue : Mathf.Clamp(value, m_MinValue, m_MaxValue); }
+            set { m_Value = float.IsNaN(value) ? 0f : Mathf.Clamp01(value); }
         }
     }
 }
