@@ -13,10 +13,6 @@ public class HomeTests
 {
 	const string Home = "Screens(Clone)/Home/", Cards = Home + "HomeCardListPanel/", Lockers = Home + "CategoryListPanel/content/";
 
-	// The blocks that the script's "show" commands printed, in order.
-	static List<string> Shows(string output) =>
-		Regex.Split(output, @"^> ", RegexOptions.Multiline).Where(b => b.StartsWith("show")).ToList();
-
 	static string Page(string show) => Regex.Match(show, @"HomeCardListPanel/pageCount = (\S+)").Groups[1].Value;
 
 	// ---- in-process: the app as the example starts it, driven frame by frame as the example does
@@ -89,9 +85,9 @@ public class HomeTests
 	{
 		string o = ExampleRun.Run($"gaze {Lockers}Locker0\ntap\nshow\ngaze {Cards}btnNext\ntap\nshow\ngaze {Cards}btnPrevious\ntap\nshow\n" +
 			"gaze none\nswipe left\nshow\nswipe right\nshow\nhold left 1.5\nshow\nswipe up\nshow\nswipe down\nshow\n");
-		Assert.Equal(new[] { "1/3", "2/3", "1/3", "2/3", "1/3", "3/3", "1/1", "3/3" }, Shows(o).Select(Page));
-		Assert.Contains(Cards + "Card0/title = 演唱会花絮", Shows(o)[5]);
-		Assert.Contains(Cards + "Card0/title = 海底世界", Shows(o)[6]);
+		Assert.Equal(new[] { "1/3", "2/3", "1/3", "2/3", "1/3", "3/3", "1/1", "3/3" }, ExampleRun.Shows(o).Select(Page));
+		Assert.Contains(Cards + "Card0/title = 演唱会花絮", ExampleRun.Shows(o)[5]);
+		Assert.Contains(Cards + "Card0/title = 海底世界", ExampleRun.Shows(o)[6]);
 	}
 
 	// Job 3: the ball area shows every locker as a tile; a tile opens its locker; back closes the area.
@@ -99,7 +95,7 @@ public class HomeTests
 	public void AllCategories_TileOpensItsLocker_BackCloses()
 	{
 		string all = Home + "CategoryListPanel/btnAllCategories";
-		var s = Shows(ExampleRun.Run($"gaze {all}\ntap\nshow\ngaze {Home}AllCategoriesPanel/content/Category2/ItemButton\ntap\nshow\n" +
+		var s = ExampleRun.Shows(ExampleRun.Run($"gaze {all}\ntap\nshow\ngaze {Home}AllCategoriesPanel/content/Category2/ItemButton\ntap\nshow\n" +
 			$"gaze {all}\ntap\ngaze none\nback\nshow\n"));
 		Assert.Contains("Category2/ItemName = 全景", s[0]);
 		Assert.DoesNotContain("HomeCardListPanel", s[0]);
@@ -118,7 +114,7 @@ public class HomeTests
 		string o = ExampleRun.Run($"gaze {b}Bullet0\ntap\nwait 1\ngaze none\nback\nwait 1\ngaze {Lockers}Locker0\ntap\n" +
 			$"gaze {b}Bullet2\ntap\nshow\ngaze none\nwait 14\nshow\ngaze {b}Bullet2\ntap\nshow\ngaze {b}Bullet1\ntap\nwait 1\nshow\n");
 		Assert.Matches(@"PagePlayVideo Active[\s\S]*READY http://media\.vrback\.example/v/2004/", o);
-		var s = Shows(o);
+		var s = ExampleRun.Shows(o);
 		Assert.Contains("Album/AlbumPanel/albumName = 环球旅行", s[0]);
 		Assert.Contains("Bullet2/title = 去 3D 专区", s[1]);
 		Assert.DoesNotContain("Album/", s[2]);
@@ -132,7 +128,7 @@ public class HomeTests
 	public void AlbumList_ShowsHeaderAndPages_BackReturnsHome()
 	{
 		string sub = "Screens(Clone)/Album/SubCardListPanel/";
-		var s = Shows(ExampleRun.Run($"gaze {Lockers}Locker0\ntap\ngaze {Cards}btnNext\ntap\ntap\ngaze {Cards}Card1\ntap\nshow\n" +
+		var s = ExampleRun.Shows(ExampleRun.Run($"gaze {Lockers}Locker0\ntap\ngaze {Cards}btnNext\ntap\ntap\ngaze {Cards}Card1\ntap\nshow\n" +
 			$"gaze {sub}btnNext\ntap\nshow\ngaze none\nback\nshow\n"));
 		Assert.Contains("AlbumPanel/albumIntro = 一组旅行风景视频", s[0]);
 		Assert.Contains(sub + "Card0/title = 城市夜景", s[0]);

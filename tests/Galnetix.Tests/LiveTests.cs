@@ -1,7 +1,4 @@
-using System.Diagnostics;
-using System.Text;
 using GalnetixPlayer;
-using Server;
 using UnityEngine;
 using UnityEngine.UI;
 using WelriRex;
@@ -23,17 +20,6 @@ public class LiveTests
 		return root;
 	}
 
-	static void InOrder(string output, params string[] parts)
-	{
-		int at = 0;
-		foreach (string part in parts)
-		{
-			int i = output.IndexOf(part, at, StringComparison.Ordinal);
-			Assert.True(i >= 0, "missing after " + at + ": " + part + "\n" + output);
-			at = i + part.Length;
-		}
-	}
-
 	// A live house that waits 6 s after its server starts and plays 2 s.
 	const string TinyData = @"{ ""imageHost"": ""http://img.x"", ""mediaHost"": ""http://media.x"", ""liveHost"": ""http://live.x"", ""audioHost"": ""http://audio.x"",
   ""users"": [], ""categories"": [], ""bullets"": [], ""lockers"": [ { ""id"": ""11"", ""name"": ""A"", ""items"": [] }, { ""id"": ""12"", ""name"": ""B"", ""items"": [] } ],
@@ -46,39 +32,13 @@ public class LiveTests
 	[Fact]
 	public void LiveHouse_FollowsTheServersStatusFromEntryToBack()
 	{
-		string dir = ExampleRun.NewDevice(), data = Path.Combine(dir, "data.json");
-		File.WriteAllText(data, TinyData);
-		var server = ServerApp.Build(0, data);
-		server.StartAsync().Wait();
-		var clock = Stopwatch.StartNew();
-		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
-			{ WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true };
-		psi.Environment["http_proxy"] = "http://127.0.0.1:" + ServerApp.Port(server);
-		var output = new StringBuilder();
-		string Out() { lock (output) return output.ToString(); }
-		double opened;
-		using (var p = Process.Start(psi))
-		{
-			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-			p.BeginOutputReadLine();
-			void Feed(double at, string commands)
-			{
-				while (clock.Elapsed.TotalSeconds < at) Thread.Sleep(20);
-				p.StandardInput.Write(commands.Replace(";", "\n") + "\n");
-				p.StandardInput.Flush();
-			}
-			Feed(0, "show;gaze Screens(Clone)/Home/LiveHouseEntryPanel/liveHouseEntry;tap;wait 1;show;sync");
-			while (!Out().Contains("? sync") && clock.Elapsed.TotalSeconds < 20) Thread.Sleep(20);
-			opened = clock.Elapsed.TotalSeconds;
-			Feed(6.5, "wait 6;show;gaze none;tap;show;gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPause;tap;"
-				+ "gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPlay;tap");
-			Feed(8.5, "wait 6;show;back;wait 1;show");
-			p.StandardInput.Close();
-			p.WaitForExit();
-		}
-		server.StopAsync().Wait();
+		var (output, opened) = ExampleRun.OnClock(TinyData,
+			(0, "show;gaze Screens(Clone)/Home/LiveHouseEntryPanel/liveHouseEntry;tap;wait 1;show"),
+			(6.5, "wait 6;show;gaze none;tap;show;gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPause;tap;"
+				+ "gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPlay;tap"),
+			(8.5, "wait 6;show;back;wait 1;show"));
 		Assert.True(opened < 6, "the room opened after the live began");
-		InOrder(Out(), "liveHouseEntry/subTitleBg/TimeLabel = ", "开唱", "liveHouseEntry/SingerName = 林晓",
+		ExampleRun.InOrder(output, "liveHouseEntry/subTitleBg/TimeLabel = ", "开唱", "liveHouseEntry/SingerName = 林晓",
 			"WaitingRoomPanel/ControlItems/SingerInfo/SingerName = 林晓", "countDownText = 00:0", "> wait 6",
 			"PLAYING http://live.x/livehouse/5001.flv", "> show\n> gaze none", "> tap", "SingerInfo/SingerName = 林晓",
 			"PAUSED", "PLAYING", "> wait 6", "STOPPED", "CaptionSmallText = 夏夜 / 晚风", "LiveStatusText = 演出已结束",

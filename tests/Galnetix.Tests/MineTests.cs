@@ -19,9 +19,6 @@ public class MineTests
 
 	static string Play(int card) => $"gaze Screens(Clone)/Home/HomeCardListPanel/Card{card}\ntap\nwait 3\nback\nwait 2\n";
 
-	// What each `show` printed, in order.
-	static string[] Shows(string output) => output.Split("> show").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
-
 	static string Text(string show, string path)
 	{
 		Match m = Regex.Match(show, Regex.Escape(path) + " = (.*)");
@@ -39,7 +36,7 @@ public class MineTests
 		File.WriteAllText(Path.Combine(movies, "notes.txt"), "duration=42");
 		string output = ExampleRun.Run("show\n" + Play(1) + Mine + "show\ngaze Screens(Clone)/Mine/MinePanel/btnLocalVideos\ntap\nshow\nback\n"
 			+ Mine + "gaze Screens(Clone)/Home/TabPanel/btnDiscovery\ntap\n", device);
-		string[] shows = Shows(output);
+		string[] shows = ExampleRun.Shows(output);
 		Assert.Equal(Text(shows[0], "HomeCardListPanel/Card1/title"), Text(shows[1], "HistoryCardListPanel/Card0/title"));
 		Assert.Equal("点击登录", Text(shows[1], "btnUser/userName"));
 		Assert.Equal("trip", Text(shows[2], "HistoryCardListPanel/Card0/title"));
@@ -57,9 +54,9 @@ public class MineTests
 		string first = ExampleRun.Run(Login("alice@example.com", "alice123") + "show\ngaze Screens(Clone)/Home/TabPanel/btnDiscovery\ntap\nshow\n" + Play(2), device);
 		string again = ExampleRun.Run(Mine + "show\n" + User, device);
 		Assert.Contains("=====PageLogin Hide", first);
-		Assert.Equal("Alice", Text(Shows(first)[0], "btnUser/userName"));
-		Assert.Equal("Alice", Text(Shows(again)[0], "btnUser/userName"));
-		Assert.Equal(Text(Shows(first)[1], "HomeCardListPanel/Card2/title"), Text(Shows(again)[0], "HistoryCardListPanel/Card0/title"));
+		Assert.Equal("Alice", Text(ExampleRun.Shows(first)[0], "btnUser/userName"));
+		Assert.Equal("Alice", Text(ExampleRun.Shows(again)[0], "btnUser/userName"));
+		Assert.Equal(Text(ExampleRun.Shows(first)[1], "HomeCardListPanel/Card2/title"), Text(ExampleRun.Shows(again)[0], "HistoryCardListPanel/Card0/title"));
 		Assert.Contains("=====PageLogout Active", again);
 	}
 
@@ -72,11 +69,11 @@ public class MineTests
 		string output = ExampleRun.Run(Login("alice@example.com", "alice123") + User + "back\n" + User
 			+ "gaze LogoutPanel(Clone)/BtnCancel\ntap\nshow\n" + User + "gaze LogoutPanel(Clone)/BtnOk\ntap\nshow\n" + User, device);
 		string again = ExampleRun.Run(Mine + "show\n", device);
-		string[] shows = Shows(output);
+		string[] shows = ExampleRun.Shows(output);
 		Assert.Equal("Alice", Text(shows[0], "btnUser/userName"));
 		Assert.Equal("点击登录", Text(shows[1], "btnUser/userName"));
 		Assert.Contains("=====PageLogin Active", output.Substring(output.LastIndexOf("> show")));
-		Assert.Equal("点击登录", Text(Shows(again)[0], "btnUser/userName"));
+		Assert.Equal("点击登录", Text(ExampleRun.Shows(again)[0], "btnUser/userName"));
 	}
 
 	// The login form reports only its first empty field, the passport before the password.
@@ -88,7 +85,7 @@ public class MineTests
 	{
 		string script = Mine + User + (passport != "" ? "type " + passport + "\n" : "") + Fn + (password != "" ? "type " + password + "\n" : "")
 			+ "gaze Screens(Clone)/LoginPanel/BtnLogin\ntap\nshow\n";
-		Assert.Equal(toast, Text(Shows(ExampleRun.Run(script))[0], "Toast(Clone)/noteGo/txtMsg"));
+		Assert.Equal(toast, Text(ExampleRun.Shows(ExampleRun.Run(script))[0], "Toast(Clone)/noteGo/txtMsg"));
 	}
 
 	// In-process: the app with its login page open.

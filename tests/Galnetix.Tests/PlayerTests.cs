@@ -1,8 +1,5 @@
-using System.Diagnostics;
-using System.Text;
 using System.Text.RegularExpressions;
 using GalnetixPlayer;
-using Server;
 using UnityEngine;
 using WelriRex;
 using Xunit;
@@ -29,17 +26,6 @@ public class PlayerTests : IDisposable
 		GlobalConfig.VRMode_GazeControl = false;
 	}
 
-	static void InOrder(string output, params string[] parts)
-	{
-		int at = 0;
-		foreach (string part in parts)
-		{
-			int i = output.IndexOf(part, at, StringComparison.Ordinal);
-			Assert.True(i >= 0, "missing after " + at + ": " + part + "\n" + output);
-			at = i + part.Length;
-		}
-	}
-
 	// The output from one mark to the next.
 	static string Between(string output, string from, string to)
 	{
@@ -58,7 +44,7 @@ public class PlayerTests : IDisposable
 		string output = ExampleRun.Run(PlayMovie + "gaze " + Movie + "vrCollider\ntap\ngaze none\nswipe left\ntap\nshow\n"
 			+ "gaze " + Movie + "btnPause\ntap\ngaze " + Movie + "btnPlay\ntap\ngaze " + Movie + "seekBar 0.5 0.5\nshow\n"
 			+ ToEnd + "show\nwait 8\ngaze " + Vr + "btnLast\ntap\nwait 2\ngaze " + Movie + "btnExit\ntap\nwait 2\nshow\n");
-		InOrder(output, "=====PagePlayVideo Active", "READY http://media.vrback.example/v/2002/mp4.mp4?", "on ScreenPlane3DLR",
+		ExampleRun.InOrder(output, "=====PagePlayVideo Active", "READY http://media.vrback.example/v/2002/mp4.mp4?", "on ScreenPlane3DLR",
 			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: 00:10/00:40", "koovrGazeMovie: seek",
 			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:1", "PAUSED", "koovrGazeMovie: pause", "PLAYING", "koovrGazeMovie: play",
 			"currentPos/textCurrentPos = 00:20", "koovrGazeMovie: seek", "END http://media.vrback.example/v/2002/",
@@ -80,7 +66,7 @@ public class PlayerTests : IDisposable
 		Assert.Contains(hint, locked);
 		Assert.DoesNotContain(Movie, locked);
 		Assert.DoesNotContain(hint, Between(output, "> wait 2.5", "> tap"));
-		InOrder(output, "> tap", "> show", hint, "> doubletap", "=====PageLockScreen Hide", "> show", Movie + "btnPause",
+		ExampleRun.InOrder(output, "> tap", "> show", hint, "> doubletap", "=====PageLockScreen Hide", "> show", Movie + "btnPause",
 			"> back", "=====PageLockScreen Hide", "> show", Movie + "btnPause");
 		Assert.DoesNotContain("PagePlayVideo Hide", output);
 	}
@@ -92,7 +78,7 @@ public class PlayerTests : IDisposable
 	{
 		string output = ExampleRun.Run(PlayMovie + "network cellular\nshow\ngaze NetworkChangePanel(Clone)/ButtonContinue\ntap\n"
 			+ "gaze none\nback\nwait 2\n" + PlayMovie + "network wifi\nnetwork cellular\ngaze NetworkChangePanel(Clone)/ButtonBack\ntap\nwait 2\n");
-		InOrder(output, "PLAYING http://media.vrback.example/v/2002/", "> network cellular", "show Network Panel", "PAUSED",
+		ExampleRun.InOrder(output, "PLAYING http://media.vrback.example/v/2002/", "> network cellular", "show Network Panel", "PAUSED",
 			"> show", "NetworkChangePanel(Clone)/ButtonContinue", "> tap", "hide Network Panel", "PLAYING", "> back", "=====PageHomeDiscovery Active",
 			"> tap", "should not play", "show Network Panel", "> network wifi", "hide Network Panel", "READY http://media.vrback.example/v/2002/",
 			"PLAYING", "> network cellular", "show Network Panel", "PAUSED", "> tap", "hide Network Panel", "=====PagePlayVideo Hide", "STOPPED",
@@ -111,36 +97,10 @@ public class PlayerTests : IDisposable
 	[Fact]
 	public void Live_FollowsTheServersStatus()
 	{
-		string dir = ExampleRun.NewDevice(), data = Path.Combine(dir, "data.json");
-		File.WriteAllText(data, LiveData);
-		var server = ServerApp.Build(0, data);
-		server.StartAsync().Wait();
-		var clock = Stopwatch.StartNew();
-		var psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
-			{ WorkingDirectory = dir, RedirectStandardInput = true, RedirectStandardOutput = true };
-		psi.Environment["http_proxy"] = "http://127.0.0.1:" + ServerApp.Port(server);
-		var output = new StringBuilder();
-		using (var p = Process.Start(psi))
-		{
-			p.OutputDataReceived += (_, e) => { lock (output) output.AppendLine(e.Data); };
-			p.BeginOutputReadLine();
-			void Feed(double at, string commands)
-			{
-				while (clock.Elapsed.TotalSeconds < at) Thread.Sleep(20);
-				p.StandardInput.Write(commands.Replace(";", "\n") + "\nsync\n");
-				p.StandardInput.Flush();
-			}
-			Feed(0, "gaze Screens(Clone)/Home/HomeCardListPanel/Card0;tap;wait 1;show");
-			while (!output.ToString().Contains("? sync") && clock.Elapsed.TotalSeconds < 20) Thread.Sleep(20);
-			Assert.True(clock.Elapsed.TotalSeconds < 5, "the live opened after it began");
-			Feed(5.5, "wait 6;show");
-			Feed(8.5, "wait 6;show");
-			Feed(10.5, "wait 6;show;back;wait 1");
-			p.StandardInput.Close();
-			p.WaitForExit();
-		}
-		server.StopAsync().Wait();
-		InOrder(output.ToString(), "=====PagePlayVideo Active", "> show", "TopInfo/textTitle = 直播", "TopInfo/textSubTitle = ", "秒后开始",
+		var (output, opened) = ExampleRun.OnClock(LiveData, (0, "gaze Screens(Clone)/Home/HomeCardListPanel/Card0;tap;wait 1;show"),
+			(5.5, "wait 6;show"), (8.5, "wait 6;show"), (10.5, "wait 6;show;back;wait 1"));
+		Assert.True(opened < 5, "the live opened after it began");
+		ExampleRun.InOrder(output, "=====PagePlayVideo Active", "> show", "TopInfo/textTitle = 直播", "TopInfo/textSubTitle = ", "秒后开始",
 			"centerInfo/textCountDown = 00:0", "? sync", "PLAYING http://live.x/live/4001.m3u8", "> show", "textSubTitle = 12800人在看",
 			"livePlaying/liveDuration = 00:0", "? sync", "STOPPED http://live.x/live/4001.m3u8", "> show", "textSubTitle = 直播已结束",
 			"centerInfo/textFinish = ", "? sync", "PLAYING http://media.x/replay/4001/replay.mp4", "> show", "textSubTitle = 320次",
@@ -155,7 +115,7 @@ public class PlayerTests : IDisposable
 	{
 		string output = ExampleRun.Run("show\ngaze Screens(Clone)/Home/HomeCardListPanel/Card1\ntap\nwait 3\ngaze none\nback\nwait 2\n"
 			+ "gaze Screens(Clone)/Home/TabPanel/btnMine\ntap\nwait 2\nshow\n");
-		InOrder(output, "Umeng event KoovrHome: fromHome", "Umeng event koovrGazeMovie: active", "Umeng event vodVV: 3D",
+		ExampleRun.InOrder(output, "Umeng event KoovrHome: fromHome", "Umeng event koovrGazeMovie: active", "Umeng event vodVV: 3D",
 			"Umeng event vodVV: vodVV=3D value=0", "> back", "Umeng event koovrPlaytime: koovrPlaytime=3D value=",
 			"Umeng event koovrPlaytimePercent: koovrPlaytimePercent=3D value=", "> show", "HistoryCardListPanel/Card0/title = 雪山滑行");
 		int Plays(string card) => int.Parse(Regex.Match(output, card + @"/info = (\d+)次播放").Groups[1].Value);
