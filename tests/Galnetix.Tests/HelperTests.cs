@@ -23,6 +23,26 @@ static class Frames
 		for (float t = 0; t < seconds - 1e-4f; t += Dt) Host.Step(Dt);
 	}
 
+	// The app as the example starts it (the scene's camera, then GalnetixApp); its Screens view.
+	public static Transform App()
+	{
+		Device();
+		new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<GalnetixScreenFadeOut>();
+		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
+		Run(1f);
+		return GameObject.Find("Screens(Clone)").transform;
+	}
+
+	// Frames as the example runs them: each waits for the requests under way.
+	public static void Run(float seconds)
+	{
+		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Dt)); i++)
+		{
+			Host.Step(Dt);
+			while (Host.Pending) Thread.Sleep(1);
+		}
+	}
+
 	// Frames until the condition holds (requests take wall-clock time), at most 10 s.
 	public static void Until(Func<bool> done)
 	{

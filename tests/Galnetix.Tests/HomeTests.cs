@@ -17,23 +17,6 @@ public class HomeTests
 
 	// ---- in-process: the app as the example starts it, driven frame by frame as the example does
 
-	static void Run(float seconds)
-	{
-		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Frames.Dt)); i++)
-		{
-			Host.Step(Frames.Dt);
-			while (Host.Pending) Thread.Sleep(1);
-		}
-	}
-
-	static void Start()
-	{
-		Frames.Device();
-		new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<GalnetixScreenFadeOut>();
-		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
-		Run(1f);
-	}
-
 	static GameObject Find(string path) => GameObject.Find(path);
 	static string Text(string path) => Find(path).GetComponent<Text>().text;
 
@@ -41,28 +24,28 @@ public class HomeTests
 	{
 		Host.MousePosition = Vector3.zero;
 		Host.SetButton("Fire1", true);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.MousePosition = new Vector3(dx, 0, 0);
-		Run(hold);
+		Frames.Run(hold);
 		Host.SetButton("Fire1", false);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 	}
 
 	static void Tap(string path)
 	{
 		Host.Aim(path, new Vector2(.5f, .5f));
-		Run(.1f);
+		Frames.Run(.1f);
 		Press(0, Frames.Dt);
 		Host.AimNone();
-		Run(.4f);
+		Frames.Run(.4f);
 	}
 
 	static void Back()
 	{
 		Host.SetButton("Cancel", true);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.SetButton("Cancel", false);
-		Run(1f);
+		Frames.Run(1f);
 	}
 
 	// Job 1: the lockers fill the category list, the selected locker (the second) its cards, the banner
@@ -163,18 +146,18 @@ public class HomeTests
 		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
 		var mat = typeof(GalnetixScreenFadeOut).GetField("_fademat", BindingFlags.NonPublic | BindingFlags.Instance);
 		Assert.Equal(1f, ((Material)mat.GetValue(fade)).color.a);
-		Run(1f);
+		Frames.Run(1f);
 		Assert.Equal(0f, ((Material)mat.GetValue(fade)).color.a);
 
 		Transform scenes = Find("Scenes").transform;
 		Host.Aim(Cards + card, new Vector2(.5f, .5f));
-		Run(.1f);
+		Frames.Run(.1f);
 		Press(0, Frames.Dt);
 		Host.AimNone();
-		Run(.2f);
+		Frames.Run(.2f);
 		Assert.True(PageHomeDiscovery.isShowing);
 		Assert.True(((Material)mat.GetValue(fade)).color.a > 0);
-		Run(1.5f);
+		Frames.Run(1.5f);
 		Assert.False(PageHomeDiscovery.isShowing);
 		Assert.False(scenes.Find("Scene_Light").gameObject.activeSelf);
 		Assert.True(scenes.Find("Scene_Dark").gameObject.activeSelf);
@@ -193,16 +176,16 @@ public class HomeTests
 	[Fact]
 	public void Gaze_HoverAndReticle()
 	{
-		Start();
+		Frames.App();
 		var item = Find(Cards + "Card0").GetComponent<VRInteractiveItem>();
 		var reticle = UnityEngine.Object.FindObjectOfType<GalnetixReticle>();
 		Host.Aim(Cards + "Card0", new Vector2(.5f, .5f));
-		Run(.1f);
+		Frames.Run(.1f);
 		Assert.True(item.IsOver);
 		Assert.True(reticle.Circle.activeSelf);
 		Assert.False(reticle.Dot.activeSelf);
 		Host.AimNone();
-		Run(.1f);
+		Frames.Run(.1f);
 		Assert.False(item.IsOver);
 		Assert.False(reticle.Circle.activeSelf);
 		Assert.True(reticle.Dot.activeSelf);
@@ -213,20 +196,20 @@ public class HomeTests
 	[Fact]
 	public void HoverManagers_ReportEnterMoveAndLeave()
 	{
-		Start();
+		Frames.App();
 		var log = new List<string>();
 		GameObject a = Find(Cards + "btnNext"), b = Find(Cards + "btnPrevious");
 		SliderHoverManager.Instance.RegisterSliderHoverEvent(a, p => log.Add("slide " + p), () => log.Add("slide out"));
 		PanelHoverManager.Instance.RegisterPanelHoverEvent(a, n => log.Add("over " + n), n => log.Add("out " + n), "A");
 		PanelHoverManager.Instance.RegisterPanelHoverEvent(b, n => log.Add("over " + n), n => log.Add("out " + n), "B");
 		Host.Aim(a.GetComponent<Collider>(), new Vector2(.25f, .5f));
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.Aim(a.GetComponent<Collider>(), new Vector2(.75f, .5f));
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.Aim(b.GetComponent<Collider>(), new Vector2(.5f, .5f));
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.AimNone();
-		Run(3 * Frames.Dt);
+		Frames.Run(3 * Frames.Dt);
 		Assert.Equal(new[] { "slide 0.25", "over A", "slide 0.75", "slide out", "out A", "over B", "out B" }, log);
 	}
 
@@ -234,14 +217,14 @@ public class HomeTests
 	[Fact]
 	public void StaleCardListReply_IsDropped()
 	{
-		Start();
+		Frames.App();
 		Tap(Lockers + "Locker0");
 		int stale = LockManager.Instance.GenNextLoadCardListLockId(), latest = LockManager.Instance.GenNextLoadCardListLockId();
 		ApplicationFacade.Instance.SendNotification(GalnetixNote.LOAD_CARD_BY_NUM, new ModelLockIdWithPage(latest, 2));
-		Run(.2f);
+		Frames.Run(.2f);
 		Assert.Equal("2/3", Text(Cards + "pageCount"));
 		ApplicationFacade.Instance.SendNotification(GalnetixNote.LOAD_CARD_BY_NUM, new ModelLockIdWithPage(stale, 3));
-		Run(.2f);
+		Frames.Run(.2f);
 		Assert.Equal("2/3", Text(Cards + "pageCount"));
 		Assert.Equal("森林漫步", Text(Cards + "Card0/title"));
 	}
@@ -263,7 +246,7 @@ public class HomeTests
 	[InlineData("tile")]
 	public void EachLocker_KeepsItsPage(string way)
 	{
-		Start();
+		Frames.App();
 		Tap(Lockers + "Locker0");
 		Tap(Cards + "btnNext");
 		Tap(Cards + "btnNext");
@@ -276,7 +259,7 @@ public class HomeTests
 			Tap(Home + "CategoryListPanel/btnAllCategories");
 			Tap(Home + "AllCategoriesPanel/content/Category0/ItemButton");
 		}
-		Run(.5f);
+		Frames.Run(.5f);
 		Assert.Equal("3/3", Text(Cards + "pageCount"));
 	}
 
@@ -287,17 +270,17 @@ public class HomeTests
 	[InlineData(120, "1/3")]
 	public void LongSlide_LoadsAtOnceWhenSlow_ElseOnRelease(float dx, string whileHeld)
 	{
-		Start();
+		Frames.App();
 		Tap(Lockers + "Locker0");
 		Host.MousePosition = Vector3.zero;
 		Host.SetButton("Fire1", true);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.MousePosition = new Vector3(-dx, 0, 0);
-		Run(1f);
+		Frames.Run(1f);
 		Assert.Equal(whileHeld, Text(Cards + "pageCount"));
 		Assert.Equal("2/3", Text(Cards + "floatingPanel/floatingPageCount"));
 		Host.SetButton("Fire1", false);
-		Run(.2f);
+		Frames.Run(.2f);
 		Assert.Equal("2/3", Text(Cards + "pageCount"));
 		Assert.Null(Find(Cards + "floatingPanel"));
 	}

@@ -11,11 +11,8 @@ public class LiveTests
 	// The app as a fresh process starts it, once the home's live-house entry has shown.
 	static Transform App()
 	{
-		Frames.Device();
 		GalneTixPlayerManager.PLAY_SCENE = GalneTixPlayerManager.LIVE_HOUSE_SCENE = GalneTixPlayerManager.PLAYING = false;
-		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
-		Frames.For(0.2f);
-		Transform root = GameObject.Find("Screens(Clone)").transform;
+		Transform root = Frames.App();
 		Frames.Until(() => root.GetComponentInChildren<LiveHouseEntryPanel>().SingerName.text != "");
 		return root;
 	}

@@ -91,9 +91,7 @@ public class MineTests
 	// In-process: the app with its login page open.
 	static LoginPanel LoginPage()
 	{
-		Frames.Device();
-		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
-		Frames.For(0.2f);
+		Frames.App();
 		WelriRexPage.ShowPage<PageLogin>();
 		Frames.For(0.2f);
 		return UnityEngine.Object.FindObjectOfType<LoginPanel>();

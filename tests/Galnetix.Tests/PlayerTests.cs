@@ -140,38 +140,21 @@ public class PlayerTests : IDisposable
 
 	// ---- in-process: the app as the example starts it, driven frame by frame as the example does
 
-	static void Run(float seconds)
-	{
-		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Frames.Dt)); i++)
-		{
-			Host.Step(Frames.Dt);
-			while (Host.Pending) Thread.Sleep(1);
-		}
-	}
-
-	static void App()
-	{
-		Frames.Device();
-		new GameObject("Main Camera").AddComponent<Camera>().gameObject.AddComponent<GalnetixScreenFadeOut>();
-		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
-		Run(1f);
-	}
-
 	static void Press()
 	{
 		Host.MousePosition = Vector3.zero;
 		Host.SetButton("Fire1", true);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 		Host.SetButton("Fire1", false);
-		Run(Frames.Dt);
+		Frames.Run(Frames.Dt);
 	}
 
 	static void Tap(string path)
 	{
 		Host.Aim(path, new Vector2(.5f, .5f));
-		Run(.1f);
+		Frames.Run(.1f);
 		Press();
-		Run(.4f);
+		Frames.Run(.4f);
 	}
 
 	static string Screen(int type, int transcoding, int dimension, int rotate, int width, int height)
@@ -202,7 +185,7 @@ public class PlayerTests : IDisposable
 	[InlineData(3, 0, 1, 0, 0, 0, "ScreenSphere")]
 	public void ScreenChoice_FollowsTheVideosFormat(int type, int transcoding, int dimension, int rotate, int width, int height, string screen)
 	{
-		App();
+		Frames.App();
 		Assert.Equal(screen, Screen(type, transcoding, dimension, rotate, width, height));
 	}
 
@@ -217,9 +200,9 @@ public class PlayerTests : IDisposable
 	public void LockUnlock_PageFirstThenControls(string unlock)
 	{
 		GlobalConfig.VRMode_GazeControl = unlock == "button";
-		App();
+		Frames.App();
 		Tap("Screens(Clone)/Home/HomeCardListPanel/Card0");
-		Run(3f);
+		Frames.Run(3f);
 		Transform screen = GalnetixScreenManager.Instance.CurrentScreens[0].transform.parent.parent;
 		GameObject controls = GameObject.Find(Movie.TrimEnd('/'));
 		Quaternion at = screen.rotation;
@@ -228,22 +211,22 @@ public class PlayerTests : IDisposable
 		Assert.False(controls.activeSelf);
 		Transform head = PlatformManager.instance.getTrackingCameraTransform();
 		head.rotation = Quaternion.Euler(0, 60, 0);
-		Run(.1f);
+		Frames.Run(.1f);
 		Assert.Equal(60f, (screen.rotation * Quaternion.Inverse(at)).eulerAngles.y, 1);
 		head.rotation = Quaternion.identity;
 		Host.AimNone();
 		if (unlock == "doubletap") { Press(); Press(); }
-		if (unlock == "back") { Host.SetButton("Cancel", true); Run(Frames.Dt); Host.SetButton("Cancel", false); }
+		if (unlock == "back") { Host.SetButton("Cancel", true); Frames.Run(Frames.Dt); Host.SetButton("Cancel", false); }
 		if (unlock == "button")
 		{
 			var button = UnityEngine.Object.FindObjectOfType<UnlockScreenPanel>().btnUnlock.gameObject;
 			Assert.False(button.activeSelf);
 			Host.Aim("UnlockPanel(Clone)/panel", new Vector2(.5f, .5f));
-			Run(.1f);
+			Frames.Run(.1f);
 			Assert.True(button.activeSelf);
 			Tap("UnlockPanel(Clone)/panel/btnUnlock");
 		}
-		Run(.5f);
+		Frames.Run(.5f);
 		Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 		Assert.True(controls.activeSelf);
 		Assert.True(Math.Abs(Quaternion.Dot(at, screen.rotation)) > .9999f);

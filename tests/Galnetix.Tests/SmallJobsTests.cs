@@ -14,15 +14,6 @@ namespace Galnetix.Tests;
 
 public class SmallJobsTests
 {
-	// The app as its scene starts it; its Screens view.
-	static Transform App()
-	{
-		Frames.Device();
-		new GameObject("GalnetixApp").AddComponent<GalnetixApp>();
-		Frames.For(0.2f);
-		return GameObject.Find("Screens(Clone)").transform;
-	}
-
 	static string UVBounds(GameObject screen)
 	{
 		Vector2[] uv = screen.GetComponent<MeshFilter>().mesh.uv;
@@ -41,7 +32,7 @@ public class SmallJobsTests
 	[InlineData(5, 2, 0, "0 1 0.50417 1", "0 1 0 0.49583")]
 	public void StereoScreens_GiveEachEyeItsHalf(int paranoma, int threeD, int rotation, string left, string right)
 	{
-		App();
+		Frames.App();
 		GalnetixScreenManager.Instance.SelectScreen(paranoma, threeD, rotation);
 		Frames.For(Frames.Dt);
 		GameObject[] eyes = GalnetixScreenManager.Instance.CurrentScreens;
@@ -54,7 +45,7 @@ public class SmallJobsTests
 	[Fact]
 	public void CubeScreen_MapsEachFaceToACellOf3x2()
 	{
-		App();
+		Frames.App();
 		GalnetixScreenManager.Instance.SelectScreen(2, 0, 0);
 		Frames.For(Frames.Dt);
 		Mesh mesh = GalnetixScreenManager.Instance.CurrentScreens[0].GetComponent<MeshFilter>().mesh;
@@ -79,7 +70,7 @@ public class SmallJobsTests
 	[Fact]
 	public void SmallComponents_WorkInTheirViews()
 	{
-		Transform root = App();
+		Transform root = Frames.App();
 		Assert.All(root.Find("LoginPanel").GetComponentsInChildren<Text>(true), t => Assert.Equal(30, t.fontSize));
 		Assert.All(YKeyManager.Instance.keyboard.GetComponentsInChildren<YKey>(true), k => Assert.Single(k.GetComponents<OnGazeType>()));
 
