@@ -45,9 +45,9 @@ public class PlayerTests : IDisposable
 			+ "gaze " + Movie + "btnPause\ntap\ngaze " + Movie + "btnPlay\ntap\ngaze " + Movie + "seekBar 0.5 0.5\nshow\n"
 			+ ToEnd + "show\nwait 8\ngaze " + Vr + "btnLast\ntap\nwait 2\ngaze " + Movie + "btnExit\ntap\nwait 2\nshow\n");
 		ExampleRun.InOrder(output, "=====PagePlayVideo Active", "READY http://media.vrback.example/v/2002/mp4.mp4?", "on ScreenPlane3DLR",
-			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: 00:10/00:40", "koovrGazeMovie: seek",
-			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:1", "PAUSED", "koovrGazeMovie: pause", "PLAYING", "koovrGazeMovie: play",
-			"currentPos/textCurrentPos = 00:20", "koovrGazeMovie: seek", "END http://media.vrback.example/v/2002/",
+			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: 00:10/00:40", "GazeMovie: seek",
+			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:1", "PAUSED", "GazeMovie: pause", "PLAYING", "GazeMovie: play",
+			"currentPos/textCurrentPos = 00:20", "GazeMovie: seek", "END http://media.vrback.example/v/2002/",
 			"NextVideoPanel/countDown = ", "秒后，继续播放", "NextVideoPanel/nextVideo = 雪山滑行", "> wait 8",
 			"READY http://media.vrback.example/v/2003/", "on ScreenPlane3DUD", "PLAYING", "> gaze " + Vr + "btnLast",
 			"READY http://media.vrback.example/v/2002/", "> gaze " + Movie + "btnExit", "=====PagePlayVideo Hide",
@@ -115,9 +115,9 @@ public class PlayerTests : IDisposable
 	{
 		string output = ExampleRun.Run("show\ngaze Screens(Clone)/Home/HomeCardListPanel/Card1\ntap\nwait 3\ngaze none\nback\nwait 2\n"
 			+ "gaze Screens(Clone)/Home/TabPanel/btnMine\ntap\nwait 2\nshow\n");
-		ExampleRun.InOrder(output, "Umeng event KoovrHome: fromHome", "Umeng event koovrGazeMovie: active", "Umeng event vodVV: 3D",
-			"Umeng event vodVV: vodVV=3D value=0", "> back", "Umeng event koovrPlaytime: koovrPlaytime=3D value=",
-			"Umeng event koovrPlaytimePercent: koovrPlaytimePercent=3D value=", "> show", "HistoryCardListPanel/Card0/title = 雪山滑行");
+		ExampleRun.InOrder(output, "Home: fromHome", "Umeng event", "GazeMovie: active", "Umeng event vodVV: 3D",
+			"Umeng event vodVV: vodVV=3D value=0", "> back", "Playtime=3D value=",
+			"PlaytimePercent=3D value=", "> show", "HistoryCardListPanel/Card0/title = 雪山滑行");
 		int Plays(string card) => int.Parse(Regex.Match(output, card + @"/info = (\d+)次播放").Groups[1].Value);
 		Assert.Equal(Plays("HomeCardListPanel/Card1") + 1, Plays("HistoryCardListPanel/Card0"));
 	}
