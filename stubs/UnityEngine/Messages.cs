@@ -36,10 +36,16 @@ namespace UnityEngine
             MethodInfo mi = Find(m.GetType(), name, withArg);
             if (mi == null) return false;
             ParameterInfo[] ps = mi.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { arg };
-            try { result = mi.Invoke(m, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            try { result = mi.Invoke(m, ps.Length == 0 ? null : new[] { Convert(arg, ps[0].ParameterType) }); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException ? e.InnerException : e); }
             return true;
+        }
+
+        // A message's argument as its parameter takes it: Android's strings become bools or numbers.
+        static object Convert(object arg, Type type)
+        {
+            if (arg == null || type.IsInstanceOfType(arg)) return arg;
+            return System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // Engine-called messages; an IEnumerator result (e.g. IEnumerator Start) runs as a coroutine.

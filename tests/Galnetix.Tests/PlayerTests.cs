@@ -54,6 +54,14 @@ public class PlayerTests : IDisposable
 			"STOPPED", "=====PageHomeDiscovery Active", "> show", "HomeCardListPanel/Card0/title = 海底世界");
 	}
 
+	// Job 9: the system pausing the app (Android's OnApplicationPause) pauses the video.
+	[Fact]
+	public void AppPause_PausesTheVideo()
+	{
+		ExampleRun.InOrder(ExampleRun.Run(PlayMovie + "send GalnetixApp OnApplicationPause true\nwait 1\n"),
+			"PLAYING http://media.vrback.example/v/2002/", "> send GalnetixApp OnApplicationPause true", "PAUSED http://media.vrback.example/v/2002/");
+	}
+
 	// Job 10: the movie panel's lock button hides the controls and shows the hint; a tap repeats the hint;
 	// a double tap unlocks and shows the controls; back unlocks too and stays in the player.
 	[Fact]
