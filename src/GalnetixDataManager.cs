@@ -22,9 +22,18 @@ public static class GalnetixDataManager
     {
         get
         {
-            if (useAlbumCategory) return currentAlbum;
-            if (useHistoryCategory) return currentHistoryCategory;
-            if (useLocalCategory) return currentLocalCategory;
+            if (useAlbumCategory)
+            {
+                return currentAlbum;
+            }
+            if (useHistoryCategory)
+            {
+                return currentHistoryCategory;
+            }
+            if (useLocalCategory)
+            {
+                return currentLocalCategory;
+            }
             return currentGlobalCategory;
         }
     }

@@ -66,7 +66,10 @@ public class GalnetixInputManager : SingletonMono<GalnetixInputManager>
             case VRInput.SwipeDirection.LEFT: a = OnLeft; break;
             case VRInput.SwipeDirection.RIGHT: a = OnRight; break;
         }
-        if (a != null) a();
+        if (a != null)
+        {
+            a();
+        }
     }
 
     private void HandleLongSwipe(VRInput.LongSwipeAction action, VRInput.SLIDESTATE state)
@@ -84,22 +87,37 @@ public class GalnetixInputManager : SingletonMono<GalnetixInputManager>
             case VRInput.LongSwipeAction.CHECK_READY: a = OnLongReady; break;
             case VRInput.LongSwipeAction.LONG_CLICK: a = OnReCenter; break;
         }
-        if (slide != null) slide(state);
-        if (a != null) a();
+        if (slide != null)
+        {
+            slide(state);
+        }
+        if (a != null)
+        {
+            a();
+        }
     }
 
     private void HandleCancel()
     {
-        if (OnBack != null) OnBack();
+        if (OnBack != null)
+        {
+            OnBack();
+        }
     }
 
     private void HandleNothingClick()
     {
-        if (OnSingleTapAndNothingClick != null) OnSingleTapAndNothingClick();
+        if (OnSingleTapAndNothingClick != null)
+        {
+            OnSingleTapAndNothingClick();
+        }
     }
 
     private void HandleNothingDoubleClick()
     {
-        if (OnDoubleTapAndNothingClick != null) OnDoubleTapAndNothingClick();
+        if (OnDoubleTapAndNothingClick != null)
+        {
+            OnDoubleTapAndNothingClick();
+        }
     }
 }

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// 本地视频: the video files in the device's Movies folder (under the app's data path), as the
+/// Local videos: the video files in the device's Movies folder (under the app's data path), as the
 /// items of the local category (-500). An item keeps the format picked for it while the app runs.
 /// </summary>
 public class GalnetixLocalVideosManager : SingletonMono<GalnetixLocalVideosManager>

@@ -7,7 +7,8 @@ using WelriRex;
 namespace GalnetixPlayer
 {
     /// <summary>
-    /// 播放器: 取播放地址, 选屏幕, 经网络守卫播放, 记录播放进度; 直播和直播厅的状态轮询与倒计时.
+    /// The player: fetches the play URL, picks the screen, plays through the network guard and records the
+    /// play position; polls the status of lives and the live house and counts down to their start.
     /// The scene flags are shared with the panels and mediators, which set most of them.
     /// </summary>
     public class GalneTixPlayerManager : SingletonMono<GalneTixPlayerManager>
@@ -111,16 +112,28 @@ namespace GalnetixPlayer
             {
                 HttpAPIManager.GetAliPlayInfo(vo, (string msg) => {
                     HttpResponseWithResult<Address> r = JsonMapper.ToObject<HttpResponseWithResult<Address>>(HttpAPIManager.DesDecryptFromServer(msg));
-                    if (r.code == 1 && r.result != null) UrlReady(vo, r.result.url, resume);
-                    else fail(r.msg);
+                    if (r.code == 1 && r.result != null)
+                    {
+                        UrlReady(vo, r.result.url, resume);
+                    }
+                    else
+                    {
+                        fail(r.msg);
+                    }
                 }, fail);
             }
             else
             {
                 HttpAPIManager.GetPlayInfo(vo.videoID, (string msg) => {
                     List<string> urls = GetVideoPath.getUrl(JsonMapper.ToObject<PlayInfo>(msg.TrimEnd('\0')), "mp4");
-                    if (urls.Count > 0) UrlReady(vo, urls[0], resume);
-                    else fail("no play url for " + vo.videoID);
+                    if (urls.Count > 0)
+                    {
+                        UrlReady(vo, urls[0], resume);
+                    }
+                    else
+                    {
+                        fail("no play url for " + vo.videoID);
+                    }
                 }, fail);
             }
         }
@@ -139,12 +152,18 @@ namespace GalnetixPlayer
                 return;
             }
             HttpAPIManager.GetLastPlayTime(vo.videoID, (string msg) => {
-                if (vo != m_video) return;
+                if (vo != m_video)
+                {
+                    return;
+                }
                 HttpResponseWithResult<ResultsLastQuit> r = JsonMapper.ToObject<HttpResponseWithResult<ResultsLastQuit>>(HttpAPIManager.DesDecryptFromServer(msg));
                 int seconds = r.code == 1 && r.result != null ? r.result.quitPoint : 0;
                 StartMovie(seconds > 0 && seconds < vo.duration - 1 ? seconds * 1000 : 0);
             }, (string err) => {
-                if (vo == m_video) StartMovie(0);
+                if (vo == m_video)
+                {
+                    StartMovie(0);
+                }
             });
         }
 
@@ -212,8 +231,14 @@ namespace GalnetixPlayer
             if (++errors == 1)
             {
                 LoadingView.ShowNetError();
-                if (m_video.isLiveHouse) StartMovie(0);
-                else Send(GalnetixNote.RELOAD_VIDEO, m_video);
+                if (m_video.isLiveHouse)
+                {
+                    StartMovie(0);
+                }
+                else
+                {
+                    Send(GalnetixNote.RELOAD_VIDEO, m_video);
+                }
             }
             else
             {
@@ -237,7 +262,10 @@ namespace GalnetixPlayer
             }
             if (ended)
             {
-                if (!m_video.isLiveHouse) Send(GalnetixNote.CURRENT_VIDEO);
+                if (!m_video.isLiveHouse)
+                {
+                    Send(GalnetixNote.CURRENT_VIDEO);
+                }
             }
             else if (playUrl != null)
             {
@@ -328,7 +356,10 @@ namespace GalnetixPlayer
         {
             HttpAPIManager.GetLiveVideoDetail(zid, (string msg) => {
                 ContentItemVO detail = ParseItem(msg);
-                if (detail == null || m_video == null || m_video.videoID != zid || !PLAY_SCENE) return;
+                if (detail == null || m_video == null || m_video.videoID != zid || !PLAY_SCENE)
+                {
+                    return;
+                }
                 m_video.data = detail.data;
                 int now = detail.liveStatus;
                 if (now != ContentItemVO.LIVE_NOT_READY)
@@ -337,7 +368,10 @@ namespace GalnetixPlayer
                 }
                 if (now == ContentItemVO.LIVE_PLAYING || now == ContentItemVO.LIVE_PLAYBACK)
                 {
-                    if (now != liveStatus || !PLAYING) PlayLiveStream();
+                    if (now != liveStatus || !PLAYING)
+                    {
+                        PlayLiveStream();
+                    }
                 }
                 else if (PLAYING)
                 {
@@ -365,7 +399,10 @@ namespace GalnetixPlayer
             string zid = m_video.videoID;
             HttpAPIManager.GetLiveVideoDetail(zid, (string msg) => {
                 ContentItemVO detail = ParseItem(msg);
-                if (detail == null || !detailPolling || m_video.videoID != zid) return;
+                if (detail == null || !detailPolling || m_video.videoID != zid)
+                {
+                    return;
+                }
                 Send(GalnetixNote.LIVE_STATUS_OBSERVE, detail.liveStatus.ToString());
                 if (detail.liveStatus == ContentItemVO.LIVE_PLAYING)
                 {
@@ -407,8 +444,14 @@ namespace GalnetixPlayer
                 return;
             }
             stopCountDown();
-            if (m_video.isLiveHouse) PollLiveHouseStatus();
-            else if (detailPolling) PollLiveDetail();
+            if (m_video.isLiveHouse)
+            {
+                PollLiveHouseStatus();
+            }
+            else if (detailPolling)
+            {
+                PollLiveDetail();
+            }
         }
         #endregion
 
@@ -420,7 +463,10 @@ namespace GalnetixPlayer
         {
             HttpAPIManager.GetLiveHouseNewestDetail((string msg) => {
                 ContentItemVO liveHouse = ParseItem(msg);
-                if (liveHouse == null) return;
+                if (liveHouse == null)
+                {
+                    return;
+                }
                 if (LIVE_HOUSE_SCENE)
                 {
                     m_video = liveHouse;

@@ -41,8 +41,6 @@ namespace UnityEngine
         public static void End(Action action) { s_Posted.Enqueue(action); System.Threading.Interlocked.Decrement(ref s_Pending); }
 
         public static void SetButton(string name, bool held) { Input.Set(name, held); }
-        public static void SetKey(KeyCode key, bool held) { Input.Set(Input.Key(key), held); }
-        public static void SetAxis(string name, float value) { Input.SetAxis(name, value); }
         public static Vector3 MousePosition { get; set; }
 
         public static void Aim(Collider target, Vector2 uv) { s_AimCollider = target; s_AimUV = uv; }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: the host sets buttons, keys, axes and the mouse; Down/Up last one frame.
+// Stand-in for UnityEngine.Input: the host sets buttons and the mouse; Down/Up last one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,14 +7,11 @@ namespace UnityEngine
     {
         static readonly HashSet<string> s_Held = new HashSet<string>(), s_PendingDown = new HashSet<string>(), s_PendingUp = new HashSet<string>();
         static HashSet<string> s_Down = new HashSet<string>(), s_Up = new HashSet<string>();
-        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
         internal static void Set(string name, bool held)
         {
             if (held ? s_Held.Add(name) : s_Held.Remove(name)) (held ? s_PendingDown : s_PendingUp).Add(name);
         }
-
-        internal static void SetAxis(string name, float value) { s_Axes[name] = value; }
 
         internal static void Latch()
         {
@@ -26,7 +23,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Held.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Down.Clear(); s_Up.Clear(); s_Axes.Clear();
+            s_Held.Clear(); s_PendingDown.Clear(); s_PendingUp.Clear(); s_Down.Clear(); s_Up.Clear();
         }
 
         internal static string Key(KeyCode k) { return "key:" + k; }
@@ -39,7 +36,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return s_Held.Contains(Mouse(button)); }
         public static bool GetMouseButtonDown(int button) { return s_Down.Contains(Mouse(button)); }
         public static bool GetMouseButtonUp(int button) { return s_Up.Contains(Mouse(button)); }
-        public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
+        public static float GetAxis(string axisName) { return 0f; }
         public static Vector3 mousePosition { get { return Host.MousePosition; } }
     }
 }

@@ -239,10 +239,9 @@ public class HomeTests
 			@"[\s\S]*PageSubCardList Hide[\s\S]*PageHomeDiscovery Active[\s\S]*\(the app quit\)", o);
 	}
 
-	// Rule: each locker keeps its page, however it is opened again: a tap, a slide, a ball-area tile.
+	// Rule: each locker keeps its page, however it is opened again: a tap, a ball-area tile (HomeLockers slides).
 	[Theory]
 	[InlineData("tap")]
-	[InlineData("slide")]
 	[InlineData("tile")]
 	public void EachLocker_KeepsItsPage(string way)
 	{
@@ -253,7 +252,6 @@ public class HomeTests
 		Tap(Lockers + "Locker1");
 		Assert.Equal("1/1", Text(Cards + "pageCount"));
 		if (way == "tap") Tap(Lockers + "Locker0");
-		else if (way == "slide") ApplicationFacade.Instance.SendNotification(GalnetixNote.INPUT_SLIDE_DOWN);
 		else
 		{
 			Tap(Home + "CategoryListPanel/btnAllCategories");

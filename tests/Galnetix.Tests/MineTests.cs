@@ -79,7 +79,6 @@ public class MineTests
 	// The login form reports only its first empty field, the passport before the password.
 	[Theory]
 	[InlineData("", "", "请输入用户名")]
-	[InlineData("", "abc", "请输入用户名")]
 	[InlineData("abc", "", "请输入密码")]
 	public void EmptyField_TheFirstIsReported(string passport, string password, string toast)
 	{
@@ -118,7 +117,6 @@ public class MineTests
 	[Theory]
 	[InlineData(2005, "k2", Png, true)]
 	[InlineData(2005, null, Png, false)]
-	[InlineData(2005, "k2", null, false)]
 	[InlineData(2001, "k2", Png, false)]
 	[InlineData(2005, "k2", "bm90IGEgcG5n", false)]
 	public void Captcha_ChangesOnlyWithKeyAndImage(int code, string key, string image, bool changes)

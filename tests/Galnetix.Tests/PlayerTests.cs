@@ -198,16 +198,13 @@ public class PlayerTests : IDisposable
 	}
 
 	// The rule of lock and unlock: locking shows the lock page over the player and then hides the controls,
-	// and the screen turns with the head; a double tap, back, or in gaze mode the unlock button (shown only
-	// while the gaze rests on its panel) closes the lock page first, so the player is on top again and
-	// shows its controls, and the screen is back where it was.
-	[Theory]
-	[InlineData("doubletap")]
-	[InlineData("back")]
-	[InlineData("button")]
-	public void LockUnlock_PageFirstThenControls(string unlock)
+	// and the screen turns with the head; in gaze mode the unlock button (shown only while the gaze rests
+	// on its panel; a double tap and back as in Lock_HintTapRepeatsDoubleTapAndBackUnlock) closes the lock
+	// page first, so the player is on top again and shows its controls, and the screen is back where it was.
+	[Fact]
+	public void LockUnlock_PageFirstThenControls()
 	{
-		GlobalConfig.VRMode_GazeControl = unlock == "button";
+		GlobalConfig.VRMode_GazeControl = true;
 		Frames.App();
 		Tap("Screens(Clone)/Home/HomeCardListPanel/Card0");
 		Frames.Run(3f);
@@ -223,17 +220,12 @@ public class PlayerTests : IDisposable
 		Assert.Equal(60f, (screen.rotation * Quaternion.Inverse(at)).eulerAngles.y, 1);
 		head.rotation = Quaternion.identity;
 		Host.AimNone();
-		if (unlock == "doubletap") { Press(); Press(); }
-		if (unlock == "back") { Host.SetButton("Cancel", true); Frames.Run(Frames.Dt); Host.SetButton("Cancel", false); }
-		if (unlock == "button")
-		{
-			var button = UnityEngine.Object.FindObjectOfType<UnlockScreenPanel>().btnUnlock.gameObject;
-			Assert.False(button.activeSelf);
-			Host.Aim("UnlockPanel(Clone)/panel", new Vector2(.5f, .5f));
-			Frames.Run(.1f);
-			Assert.True(button.activeSelf);
-			Tap("UnlockPanel(Clone)/panel/btnUnlock");
-		}
+		var button = UnityEngine.Object.FindObjectOfType<UnlockScreenPanel>().btnUnlock.gameObject;
+		Assert.False(button.activeSelf);
+		Host.Aim("UnlockPanel(Clone)/panel", new Vector2(.5f, .5f));
+		Frames.Run(.1f);
+		Assert.True(button.activeSelf);
+		Tap("UnlockPanel(Clone)/panel/btnUnlock");
 		Frames.Run(.5f);
 		Assert.True(WelriRexPage.IsTopPage<PagePlayVideo>());
 		Assert.True(controls.activeSelf);

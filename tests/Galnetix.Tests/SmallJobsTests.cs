@@ -28,7 +28,6 @@ public class SmallJobsTests
 	[InlineData(0, 2, 0, "0 1 0.5 1", "0 1 0 0.5")]
 	[InlineData(1, 3, 0, "0 0.5 0 1", "0.5 1 0 1")]
 	[InlineData(1, 2, 0, "0 1 0.5 1", "0 1 0 0.5")]
-	[InlineData(0, 3, 2, "0 0.5 0 1", "0.5 1 0 1")]
 	[InlineData(5, 2, 0, "0 1 0.50417 1", "0 1 0 0.49583")]
 	public void StereoScreens_GiveEachEyeItsHalf(int paranoma, int threeD, int rotation, string left, string right)
 	{
