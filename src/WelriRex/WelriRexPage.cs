@@ -75,14 +75,14 @@ namespace WelriRex
             int index = stack.IndexOf(page);
             if (index >= 0)
             {
-                // already in the stack: close what is above it
+                // already in the stack: close what is above it; a new intent opens it afresh
                 while (stack.Count - 1 > index)
                 {
                     WelriRexPage top = Top;
                     stack.RemoveAt(stack.Count - 1);
                     top.HideIfActive();
                 }
-                if (!page.isActive)
+                if (!page.isActive || intent != null)
                 {
                     page.Open(intent);
                 }

@@ -28,12 +28,6 @@ namespace YTapping
 
         public void ResetStatus()
         {
-            YKeyManager manager = YKeyManager.Instance;
-            if (manager.activeInput == this)
-            {
-                manager.activeInput = null;
-            }
-            isActivating = false;
             SetText("");
         }
 

@@ -122,6 +122,15 @@ public class HomeTests
 		Assert.Equal("3/3", Page(s[2]));
 	}
 
+	// Job 5: the banner's album tapped again over its own page opens it afresh, and it pages on.
+	[Fact]
+	public void BannerAlbum_TappedAgain_OpensAfreshAndPages()
+	{
+		string sub = "Screens(Clone)/Album/SubCardListPanel/";
+		var s = ExampleRun.Shows(ExampleRun.Run($"gaze {Home}BannerPanel/Bullet2\ntap\ntap\ngaze {sub}btnNext\ntap\nshow\n"));
+		Assert.Contains(sub + "pageCount = 2/2", s[0]);
+	}
+
 	// Job 15: each gesture reaches its handler: slides and long slides the home lists, a tap on a gazed
 	// card opens it, a tap on nothing in the player shows the controls, a tapped button clicks.
 	[Fact]

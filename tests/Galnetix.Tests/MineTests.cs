@@ -131,8 +131,9 @@ public class MineTests
 	}
 
 	// A wrong password gives the server's message; after three the server asks for a captcha (2005),
-	// which shows and must be filled in; its refresh button fetches another, and that one's code (from
-	// the server's log) with the right password logs in.
+	// which shows and must be filled in; its refresh button fetches another; a wrong code brings a new
+	// one into the still focused, emptied field, and that one's code (from the server's log) with the
+	// right password logs in.
 	[Fact]
 	public void Captcha_AfterWrongPasswords_RefreshedCodeLogsIn()
 	{
@@ -161,6 +162,10 @@ public class MineTests
 			Assert.NotSame(first, panel.mVerificationCode.texture);
 			Type("456");
 			Function();
+			Type("0");
+			Function();
+			Assert.Equal("验证码错误，请重新输入", Toast());
+			issued = Regex.Matches(log.ToString(), @"\[server\] captcha \w+: code (\d+)");
 			Type(issued[^1].Groups[1].Value);
 			Function();
 			Assert.True(GalnetixUserManager.Instance.isLogin);
