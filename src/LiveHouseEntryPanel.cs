@@ -74,7 +74,7 @@ public class LiveHouseEntryPanel : MonoBehaviour
 
     void LiveHouseEntry_OnOut()
     {
-		if (this.gameObject.activeSelf) {
+		if (liveHouseEntry.gameObject.activeSelf) {
 			// Jumps to full volume, then fades down over 2 s.
 			AudioNode audioNode = new AudioNode(audioSource2D,audioSource2D.clip,1,-1,2);
 			this.changeVolume (audioNode);
@@ -83,7 +83,7 @@ public class LiveHouseEntryPanel : MonoBehaviour
     }
     void LiveHouseEntry_OnOver()
     {
-		if (this.gameObject.activeSelf) {
+		if (liveHouseEntry.gameObject.activeSelf) {
 			AudioNode audioNode = new AudioNode(audioSource2D,audioSource2D.clip,0,1,2);
 			this.changeVolume (audioNode);
 		}

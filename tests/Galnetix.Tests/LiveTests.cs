@@ -43,7 +43,8 @@ public class LiveTests
 	}
 
 	// Job 13: gazing at the entry fades its music in over 2 s and grows the bubble; gazing away fades the
-	// music out from full and pauses it, and shrinks the bubble.
+	// music out from full and pauses it, and shrinks the bubble; the gazed bubble hidden (the tap), the
+	// room's music plays on.
 	[Fact]
 	public void LiveHouseEntry_GazeFadesMusicAndScalesBubble()
 	{
@@ -62,6 +63,12 @@ public class LiveTests
 		Frames.For(1.1f);
 		Assert.False(music.isPlaying);
 		Assert.Equal(0f, music.volume);
+		Host.Aim(entry.liveHouseEntry.GetComponent<Collider>(), new Vector2(.5f, .5f));
+		Frames.For(2.1f);
+		entry.HideView();
+		entry.playAudio2D();
+		Frames.For(2.1f);
+		Assert.True(music.isPlaying && music.volume == 1f);
 	}
 
 	static string Active(Transform room, params string[] paths) =>
