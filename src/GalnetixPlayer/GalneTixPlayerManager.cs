@@ -387,11 +387,6 @@ namespace GalnetixPlayer
             InvokeRepeating("CountDownTick", 0f, 1f);
         }
 
-        public void startCountDown()
-        {
-            startLiveCountDownTimer(m_video.countDown);
-        }
-
         public void stopCountDown()
         {
             CancelInvoke("CountDownTick");

@@ -225,19 +225,12 @@ namespace WelriRex
             //视频播放前流程
             SingletonMono<GalneTixPlayerManager>.Instance.startLoopLiveHouseStatus();
             SingletonMono<GalneTixPlayerManager>.Instance.PlayVideo(liveHouseContent, false);
-            SingletonMono<GalneTixPlayerManager>.Instance.startCountDown();
             SingletonMono<GalnetixSceneManager>.Instance.ShowLiveNoVideoScene();
             SingletonMono<GalnetixSceneManager>.Instance.HideVideoMask();
 
             ShowWaitingRoomPanel();
-            updateLiveHouseInfo();
-
-            // updateLiveHouseInfo may already have set the start time when it began the stream.
-            // This sets it again for a live that is already running.
-            if (liveHouseContent.liveHouseStatus == 1)
-            {
-                reportPlaytimeStart = CommonUtils.currentUnixTimeNumber();
-            }
+            // The entry's content is from start-up; the reply brings the status and countdown of now.
+            SingletonMono<GalneTixPlayerManager>.Instance.GetLiveHouseNewestDetail();
         }
 
         /// <summary>

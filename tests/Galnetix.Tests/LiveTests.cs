@@ -24,19 +24,20 @@ public class LiveTests
 
 	// Job 13: the example against a server of its own whose live house moves 0 -> 1 -> 2 while the room
 	// is open (the commands are fed as the server's clock moves). The entry shows the time and singer; a
-	// tap opens the room with its countdown; at 1 the stream plays and the room hides, a tap on empty space
-	// brings it back, pause and resume; at 2 the room shows the ending; back reports the time and goes home.
+	// tap 3 s in opens the room with the server's countdown of then; at 1 the stream plays and the room
+	// hides, a tap on empty space brings it back, pause and resume; at 2 the room shows the ending; back
+	// reports the time and goes home.
 	[Fact]
 	public void LiveHouse_FollowsTheServersStatusFromEntryToBack()
 	{
 		var (output, opened) = ExampleRun.OnClock(TinyData,
-			(0, "show;gaze Screens(Clone)/Home/LiveHouseEntryPanel/liveHouseEntry;tap;wait 1;show"),
+			(3, "show;gaze Screens(Clone)/Home/LiveHouseEntryPanel/liveHouseEntry;tap;wait 1;show"),
 			(6.5, "wait 6;show;gaze none;tap;show;gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPause;tap;"
 				+ "gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPlay;tap"),
 			(8.5, "wait 6;show;back;wait 1;show"));
 		Assert.True(opened < 6, "the room opened after the live began");
 		ExampleRun.InOrder(output, "liveHouseEntry/subTitleBg/TimeLabel = ", "开唱", "liveHouseEntry/SingerName = 林晓",
-			"WaitingRoomPanel/ControlItems/SingerInfo/SingerName = 林晓", "countDownText = 00:0", "> wait 6",
+			"WaitingRoomPanel/ControlItems/SingerInfo/SingerName = 林晓", "countDownText = 00:03", "> wait 6",
 			"PLAYING http://live.x/livehouse/5001.flv", "> show\n> gaze none", "> tap", "SingerInfo/SingerName = 林晓",
 			"PAUSED", "PLAYING", "> wait 6", "STOPPED", "CaptionSmallText = 夏夜 / 晚风", "LiveStatusText = 演出已结束",
 			"> back", "LiveHouseViewTime=5001 value=", "> show", "liveStatusBg/StatusLabel = 直播已结束");
@@ -74,10 +75,11 @@ public class LiveTests
 	static string Active(Transform room, params string[] paths) =>
 		string.Join(",", paths.Where(p => room.Find("ControlItems/" + p).gameObject.activeInHierarchy).Select(p => p.Split('/').Last()));
 
-	// Job 13's rule: the live house's status sets the entry's badge and the room's layout. 0: the entry
-	// shows its time, the room its countdown and the music; 1: the badge, the music fades out, the stream
-	// plays and the room hides; 2 and 3: the music and the ending with the captions, still when short,
-	// scrolling when longer than 8 lines. The room loads its photos; back leaves the live-house scene.
+	// Job 13's rule: the live house's status sets the entry's badge and the room's layout (from the detail
+	// the room asks for on entry, here replaced by this one). 0: the entry shows its time, the room its
+	// countdown and the music; 1: the badge, the music fades out, the stream plays and the room hides; 2 and
+	// 3: the music and the ending with the captions, still when short, scrolling when longer than 8 lines.
+	// The room loads its photos; back leaves the live-house scene.
 	[Theory]
 	[InlineData(0, 2, "|time", "CountDown")]
 	[InlineData(1, 2, "正在直播|badge", "play-glow,btnPause")]
@@ -99,6 +101,8 @@ public class LiveTests
 		WelriRexPage.ShowPage<PageWaitingRoom>();
 		ApplicationFacade.Instance.SendNotification(GalnetixNote.START_PLAY_LIVEHOUSE, vo);
 		GalneTixPlayerManager.LIVE_HOUSE_SCENE = true;
+		Frames.Run(0.1f);
+		ApplicationFacade.Instance.SendNotification(GalnetixNote.UPDATE_LIVE_HOUSE_INFO, vo);
 		string layout = Active(room, "MiddleInfo/CountDown", "MiddleInfo/CaptionSmallText", "MiddleInfo/LiveStatusText", "play-glow", "btnPause");
 		Frames.For(1.5f);
 		Assert.Equal(roomShows, layout + (caption.localPosition != captionAt ? ",scroll" : ""));
