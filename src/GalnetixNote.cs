@@ -49,6 +49,7 @@ public class GalnetixNote {
     public const string HIDE_VIDEO_MASK = "HIDE_VIDEO_MASK";
     
     public const string RELOAD_VIDEO ="RELOAD_VIDEO";
+    public const string LOCAL_VIDEO_DURATION = "LOCAL_VIDEO_DURATION";
 
     public const string INPUT_BACK = "INPUT_BACK";
     public const string INPUT_SLIDE_RIGHT = "INPUT_SLIDE_RIGHT";

@@ -182,6 +182,12 @@ namespace GalnetixPlayer
             errors = 0;
             LoadingView.Hidden();
             GalnetixScreenManager.Instance.OnVideoStart();
+            // a local file's length is known once the player has it
+            if (m_video != null && m_video.isLocalVideo)
+            {
+                m_video.data.duration = movieCtrl.GetDuration() / 1000.0;
+                Send(GalnetixNote.LOCAL_VIDEO_DURATION);
+            }
             if (!GalnetixPlayerNetworkManager.NETWORK_SCENE)
             {
                 movieCtrl.Play();

@@ -179,6 +179,7 @@ namespace WelriRex
                 result.Add(ProtocolString.LIVE_STATUS_OBSERVE);
                 result.Add(ProtocolString.LIVE_COUNT_DOWN);
                 result.Add(ProtocolString.LIVE_DURATION);
+                result.Add(ProtocolString.LOCAL_VIDEO_DURATION);
                 result.Add(ProtocolString.SHOW_VIDEO_MASK);
                 result.Add(ProtocolString.HIDE_VIDEO_MASK);
                 result.Add(ProtocolString.NEXT_VIDEO);
@@ -383,6 +384,12 @@ namespace WelriRex
                         }
                     }
                     break;
+                case ProtocolString.LOCAL_VIDEO_DURATION:
+                    {
+                        currentPanel.SetDuration((int)currentCardItem.duration);
+                        currentPanel.SetSubTitle(CommonUtils.getVideoDuration(currentCardItem.duration));
+                    }
+                    break;
                 case ProtocolString.SHOW_VIDEO_MASK:
                     {
                         if (!GalneTixPlayerManager.LIVE_HOUSE_SCENE)
@@ -393,7 +400,10 @@ namespace WelriRex
                     break;
                 case ProtocolString.HIDE_VIDEO_MASK:
                     {
-                        currentPanel.hideTopView();
+                        if (!GalneTixPlayerManager.LIVE_HOUSE_SCENE)
+                        {
+                            currentPanel.hideTopView();
+                        }
                     }
                     break;
                 case ProtocolString.INPUT_SLIDE_LEFT:
@@ -580,11 +590,13 @@ namespace WelriRex
            
             // && binds tighter than ||. The panel is shown when the video type changed, or when
             // this start came neither from the next button nor from a reload. currentCardItem
-            // still holds the previous item here because it is reassigned only below.
+            // still holds the previous item in this test; ShowView picks the scene from it, so it
+            // gets the new item first.
             if(currentCardItem != null && cardItem.isMovie != currentCardItem.isMovie
                 || !GalneTixPlayerManager.CLICK_NEXT_BTN && !reload)
             {
                 //显示控制面板
+                currentCardItem = cardItem;
                 currentPanel.ShowView();
             }
             

@@ -242,8 +242,8 @@ public class VideoControlPlayPanel : MonoBehaviour
     }
     public void SeekClick()
     { 
-        // seekPercent holds whatever was set last, by hovering the bar or by a 10 s step, so a
-        // click seeks to that spot.
+        // seekPercent holds whatever was set last, by hovering the bar, by a 10 s step or by the
+        // playing position, so a click seeks to the hovered spot.
         if (this.OnSeek != null)
         {
             this.OnSeek(this.seekPercent, this.duration);
@@ -278,14 +278,15 @@ public class VideoControlPlayPanel : MonoBehaviour
         int time = GalnetixPlayer.GalneTixPlayerManager.movieCtrl.GetSeekPosition()/1000;
         if (time < 0) return;
         seekBar.value = (float)time / this.duration;
+        seekPercent = seekBar.value;
         textTimeFlow.text = CommonUtils.formatTime(time);
     }
     /// <summary>
     /// 快进10s；
     /// </summary>
     public void addSeek(){
-        // Steps 10 s forward from the last chosen position. With duration 600 and seekPercent 0.5
-        // this gives 310. A step that would pass the end is ignored, not clamped.
+        // Steps 10 s forward from the playing position or the last step. With duration 600 and
+        // seekPercent 0.5 this gives 310. A step that would pass the end is ignored, not clamped.
         float total = seekPercent*duration+10;
         if(total>duration){
             return;
@@ -574,7 +575,6 @@ public class VideoControlPlayPanel : MonoBehaviour
     public void hideTopView(){
         seekBar.gameObject.SetActive(true);
         btnNext.gameObject.SetActive(true);
-        btnPlay.gameObject.SetActive(true);
         showBtnLockView();
         ShowBtnRotateType();
         play_glow.SetActive(true);
@@ -701,7 +701,7 @@ public class VideoControlPlayPanel : MonoBehaviour
                 this.seekBar.gameObject.SetActive(false);
                 btnNext.gameObject.SetActive(false); 
             }
-            btnPlay.gameObject.SetActive(true);
+            ResetPanelState();
             play_glow.SetActive(true);
         }
     }

@@ -37,21 +37,23 @@ public class PlayerTests : IDisposable
 
 	// Job 9: a card plays its video on the screen of its format; a tap on empty space brings back the
 	// hidden controls; pause and play; the seek bar previews the time under the gaze and seeks there;
-	// a swipe seeks 10 s; at the end the next video counts down and plays; previous; exit goes home.
+	// a swipe seeks 10 s from where it plays; at the end the next video counts down and plays; previous;
+	// each in its own scene (a movie's has the Ground); exit goes home.
 	[Fact]
 	public void Play_CardToScreenControlsCountdownAndExit()
 	{
 		string output = ExampleRun.Run(PlayMovie + "gaze " + Movie + "vrCollider\ntap\ngaze none\nswipe left\ntap\nshow\n"
 			+ "gaze " + Movie + "btnPause\ntap\ngaze " + Movie + "btnPlay\ntap\ngaze " + Movie + "seekBar 0.5 0.5\nshow\n"
-			+ ToEnd + "show\nwait 8\ngaze " + Vr + "btnLast\ntap\nwait 2\ngaze " + Movie + "btnExit\ntap\nwait 2\nshow\n");
+			+ ToEnd + "show\nwait 8\nsend Ground Probe\ngaze " + Vr + "btnLast\ntap\nwait 2\nsend Ground Probe\ngaze " + Movie + "btnExit\ntap\nwait 2\nshow\n");
 		ExampleRun.InOrder(output, "=====PagePlayVideo Active", "READY http://media.vrback.example/v/2002/mp4.mp4?", "on ScreenPlane3DLR",
-			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: 00:10/00:40", "GazeMovie: seek",
-			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:1", "PAUSED", "GazeMovie: pause", "PLAYING", "GazeMovie: play",
+			"PLAYING http://media.vrback.example/v/2002/", "> swipe left", "msg.text: ", "GazeMovie: seek",
+			"> show", Movie + "btnPause = ", "seekBar/textTimeFlow = 00:", "PAUSED", "GazeMovie: pause", "PLAYING", "GazeMovie: play",
 			"currentPos/textCurrentPos = 00:20", "GazeMovie: seek", "END http://media.vrback.example/v/2002/",
 			"NextVideoPanel/countDown = ", "秒后，继续播放", "NextVideoPanel/nextVideo = 雪山滑行", "> wait 8",
-			"READY http://media.vrback.example/v/2003/", "on ScreenPlane3DUD", "PLAYING", "> gaze " + Vr + "btnLast",
-			"READY http://media.vrback.example/v/2002/", "> gaze " + Movie + "btnExit", "=====PagePlayVideo Hide",
+			"READY http://media.vrback.example/v/2003/", "on ScreenPlane3DUD", "PLAYING", "no object Ground", "> gaze " + Vr + "btnLast",
+			"READY http://media.vrback.example/v/2002/", "Probe has no receiver", "> gaze " + Movie + "btnExit", "=====PagePlayVideo Hide",
 			"STOPPED", "=====PageHomeDiscovery Active", "> show", "HomeCardListPanel/Card0/title = 海底世界");
+		Assert.DoesNotContain("msg.text: 00:10/", output);
 	}
 
 	// Job 9: the system pausing the app (Android's OnApplicationPause) pauses the video.
@@ -79,18 +81,40 @@ public class PlayerTests : IDisposable
 		Assert.DoesNotContain("PagePlayVideo Hide", output);
 	}
 
-	// Job 11: mobile data pauses the video and asks; Continue resumes. A video started on mobile data
-	// waits behind the panel and Wi-Fi starts it; on mobile data again Back stops it and goes home.
+	// Job 11: mobile data pauses the video and asks; Continue resumes (the controls then show Pause, not
+	// Play). A video started on mobile data waits behind the panel and Wi-Fi starts it; on mobile data
+	// again Back stops it and goes home.
 	[Fact]
 	public void NetworkGuard_PausesAsksContinuesResumesOnWifiAndGoesBack()
 	{
 		string output = ExampleRun.Run(PlayMovie + "network cellular\nshow\ngaze NetworkChangePanel(Clone)/ButtonContinue\ntap\n"
-			+ "gaze none\nback\nwait 2\n" + PlayMovie + "network wifi\nnetwork cellular\ngaze NetworkChangePanel(Clone)/ButtonBack\ntap\nwait 2\n");
+			+ "gaze none\ntap\nshow\nback\nwait 2\n" + PlayMovie + "network wifi\nnetwork cellular\ngaze NetworkChangePanel(Clone)/ButtonBack\ntap\nwait 2\n");
 		ExampleRun.InOrder(output, "PLAYING http://media.vrback.example/v/2002/", "> network cellular", "show Network Panel", "PAUSED",
 			"> show", "NetworkChangePanel(Clone)/ButtonContinue", "> tap", "hide Network Panel", "PLAYING", "> back", "=====PageHomeDiscovery Active",
 			"> tap", "should not play", "show Network Panel", "> network wifi", "hide Network Panel", "READY http://media.vrback.example/v/2002/",
 			"PLAYING", "> network cellular", "show Network Panel", "PAUSED", "> tap", "hide Network Panel", "=====PagePlayVideo Hide", "STOPPED",
 			"=====PageHomeDiscovery Active");
+		Assert.DoesNotContain(Movie + "btnPlay = ", ExampleRun.Shows(output)[1]);
+	}
+
+	// Job 11 and 13: in the live house, opened first, Wi-Fi after mobile data hides the network panel without an error.
+	[Fact]
+	public void NetworkGuard_WifiAgainInTheLiveHouse()
+	{
+		string output = ExampleRun.Run("gaze Screens(Clone)/Home/LiveHouseEntryPanel/liveHouseEntry\ntap\nwait 1\nnetwork cellular\nnetwork wifi\n");
+		ExampleRun.InOrder(output, "show Network Panel", "> network wifi", "hide Network Panel");
+		Assert.DoesNotContain("Exception", output);
+	}
+
+	// Job 6 and 9: a local video's length comes from the player once it has loaded the file: the controls
+	// show it, and its card in the local list after it was played.
+	[Fact]
+	public void LocalVideo_LengthFromThePlayer()
+	{
+		string device = ExampleRun.NewDevice(), locals = "gaze Screens(Clone)/Home/TabPanel/btnMine\ntap\ngaze Screens(Clone)/Mine/MinePanel/btnLocalVideos\ntap\n";
+		File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(device, "GalnetixData", "Movies")).FullName, "night_walk.mkv"), "duration=17");
+		string output = ExampleRun.Run(locals + "gaze Screens(Clone)/Mine/HistoryCardListPanel/Card0\ntap\nwait 3\ngaze none\ntap\nshow\nback\nwait 2\n" + locals + "show\n", device);
+		ExampleRun.InOrder(output, "> show", "seekBar/textDuration = 00:17", "textSubTitle = 时长00:17", "> show", "Card0/duration = 时长00:17");
 	}
 
 	// A live that waits 5 s after its server starts, plays 3 s, is ended 2 s, then has its replay.
@@ -101,7 +125,8 @@ public class PlayerTests : IDisposable
 
 	// Job 12: the example against a server of its own whose live moves 0 -> 1 -> 2 -> 3 while it is open
 	// (commands are fed as the server's clock moves): the countdown, then the stream with the watchers and
-	// the time since it began, then the ending, then the replay; back goes home.
+	// the time since it began, then the ending, then the replay (stream and replay show Pause, not Play);
+	// back goes home.
 	[Fact]
 	public void Live_FollowsTheServersStatus()
 	{
@@ -113,6 +138,7 @@ public class PlayerTests : IDisposable
 			"livePlaying/liveDuration = 00:0", "? sync", "STOPPED http://live.x/live/4001.m3u8", "> show", "textSubTitle = 直播已结束",
 			"centerInfo/textFinish = ", "? sync", "PLAYING http://media.x/replay/4001/replay.mp4", "> show", "textSubTitle = 320次",
 			"> back", "=====PageHomeDiscovery Active");
+		Assert.All(new[] { 1, 3 }, i => Assert.DoesNotContain("btnPlay = ", ExampleRun.Shows(output)[i]));
 	}
 
 	// Job 19: the analytics events of a play reach the Umeng stand-in (home, VV with the locker's name,
