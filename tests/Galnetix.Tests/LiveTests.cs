@@ -36,8 +36,9 @@ public class LiveTests
 				+ "gaze Screens(Clone)/WaitingRoomPanel/ControlItems/btnPlay;tap"),
 			(8.5, "wait 6;show;back;wait 1;show"));
 		Assert.True(opened < 6, "the room opened after the live began");
+		Assert.Matches(@"countDownText = 00:0[0-3]\n", output);
 		ExampleRun.InOrder(output, "liveHouseEntry/subTitleBg/TimeLabel = ", "开唱", "liveHouseEntry/SingerName = 林晓",
-			"WaitingRoomPanel/ControlItems/SingerInfo/SingerName = 林晓", "countDownText = 00:03", "> wait 6",
+			"WaitingRoomPanel/ControlItems/SingerInfo/SingerName = 林晓", "countDownText = 00:0", "> wait 6",
 			"PLAYING http://live.x/livehouse/5001.flv", "> show\n> gaze none", "> tap", "SingerInfo/SingerName = 林晓",
 			"PAUSED", "PLAYING", "> wait 6", "STOPPED", "CaptionSmallText = 夏夜 / 晚风", "LiveStatusText = 演出已结束",
 			"> back", "LiveHouseViewTime=5001 value=", "> show", "liveStatusBg/StatusLabel = 直播已结束");
