@@ -86,7 +86,7 @@ public class CgiManager : SingletonMono<CgiManager>
     {
 	    CallbackGetVideosByVv = callback;
         HttpAPIManager.GetVideosByVv(
-            SuccessGetVideosByVv,
+            (string data) => { CallbackGetVideosByVv = callback; SuccessGetVideosByVv(data); },
             errorcb==null?ErrorGetVideos:errorcb,
             page,
             count
@@ -169,10 +169,7 @@ public class CgiManager : SingletonMono<CgiManager>
 			{
 				SuccessGetCategories(success, callback);
 			},
-			(string error) =>
-			{
-				ErrorGetBullets(error);
-			}
+			errorcb == null ? ErrorGetBullets : errorcb
 		);
 	}
 }

@@ -58,7 +58,7 @@ public class ContentItemVO
 
 	public bool isLive {
 		get{ return this.type == 3; }
-		set{ isLive = value; }
+		set{ type = value ? 3 : 1; }
 	}
 
 	public bool isAlbum {
@@ -317,7 +317,7 @@ public class ContentItemVO
 	public string PlayCountWording ()
 	{
 		string count = playCount + "";
-		if (playCount > 10000000) {
+		if (playCount > 100000000) {
 			count = String.Format ("{0:N1}亿", playCount / 100000000d);
 		} else if (playCount > 10000) {
 			count = String.Format ("{0:N1}万", playCount / 10000d);
@@ -331,7 +331,7 @@ public class ContentItemVO
 	public string ReplayCountWording ()
 	{
 		string count = data.replayCount + "";
-		if (data.replayCount > 10000000) {
+		if (data.replayCount > 100000000) {
 			count = String.Format ("{0:N1}亿", data.replayCount / 100000000d);
 		} else if (data.replayCount > 10000) {
 			count = String.Format ("{0:N1}万", data.replayCount / 10000d);
@@ -367,16 +367,16 @@ public class ContentItemVO
 	public string CountDownWording ()
 	{
 		string wording = "";
-		long dayCount = countDown / (24 * 60 * 60);
-		long hourCount = (countDown - dayCount * 24 * 60 * 60) / 3600;
-		long minCount = (countDown - dayCount * 24 * 60 * 60 - hourCount * 60 * 60) / 60;
-		long secCount = countDown % 60;
+		long roundUp = (countDown + 59) / 60 * 60;
+		long dayCount = roundUp / (24 * 60 * 60);
+		long hourCount = (roundUp - dayCount * 24 * 60 * 60) / 3600;
+		long minCount = (roundUp - dayCount * 24 * 60 * 60 - hourCount * 60 * 60) / 60;
 		if (dayCount > 0) {
 			wording = String.Format ("{0:D}天后", dayCount);
 		} else if (hourCount > 0) {
-			wording = String.Format ("{0:D}小时{1:D}分钟后", hourCount, minCount + (secCount > 0 ? 1 : 0));
+			wording = String.Format ("{0:D}小时{1:D}分钟后", hourCount, minCount);
 		} else {
-			wording = String.Format ("{0:D}分钟后", minCount + (secCount > 0 ? 1 : 0));
+			wording = String.Format ("{0:D}分钟后", minCount);
 		}
 		return wording;
 	}

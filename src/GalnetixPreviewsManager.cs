@@ -17,9 +17,13 @@ public class GalnetixPreviewsManager : SingletonMono<GalnetixPreviewsManager> {
         if (currentVideoID != videoID && videoID != null) {
             currentVideoID = videoID;
             initialized = false;
-            // The response is decrypted before JSON parsing. initialized becomes true only when
-            // code is 1 and a result is present.
+            sectiontime = 0;
+            // A reply for an earlier id is dropped. The response is decrypted before JSON parsing.
+            // initialized becomes true only when code is 1 and a result is present.
             HttpAPIManager.GetVideoPreviewsByVideoID(videoID, new OnRequestDone((string msg) => {
+                if (videoID != currentVideoID) {
+                    return;
+                }
                 msg = HttpAPIManager.DesDecryptFromServer(msg);
                 HttpResponseWithResult<ResultsVideoPreviews> data = JsonMapper.ToObject<HttpResponseWithResult<ResultsVideoPreviews>>(msg);
                 if (data != null && data.code == 1 && data.result != null) {

@@ -68,8 +68,8 @@ public class GalnetixUserManager {
         HttpResponseWithResult<ResultsLoginInfo> response = JsonMapper.ToObject<HttpResponseWithResult<ResultsLoginInfo>> (tempCiphertext);
         if (response.code == 1 && response.result.user != null) {
           // 登录成功
+          SaveUserInfo (response.result.user);
           if (loginSuccess != null) {
-            SaveUserInfo (response.result.user);
             loginSuccess (response.code, response.result.user);
           }
         } else {
@@ -98,6 +98,7 @@ public class GalnetixUserManager {
       _isLogin = false;
       SaveLoginState (_isLogin);
       _userId = string.Empty;
+      mCurrentUser = null;
       
       CommonUtils.DeletePlayerPrefsKey ("yk_user_avatart_large");
       CommonUtils.DeletePlayerPrefsKey ("yk_user_avatart");

@@ -468,6 +468,10 @@ public class HttpAPIManager : MonoBehaviour
             string url = WWWHelper.getUrlWithParas(Constants.GetKooVRDomain() + "/subscribe/singleChannelVideos", ps);
             Instance.StartHttp(WWWHelper.Instance.GET(url, success, error));
         }
+        else
+        {
+            error("userID is empty");
+        }
     }
 
     #region play
@@ -700,6 +704,7 @@ public class HttpAPIManager : MonoBehaviour
 			Debug.Log (time);
 			Constants.diffTime = st.seconds - time;
 			Debug.Log (Constants.diffTime);
+			success(msg);
 		}), new OnRequestError((string msg) => {
 			error(msg);
 		})));

@@ -141,9 +141,7 @@ public class HelperTests
 			case "GetPlayInfo": HttpAPIManager.GetPlayInfo("2001", m => ok = GetVideoPath.getUrl(JsonMapper.ToObject<PlayInfo>(m.TrimEnd('\0')), "mp4").Count == 1, fail); break;
 			case "GetSystemTime":
 				Constants.diffTime = 99999;
-				HttpAPIManager.GetSystemTime(null, fail);
-				Frames.Until(() => Constants.diffTime != 99999);
-				ok = Math.Abs(Constants.diffTime) <= 2;
+				HttpAPIManager.GetSystemTime(m => ok = Math.Abs(Constants.diffTime) <= 2, fail);
 				break;
 			case "GetLiveStream": HttpAPIManager.GetLiveStream("4001", R<JsonData>(r => (string)r["id"] == "4001"), fail); break;
 			case "GetLiveStatus": HttpAPIManager.GetLiveStatus("4001", "0", "0", R<JsonData>(r => (string)r["id"] == "4001"), fail); break;
@@ -212,7 +210,8 @@ public class HelperTests
 	}
 
 	// A video handed over by the Android side: panoramas play as movies, the URL is unescaped, no category is -1;
-	// its login info sets the user from the user JSON, and an empty guid falls back to the device's.
+	// its login info sets the user from the user JSON, and an empty guid falls back to the device's; after a
+	// logout, a login by id alone shows no profile of the user before.
 	[Fact]
 	public void NativeHandover_VideoAndLogin()
 	{
@@ -223,16 +222,21 @@ public class HelperTests
 		Frames.Device();
 		GalnetixUserManager.Instance.SetLoginInfo(true, "{\"id\":\"1002\",\"name\":\"Bob\"}", null, "");
 		Assert.Equal(("1002", SystemInfo.deviceUniqueIdentifier), (GalnetixUserManager.Instance.userId, GalnetixUserManager.Instance.guid));
+		GalnetixUserManager.Instance.Logout();
+		GalnetixUserManager.Instance.SetLoginInfo(true, null, "1001", "");
+		Assert.NotEqual("Bob", GalnetixUserManager.Instance.GetCurrentUser().name);
 		GalnetixUserManager.Instance.SetLoginInfo(false, null, null, null);
 	}
 
-	// DES with the key the server holds: the app's passport reads back on the server, the server's replies in the app.
+	// DES with the key the server holds: the app's passport reads back on the server, the server's replies in the app;
+	// a key longer than 8 characters works both ways.
 	[Fact]
 	public void Des_RoundTripsWithTheServersKey()
 	{
 		const string text = "alice@example.com 中文";
 		Assert.Equal(text, Server.Codec.DesDecrypt(HttpAPIManager.DesEncrypt(text)));
 		Assert.Equal(text, HttpAPIManager.DesDecryptFromServer(Server.Codec.DesEncrypt(text)));
+		Assert.Equal(text, CommonUtils.DesDecrypt(CommonUtils.DesEncrypt(text, "gx8deskk-longer"), "gx8deskk-longer"));
 	}
 
 	// gtk: MD5 of the values in ordinal order (digits, capitals, small letters), whatever the keys' order;
@@ -246,13 +250,13 @@ public class HelperTests
 	}
 
 	// GetVideoPath.getUrl: the asked format's addresses, else m3u8_mp4, m3u8, m3u8_flv in turn (unknown
-	// formats ask hd2); mp4, hd2 and flvhd sign ep with the file id, the others with the video id.
+	// formats ask hd2); mp4, hd2 and flvhd sign ep with the file id, the others and the m3u8 fallbacks with the video id.
 	[Theory]
 	[InlineData("mp4", "mp4 m3u8", "mp4", "mp4-f")]
 	[InlineData("m3u8", "m3u8 m3u8_mp4", "m3u8", "v1")]
 	[InlineData("xyz", "hd2 mp4", "hd2", "v1")]
-	[InlineData("hd2", "m3u8 m3u8_flv", "m3u8", "m3u8-f")]
-	[InlineData("flvhd", "m3u8_flv", "m3u8_flv", "m3u8_flv-f")]
+	[InlineData("hd2", "m3u8 m3u8_flv", "m3u8", "v1")]
+	[InlineData("flvhd", "m3u8_flv", "m3u8_flv", "v1")]
 	[InlineData("mp4", "hd2", null, null)]
 	[InlineData("mp4", null, null, null)]
 	public void GetVideoPath_FallsBackInTurn(string format, string present, string used, string signedWith)
@@ -272,7 +276,8 @@ public class HelperTests
 	}
 
 	// GalnetixPreviewsManager: once a video's previews load, a time gives its sheet and its cell in the
-	// 10x10 grid; another video or a time past the last sheet gives (0,0) and leaves the url.
+	// 10x10 grid; another video, a time past the last sheet or a next video whose previews have not
+	// come yet gives (0,0) and leaves the url.
 	[Fact]
 	public void Previews_GiveTheSheetAndCellOfATime()
 	{
@@ -286,6 +291,8 @@ public class HelperTests
 		url = "none";
 		Assert.Equal(Vector2.zero, previews.GetPostionForPreviewsOfVideo("2002", 45, ref url));
 		Assert.Equal(Vector2.zero, previews.GetPostionForPreviewsOfVideo("2001", 100, ref url));
+		previews.InitWithVideoID("2002");
+		Assert.Equal(Vector2.zero, previews.GetPostionForPreviewsOfVideo("2002", 45, ref url));
 		Assert.Equal("none", url);
 	}
 
