@@ -85,9 +85,8 @@ namespace WelriRex
 
         private void LoadData()
         {
-            // A successful result is appended to the existing Items rather than replacing them. A
-            // null result clears Items and returns before UpdateDatas, so the panel keeps showing
-            // its previous data.
+            // A successful result replaces the existing Items. A null result clears Items and
+            // returns before UpdateDatas, so the panel keeps showing its previous data.
             SingletonMono<CgiManager>.Instance.GetBullets((List<ContentItemVO> bullets) => {
                 if (bullets == null)
                 {
@@ -95,6 +94,7 @@ namespace WelriRex
                     return;
                 }
 
+                Items.Clear();
                 foreach (var one in bullets)
                 {
                     Items.Add(one);
