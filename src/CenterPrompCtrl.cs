@@ -1,4 +1,5 @@
 using DG.Tweening;
+using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -189,8 +190,13 @@ public class CenterPrompCtrl : MonoBehaviour {
     }
 
     IEnumerator ShowMessage() {
-        // These types only wait one frame before the shared timer.
+        // These types show the notice panel and wait one frame before the shared timer.
         if(m_message.type == CenterPrompType.Normal || m_message.type == CenterPrompType.Immediate) {//Normal or Immediate
+            // Content is {"name":..,"content":..}: the app's name and its notice.
+            JsonData notice = JsonMapper.ToObject(m_message.content);
+            m_normalObj.SetActive(true);
+            m_normalObj.transform.Find("Name").GetComponent<Text>().text = notice["name"].ToString();
+            m_normalObj.transform.Find("Text").GetComponent<Text>().text = notice["content"].ToString();
             yield return null;
         }
         else if(m_message.type == CenterPrompType.Battery) {//Battery

@@ -42,6 +42,8 @@ public class GalnetixToast : MonoBehaviour
     /// </summary>
     private static ToastType currentType;
 
+    private Tweener fadeOutTweener;
+
     public enum ToastType
     {
         NONE, LOADING, DATA_FAIL, NET_CONNECT_FAIL, DATA_EMPTY
@@ -138,6 +140,11 @@ public class GalnetixToast : MonoBehaviour
 	{
 		txtMsg.text = msg;
 	    noteGo.gameObject.SetActive(true);
+	    // A fade-out still running from the earlier toast is stopped, so its end cannot close this one.
+	    if (fadeOutTweener != null)
+	    {
+	        fadeOutTweener.Kill();
+	    }
         FadeIn();
 	    // The earlier toast's pending hide is cancelled first, so its timer cannot close this
 	    // newer message early. A time of 0 keeps the toast up until it is hidden explicitly.
@@ -158,7 +165,7 @@ public class GalnetixToast : MonoBehaviour
         // The type is captured at fade start. If another Show changes currentType during the 0.3s
         // fade, the completion leaves the new toast visible.
         ToastType curType = currentType;
-        DOTween.To(() => canvasGroup.alpha, (val) => canvasGroup.alpha = val, 0, 0.3f)
+        fadeOutTweener = DOTween.To(() => canvasGroup.alpha, (val) => canvasGroup.alpha = val, 0, 0.3f)
            .OnComplete(()=>{
                 if (curType == currentType)
 	            {

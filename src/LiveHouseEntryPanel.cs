@@ -69,7 +69,10 @@ public class LiveHouseEntryPanel : MonoBehaviour
 		
 		WWW www = new WWW (url);
 		yield return www;
-		audioSource2D.clip = www.audioClip;
+		if (string.IsNullOrEmpty (www.error)) {
+			audioSource2D.clip = www.audioClip;
+		}
+		www.Dispose ();
 	}
 
     void LiveHouseEntry_OnOut()

@@ -264,6 +264,7 @@ namespace WelriRex
             }
             else
             {
+                more.gameObject.SetActive(false);
                 showMore = false;
                 SingerInfo.GetComponent<Collider>().enabled = false;
             }
@@ -283,7 +284,7 @@ namespace WelriRex
                     Destroy(tex);
                     return;
                 }
-                if (adverse.texture != null)
+                if (adverse != null && adverse.texture != null)
                 {
                     Destroy(adverse.texture);
                 }
@@ -301,7 +302,7 @@ namespace WelriRex
                     Destroy(tex);
                     return;
                 }
-                if (SingerPhoto.texture != null)
+                if (SingerPhoto != null && SingerPhoto.texture != null)
                 {
                     Destroy(SingerPhoto.texture);
                 }
@@ -319,7 +320,7 @@ namespace WelriRex
                     Destroy(tex);
                     return;
                 }
-                if (SingerIcon.texture != null)
+                if (SingerIcon != null && SingerIcon.texture != null)
                 {
                     Destroy(SingerIcon.texture);
                 }
@@ -335,7 +336,7 @@ namespace WelriRex
                 currentLiveBgUrl = liveHouseContent.pic3;
                 SingletonMono<GalnetixImageCacheManager>.Instance.LoadImageTextureFromCache(liveHouseContent.pic3, 0, (tex, requestId) =>
                 {
-                    if (BGLSphere.sharedMaterial.mainTexture != null)
+                    if (BGLSphere != null && BGLSphere.sharedMaterial.mainTexture != null)
                     {
                         Destroy(BGLSphere.sharedMaterial.mainTexture);
                     }
@@ -365,6 +366,7 @@ namespace WelriRex
                     ApplicationFacade.Instance.SendNotification("PLAY_BGM");
                     MiddleInfo.SetActive(true);
                     IntrodutionMask.SetActive(false);
+                    CaptionSmallText.gameObject.SetActive(false);
                     CountDown.SetActive(true);
                     // Setting this flag stops VrCollider_OnClick from toggling the controls during
                     // the countdown and caption states.
@@ -389,7 +391,9 @@ namespace WelriRex
 					if (captions.Split('\n').Count() <= CAPTION_MAX_LINES) {
 						CaptionSmallText.gameObject.SetActive (true);
 						CaptionSmallText.text = captions;
+						IntrodutionMask.SetActive(false);
 					} else {
+						CaptionSmallText.gameObject.SetActive (false);
 	                    IntrodutionMask.SetActive(true);
 	                    CaptionText.text = captions;
 	                    startCaption(captions.Split('\n').Count());
@@ -445,8 +449,8 @@ namespace WelriRex
 
         public void showPauseBtn()
         {
-        	btnPause.gameObject.SetActive(true);
-			btnPlay.gameObject.SetActive (false);
+        	btnPause.gameObject.SetActive(false);
+			btnPlay.gameObject.SetActive (true);
         }
         /// <summary>
         /// 启动文字滚动动画
@@ -457,7 +461,11 @@ namespace WelriRex
 			// integer division (20 lines give 28 / 8 = 3), over one second per line. It starts
 			// after a 1 s delay and loops forever, restarting from CaptionTextPos each time.
 			// SetAutoKill(false) keeps the tweener alive after each loop so stopCaption can pause
-			// it.
+			// it. A tweener from an earlier call is killed first, so only one drives the caption.
+			if (paneltweener != null)
+			{
+				paneltweener.Kill();
+			}
 			paneltweener = CaptionText.GetComponent<RectTransform>().DOLocalMove(new Vector3(0, (lines + CAPTION_MAX_LINES) / CAPTION_MAX_LINES, 0) + CaptionTextPos, (float)lines).SetAutoKill(false).SetEase(Ease.Linear).SetDelay(1).SetLoops(-1);
 			Debug.Log("CaptionTextPos: " + CaptionTextPos);
         }

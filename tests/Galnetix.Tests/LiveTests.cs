@@ -79,8 +79,9 @@ public class LiveTests
 	// Job 13's rule: the live house's status sets the entry's badge and the room's layout (from the detail
 	// the room asks for on entry, here replaced by this one). 0: the entry shows its time, the room its
 	// countdown and the music; 1: the badge, the music fades out, the stream plays and the room hides; 2 and
-	// 3: the music and the ending with the captions, still when short, scrolling when longer than 8 lines.
-	// The room loads its photos; back leaves the live-house scene.
+	// 3: the music and the ending with the captions, still when short, scrolling when longer than 8 lines
+	// (applied again, one scroll starts anew after its delay). At 1 mobile data pauses the stream and the
+	// room offers play. The room loads its photos; back leaves the live-house scene.
 	[Theory]
 	[InlineData(0, 2, "|time", "CountDown")]
 	[InlineData(1, 2, "正在直播|badge", "play-glow,btnPause")]
@@ -107,6 +108,13 @@ public class LiveTests
 		string layout = Active(room, "MiddleInfo/CountDown", "MiddleInfo/CaptionSmallText", "MiddleInfo/LiveStatusText", "play-glow", "btnPause");
 		Frames.For(1.5f);
 		Assert.Equal(roomShows, layout + (caption.localPosition != captionAt ? ",scroll" : ""));
+		if (lines > 8)
+		{
+			ApplicationFacade.Instance.SendNotification(GalnetixNote.UPDATE_LIVE_HOUSE_INFO, vo);
+			captionAt = caption.localPosition;
+			Frames.For(0.5f);
+			Assert.Equal(captionAt, caption.localPosition);
+		}
 		Assert.True(entry.audioSource2D.isPlaying && Math.Abs(entry.audioSource2D.volume - (status == 1 ? .25f : 1f)) < .05f);
 		if (status == 0) Assert.Equal("01:39", room.Find("ControlItems/MiddleInfo/CountDown/countDownText").GetComponent<Text>().text);
 		if (status == 1)
@@ -114,6 +122,9 @@ public class LiveTests
 			Frames.Until(() => GalneTixPlayerManager.movieCtrl.GetCurrentState() == MEDIAPLAYER_STATE.PLAYING);
 			Assert.Equal("http://live.x/livehouse/5001.flv", GalneTixPlayerManager.movieCtrl.Url);
 			Assert.False(room.Find("ControlItems").gameObject.activeSelf);
+			Host.Reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+			Frames.For(1.5f);
+			Assert.True(room.Find("ControlItems/btnPlay").gameObject.activeSelf && !room.Find("ControlItems/btnPause").gameObject.activeSelf);
 		}
 		else Assert.Equal(MEDIAPLAYER_STATE.NOT_READY, GalneTixPlayerManager.movieCtrl.GetCurrentState());
 		RawImage[] photos = { room.Find("ControlItems/Advertise").GetComponent<RawImage>(), room.Find("ControlItems/SingerInfo/SingerPhoto").GetComponent<RawImage>() };
@@ -164,6 +175,7 @@ wait 6
 	{
 		string Text(string path) => promp.Find(path).GetComponent<Text>().text;
 		var shown = new List<string>();
+		if (promp.Find("Notice").gameObject.activeSelf) shown.Add("Notice=" + Text("Notice/Name") + ":" + Text("Notice/Text"));
 		if (promp.Find("Battery").gameObject.activeSelf) shown.Add("Battery=" + Text("Battery/Text"));
 		if (promp.Find("Telephone").gameObject.activeSelf) shown.Add("Telephone=" + Text("Telephone/Name"));
 		if (promp.Find("Temprature").gameObject.activeSelf) shown.Add("Temprature");
@@ -173,7 +185,8 @@ wait 6
 
 	// Job 14's rule: one notice at a time; a higher kind replaces a lower one, a lower or equal one waits
 	// for the current to end (5 s); a ringing call stays, its hang-up ends it; battery notices at 20% and
-	// 10% (a drop past both gives only the 10% one); the temperature notice outranks a call and quits.
+	// 10% (a drop past both gives only the 10% one); the temperature notice outranks a call and quits; an
+	// app's notice shows its name and text.
 	[Theory]
 	[InlineData("BatteryChange 15|c;PhoneCall false|1|Caller", 0.2f, "Telephone=Caller")]
 	[InlineData("PhoneCall false|1|Caller;BatteryChange 15|c", 6f, "Telephone=Caller")]
@@ -181,13 +194,15 @@ wait 6
 	[InlineData("BatteryChange 15|c;BatteryChange 10|c", 5.5f, "Battery=电量不足10%")]
 	[InlineData("BatteryChange 25|c;BatteryChange 5|c", 0.2f, "Battery=电量不足10%")]
 	[InlineData("PhoneCall false|1|Caller;HighTemprature x", 5.5f, "quit")]
+	[InlineData("Normal {\"name\":\"App\",\"content\":\"hi\"}", 0.2f, "Notice=App:hi")]
 	public void Notices_FollowTheirPriority(string messages, float seconds, string shows)
 	{
 		Transform promp = App().Find("CenterPromp");
 		foreach (string m in messages.Split(';'))
 		{
 			string[] a = m.Split(' ');
-			Host.SendMessage("ReceiveMessage", a[0], a[1]);
+			if (a[0] == "Normal") CenterPrompCtrl._Instance.Add(new PrompMessage(a[1], CenterPrompType.Normal));
+			else Host.SendMessage("ReceiveMessage", a[0], a[1]);
 			Frames.For(0.1f);
 		}
 		Frames.For(seconds);
@@ -196,12 +211,13 @@ wait 6
 
 	// Job 14's rule: how long a toast stays (numbers are seconds of frames, each recording the text shown).
 	// Loading and data-fail toasts 5 s, empty data and a message 2 s, 0 until hidden; a newer toast is not
-	// closed by the older one's timer; HideLoading and HideDataFail close only their own kind.
+	// closed by the older one's timer or fade-out; HideLoading and HideDataFail close only their own kind.
 	[Theory]
 	[InlineData("loading 4.8 0.6", "载入中...|")]
 	[InlineData("fail 1 hideLoading 0.5 hideFail 0.5", "数据获取失败，请重试|数据获取失败，请重试|")]
 	[InlineData("empty 1.8 0.6", "列表为空|")]
 	[InlineData("a:1 0.5 local 0.8 1.8", "a|没有更多本地视频啦...|")]
+	[InlineData("a:1 1.1 b:2 0.5", "a|b")]
 	[InlineData("a:0 30", "a")]
 	public void Toast_StaysForItsTime(string steps, string shown)
 	{

@@ -31,6 +31,7 @@ namespace DG.Tweening
 
         public bool IsPlaying() { return playing && !killed; }
         public void Pause() { playing = false; }
+        public void Kill() { killed = true; }
 
         // Jumps to the end and fires OnComplete; no effect on infinite loops (as DOTween).
         internal void Complete()
