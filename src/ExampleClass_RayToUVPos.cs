@@ -6,7 +6,10 @@ public class ExampleClass_RayToUVPos : MonoBehaviour
 
     void Start()
     {
-        cam = GetComponent<Camera>();
+        if (cam == null)
+        {
+            cam = GetComponent<Camera>();
+        }
     }
 
     void Update()

@@ -77,6 +77,7 @@ public class PageHomeDiscovery : WelriRexPage
 		cardListPanel.HideCardListPanel();
 		tabListPanel.HideView();
 		GalnetixLogo.Instance.Hide();
+		ApplicationFacade.Instance.SendNotification ("HIDE_LIVE_HOUSE_ENTRY");
 
 		ApplicationFacade.Instance.SendNotification ("HIDE_HOME_BANNER");
 		isShowing = false;

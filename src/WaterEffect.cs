@@ -109,6 +109,7 @@ public class WaterEffect : MonoBehaviour
 
 	public void OnPointerIn (GameObject obj, float scale)
 	{
+		CancelInvoke ("HideWater");
 		gameObject.transform.localPosition = obj.transform.localPosition;
 		gameObject.transform.DOScale (scale, 0.5f); 
 		ShowWater ();

@@ -167,7 +167,7 @@ public class YKVRButton : MonoBehaviour
 
 	private void OnClick()
 	{
-		if (LerpPosition)
+		if (LerpPosition && isInit)
 		{
 			DoLerpPosition(clickPosition, 0.2f, true);
 		}
@@ -222,7 +222,7 @@ public class YKVRButton : MonoBehaviour
 
 	private void OnGazeOut()
 	{
-		if (LerpPosition)
+		if (LerpPosition && isInit)
 		{
 			DoLerpPosition(normalPosition, 0.2f);
 		}

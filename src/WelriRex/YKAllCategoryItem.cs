@@ -59,6 +59,10 @@ namespace WelriRex
                     ItemIcon.color = new Color(1, 1, 1, 1);
                 });
             }
+            else
+            {
+                ItemIcon.color = new Color(1, 1, 1, 0);
+            }
         }
 
         private void OnOver()

@@ -73,7 +73,8 @@ public class HomeTests
 		Assert.Contains(Cards + "Card0/title = 海底世界", ExampleRun.Shows(o)[6]);
 	}
 
-	// Job 3: the ball area shows every locker as a tile; a tile opens its locker; back closes the area.
+	// Job 3: the ball area shows every locker as a tile, without the live-house entry; a tile opens its
+	// locker; back closes the area.
 	[Fact]
 	public void AllCategories_TileOpensItsLocker_BackCloses()
 	{
@@ -82,6 +83,7 @@ public class HomeTests
 			$"gaze {all}\ntap\ngaze none\nback\nshow\n"));
 		Assert.Contains("Category2/ItemName = 全景", s[0]);
 		Assert.DoesNotContain("HomeCardListPanel", s[0]);
+		Assert.DoesNotContain("liveHouseEntry", s[0]);
 		Assert.Contains(Cards + "Card0/title = 草原日出", s[1]);
 		Assert.Equal("1/2", Page(s[1]));
 		Assert.DoesNotContain("AllCategoriesPanel", s[2]);
@@ -181,23 +183,26 @@ public class HomeTests
 		Assert.False(scenes.Find("Scene_Dark").gameObject.activeSelf);
 	}
 
-	// Job 15: the gazed item gets the hover and the reticle its ring; leaving restores the dot.
-	[Fact]
-	public void Gaze_HoverAndReticle()
+	// Job 15: the gazed item gets the hover and the reticle its ring; leaving restores the dot. A raycaster
+	// without a reticle still hovers.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void Gaze_HoverAndReticle(bool withReticle)
 	{
 		Frames.App();
 		var item = Find(Cards + "Card0").GetComponent<VRInteractiveItem>();
 		var reticle = UnityEngine.Object.FindObjectOfType<GalnetixReticle>();
+		if (!withReticle)
+			typeof(VREyeRaycaster).GetField("m_Reticle", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(UnityEngine.Object.FindObjectOfType<VREyeRaycaster>(), null);
 		Host.Aim(Cards + "Card0", new Vector2(.5f, .5f));
 		Frames.Run(.1f);
 		Assert.True(item.IsOver);
-		Assert.True(reticle.Circle.activeSelf);
-		Assert.False(reticle.Dot.activeSelf);
+		if (withReticle) Assert.True(reticle.Circle.activeSelf && !reticle.Dot.activeSelf);
 		Host.AimNone();
 		Frames.Run(.1f);
 		Assert.False(item.IsOver);
-		Assert.False(reticle.Circle.activeSelf);
-		Assert.True(reticle.Dot.activeSelf);
+		if (withReticle) Assert.True(!reticle.Circle.activeSelf && reticle.Dot.activeSelf);
 	}
 
 	// Job 15: SliderHoverManager reports the gazed point along a slider and one unhover when the gaze

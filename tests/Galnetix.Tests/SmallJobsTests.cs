@@ -109,7 +109,7 @@ public class SmallJobsTests
 	}
 
 	// WaterEffect: gazing a button moves the water onto it and fills it over 2 s, then hides it; gazing
-	// out scales it back and fades the water before resetting it.
+	// out scales it back and fades the water before resetting it; a button gazed again keeps it shown.
 	[Fact]
 	public void WaterEffect_FillsTheGazedButtonThenHides()
 	{
@@ -140,12 +140,20 @@ public class SmallJobsTests
 		Frames.For(0.35f);
 		Assert.Equal(1, go.transform.localScale.x, 3);
 		Assert.Equal(1, water.material.GetFloat("_OffsetY"));
+		// a button gazed again within the half second: the water stays for its fill
+		water.OnPointerOut();
+		Frames.For(0.2f);
+		water.OnPointerIn(button, 1.2f);
+		Frames.For(0.5f);
+		Assert.True(image.enabled);
 	}
 
 	// YKVRButton on an alpha-backed button: its collider wakes after 0.2 s; gaze lifts it 2% toward the eye
-	// and brightens its backing a step; gaze out puts both back.
-	[Fact]
-	public void YKVRButton_GazeLiftsAndBrightens()
+	// and brightens its backing a step; gaze out puts both back. With its hover hidden, it stays as it is.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void YKVRButton_GazeLiftsAndBrightens(bool hideHover)
 	{
 		Frames.Device();
 		var go = new GameObject("btnExit");
@@ -157,29 +165,33 @@ public class SmallJobsTests
 		go.AddComponent<YKVRButton>().buttonType = YKVRButton.ButtonType.ALPHA_BACKGROUD;
 		var item = go.GetComponent<VRInteractiveItem>();
 		go.SetActive(true);
+		go.GetComponent<YKVRButton>().setHideHover(hideHover);
 		Assert.False(box.enabled);
 		Assert.Equal(.1, image.color.a, 3);
 		Frames.For(0.3f);
 		Assert.True(box.enabled);
 		item.Over();
 		Frames.For(0.3f);
-		Assert.Equal(3.92, go.transform.position.z, 3);
-		Assert.Equal(.2, image.color.a, 3);
+		Assert.Equal(hideHover ? 4 : 3.92, go.transform.position.z, 3);
+		Assert.Equal(hideHover ? .1 : .2, image.color.a, 3);
 		item.Out();
 		Frames.For(0.3f);
 		Assert.Equal(4, go.transform.position.z, 3);
 		Assert.Equal(.1, image.color.a, 3);
 	}
 
-	// ExampleClass_RayToUVPos (on the camera): while the touchpad is held, the gazed mesh's texture turns
-	// black at the gaze's UV.
-	[Fact]
-	public void RayToUVPos_PaintsTheGazedPixelBlack()
+	// ExampleClass_RayToUVPos (on the camera, or elsewhere with the camera given): while the touchpad is
+	// held, the gazed mesh's texture turns black at the gaze's UV.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void RayToUVPos_PaintsTheGazedPixelBlack(bool onCamera)
 	{
 		Frames.Device();
 		var cam = new GameObject("Camera");
 		cam.AddComponent<Camera>();
-		cam.AddComponent<ExampleClass_RayToUVPos>();
+		var painter = (onCamera ? cam : new GameObject("painter")).AddComponent<ExampleClass_RayToUVPos>();
+		if (!onCamera) painter.cam = cam.GetComponent<Camera>();
 		var target = new GameObject("screen");
 		var tex = new Texture2D(4, 4);
 		target.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Unlit")) { mainTexture = tex };

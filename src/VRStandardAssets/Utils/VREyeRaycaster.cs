@@ -127,14 +127,20 @@ namespace VRStandardAssets.Utils
 
         void ReticleOver()
         {
-            m_Reticle.Hide();
-            m_Reticle.ShowCircle();
+            if (m_Reticle)
+            {
+                m_Reticle.Hide();
+                m_Reticle.ShowCircle();
+            }
         }
 
         void ReticleOut()
         {
-            m_Reticle.Show();
-            m_Reticle.HideCircle();
+            if (m_Reticle)
+            {
+                m_Reticle.Show();
+                m_Reticle.HideCircle();
+            }
         }
 
         void DeactiveLastInteractible()

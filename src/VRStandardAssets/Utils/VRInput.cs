@@ -747,6 +747,7 @@ namespace VRStandardAssets.Utils
             OnLongSwipe = null;
             OnCancel = null;
             OnNothingClick = null;
+            OnNothingDoubleClick = null;
         }
     }
 }
