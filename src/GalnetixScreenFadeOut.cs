@@ -262,7 +262,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 					ChangeScenes(startScene, endScene);
 					if (callback != null)
 						callback();
-					mat.DOColor(endColor, duration)
+					mat.DOColor(startColor, duration)
 						.OnComplete(() =>
 						{
 							isFading = false;

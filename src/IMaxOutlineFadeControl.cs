@@ -24,6 +24,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
     {
         fade_timer = 0f;
         progress_timer = 0f;
+        flag = 0;
         material.SetFloat("_Progress", 0);
         material.SetFloat("_Alpha", 0);
         if (hint != null)
@@ -63,7 +64,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
         if (fade_timer < FADE_TIME && flag == 3)
         {
             fade_timer += UnityEngine.Time.deltaTime;
-            material.SetFloat("_Alpha", maxAlpha - fade_timer / FADE_TIME);
+            material.SetFloat("_Alpha", maxAlpha - fade_timer / FADE_TIME * maxAlpha);
         }
 
         if (fade_timer >= FADE_TIME && flag == 3)

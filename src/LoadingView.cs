@@ -89,6 +89,15 @@ public class LoadingView : MonoBehaviour {
         if (visibilityStrength == 1f && !fading)
         {
             loading.SetActive(true);
+            // shown again before a fade ended: the label and full alpha come back
+            if (!label.activeSelf)
+            {
+                label.SetActive(true);
+                foreach (Renderer ren in loading.GetComponentsInChildren<Renderer>(true))
+                {
+                    ren.material.SetFloat("_Alpha", 1f);
+                }
+            }
         }
     }
 
