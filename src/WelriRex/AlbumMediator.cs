@@ -41,7 +41,7 @@ namespace WelriRex
         {
             get
             {
-                return (CardListPanel)_cardPanel;
+                return _cardPanel;
             }
         }
 
@@ -49,7 +49,7 @@ namespace WelriRex
         {
             get
             {
-                return (AlbumPanel)_albumPanel;
+                return _albumPanel;
             }
         }
 
