@@ -50,8 +50,7 @@ namespace WelriRex
             GalnetixDataManager.currentGlobalCategory = new CurrentCategoryInfo(contentData);
             GalnetixDataManager.SetUseLockerCategory();
             // 发送消息加载数据
-            var cc = new CategoryListProxy.CategoryInfo(contentData.CategoryId, pageNumber, LockManager.Instance.GenNextLoadCardListLockId());
-            SendNotification(ApplicationFacade.LOAD_CARD_LIST, cc);
+            SendNotification(ApplicationFacade.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(contentData.CategoryId, pageNumber, LockManager.Instance.GenNextLoadCardListLockId()));
         }
 
 
@@ -261,8 +260,7 @@ namespace WelriRex
                     break;
                 case ApplicationFacade.SAVE_CARD_LIST_PN:
                     // The body is the CategoryInfo for the list whose page should be saved.
-                    var sv = (CategoryListProxy.CategoryInfo)note.Body;
-                    View.SaveCategoryPn(sv);
+                    View.SaveCategoryPn((CategoryListProxy.CategoryInfo)note.Body);
                     break;
                 case ApplicationFacade.OPEN_HOME_LOCKER:
                     // Sends INPUT_BACK and triggers page back repeatedly until

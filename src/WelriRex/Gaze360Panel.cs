@@ -303,8 +303,7 @@ namespace WelriRex
 		/// </summary>
 		protected override string ComputeCurrentByPercent (float percent)
 		{
-			float f = duration * percent;
-			return CommonUtils.formatTime ((int)f);
+			return CommonUtils.formatTime ((int)(duration * percent));
 		}
 
 		/// <summary>

@@ -103,9 +103,7 @@ public class MineMediator : Mediator, IMediator
 
         GalnetixDataManager.currentLocalCategory = new CurrentCategoryInfo();
 
-        var cateInfo = new CategoryListProxy.CategoryInfo(-500, 1, LockManager.Instance.GenNextLoadCardListLockId());
-
-        SendNotification(NotificationNames.LOAD_CARD_LIST, cateInfo);
+        SendNotification(NotificationNames.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(-500, 1, LockManager.Instance.GenNextLoadCardListLockId()));
     }
 
     public override IEnumerable<string> ListNotificationInterests
@@ -153,9 +151,7 @@ public class MineMediator : Mediator, IMediator
     {
         GalnetixDataManager.SetUseHistoryCategory();
 
-        var cateInfo = new CategoryListProxy.CategoryInfo(GalnetixDataManager.currentHistoryCategory.categoryInfo.CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId());
-
-        ApplicationFacade.Instance.SendNotification(NotificationNames.LOAD_CARD_LIST, cateInfo);
+        ApplicationFacade.Instance.SendNotification(NotificationNames.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(GalnetixDataManager.currentHistoryCategory.categoryInfo.CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId()));
     }
   
 }

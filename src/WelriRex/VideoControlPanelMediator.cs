@@ -379,8 +379,7 @@ namespace WelriRex
                     {
                         if(currentCardItem != null && currentCardItem.isLive)
                         {
-                            int duration = int.Parse(note.Body.ToString());
-                            currentPanel.SetDuration(duration);
+                            currentPanel.SetDuration(int.Parse(note.Body.ToString()));
                         }
                     }
                     break;

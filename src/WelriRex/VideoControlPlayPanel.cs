@@ -525,8 +525,7 @@ public class VideoControlPlayPanel : MonoBehaviour
     protected string ComputeCurrentByPercent(float percent)
     {
         // Truncates to whole seconds: duration 600 and percent 0.337 give 202.
-        float totalSecond = this.duration * percent;
-        return CommonUtils.formatTime((int)totalSecond);
+        return CommonUtils.formatTime((int)(this.duration * percent));
     }
     protected void OnEnable()
     {
