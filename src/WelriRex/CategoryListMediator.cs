@@ -155,10 +155,10 @@ namespace WelriRex
                     // Items[1] is used as the initial category, so this needs at least two items.
                     // The global category is set before the load is sent, and the list views are
                     // filled afterwards.
-                    var cc = new CategoryListProxy.CategoryInfo(proxy.Items[1].CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId());
+                    var categoryInfo = new CategoryListProxy.CategoryInfo(proxy.Items[1].CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId());
                     GalnetixDataManager.currentGlobalCategory = new CurrentCategoryInfo(proxy.Items[1]);
                     GalnetixDataManager.SetUseLockerCategory();
-                    SendNotification(ApplicationFacade.LOAD_CARD_LIST, cc);
+                    SendNotification(ApplicationFacade.LOAD_CARD_LIST, categoryInfo);
 
                     View.LoadCategoryList(proxy.Items);
 
@@ -274,8 +274,8 @@ namespace WelriRex
 
                     // The body is the int lockerId sent by BannerMediator. It is passed on as a
                     // string.
-                    var num = (int)note.Body;
-                    View.OpenLockerById(num.ToString());
+                    var lockerId = (int)note.Body;
+                    View.OpenLockerById(lockerId.ToString());
                     break;
                 default:
                     Debug.LogError("CategoryListMediator.HandleNotification no case " + note.Name);

@@ -70,7 +70,7 @@ namespace WelriRex
         /// Holds the last liveHouseStatus applied, and -1 until getLiveHouseStatus first runs.
         /// </summary>
         private int status = -1;
-        private Tweener paneltweener;
+        private Tweener captionTweener;
 
         void Awake()
         {
@@ -462,11 +462,11 @@ namespace WelriRex
 			// after a 1 s delay and loops forever, restarting from CaptionTextPos each time.
 			// SetAutoKill(false) keeps the tweener alive after each loop so stopCaption can pause
 			// it. A tweener from an earlier call is killed first, so only one drives the caption.
-			if (paneltweener != null)
+			if (captionTweener != null)
 			{
-				paneltweener.Kill();
+				captionTweener.Kill();
 			}
-			paneltweener = CaptionText.GetComponent<RectTransform>().DOLocalMove(new Vector3(0, (lines + CAPTION_MAX_LINES) / CAPTION_MAX_LINES, 0) + CaptionTextPos, (float)lines).SetAutoKill(false).SetEase(Ease.Linear).SetDelay(1).SetLoops(-1);
+			captionTweener = CaptionText.GetComponent<RectTransform>().DOLocalMove(new Vector3(0, (lines + CAPTION_MAX_LINES) / CAPTION_MAX_LINES, 0) + CaptionTextPos, (float)lines).SetAutoKill(false).SetEase(Ease.Linear).SetDelay(1).SetLoops(-1);
 			Debug.Log("CaptionTextPos: " + CaptionTextPos);
         }
 
@@ -476,10 +476,10 @@ namespace WelriRex
         public void stopCaption()
         {
             // Only pauses the tween. Because SetAutoKill is false, the tweener stays alive.
-            if (paneltweener != null)
+            if (captionTweener != null)
             {
-				if (paneltweener.IsPlaying()) {
-					paneltweener.Pause ();
+				if (captionTweener.IsPlaying()) {
+					captionTweener.Pause ();
 				}
             }
         }
