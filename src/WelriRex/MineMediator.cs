@@ -103,7 +103,7 @@ public class MineMediator : Mediator, IMediator
 
         GalnetixDataManager.currentLocalCategory = new CurrentCategoryInfo();
 
-        SendNotification(NotificationNames.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(-500, 1, LockManager.Instance.GenNextLoadCardListLockId()));
+        SendNotification(NotificationNames.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(GalnetixDataManager.LOCAL_CATEGORY_ID, 1, LockManager.Instance.GenNextLoadCardListLockId()));
     }
 
     public override IEnumerable<string> ListNotificationInterests

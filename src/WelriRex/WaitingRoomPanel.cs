@@ -362,7 +362,7 @@ namespace WelriRex
             switch (status)
             {
                 // 直播倒计时
-                case 0:
+                case ContentItemVO.LIVE_HOUSE_NOT_READY:
                     ApplicationFacade.Instance.SendNotification("PLAY_BGM");
                     MiddleInfo.SetActive(true);
                     IntrodutionMask.SetActive(false);
@@ -375,8 +375,8 @@ namespace WelriRex
                     play_glow.gameObject.SetActive(false);
                     LiveStatusText.gameObject.SetActive(false);
                     break;
-                case 2:
-                case 3:
+                case ContentItemVO.LIVE_HOUSE_ENDING:
+                case ContentItemVO.LIVE_HOUSE_CLOSED_CAPTIONING:
                     ApplicationFacade.Instance.SendNotification("PLAY_BGM");
                     MiddleInfo.SetActive(true);
                     CountDown.SetActive(false);
@@ -399,7 +399,7 @@ namespace WelriRex
 	                    startCaption(captions.Split('\n').Count());
 					}
                     break;
-                case 1:
+                case ContentItemVO.LIVE_HOUSE_PLAYING:
                     ApplicationFacade.Instance.SendNotification("STOP_BGM_ANIMATION");
                     // The room is live: the toggle is allowed again, the middle info is hidden and
                     // the glow is shown.

@@ -113,7 +113,7 @@ namespace WelriRex
                     liveHouseContent = note.Body as ContentItemVO;
 
                     //直播开始 黑屏重来
-                    if (liveHouseContent.liveHouseStatus == 1)
+                    if (liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_PLAYING)
                     {
                         // Status 1 means the live has started, so the screen fades to black and
                         // back before the stream appears.
@@ -256,13 +256,13 @@ namespace WelriRex
         public void updateLiveHouseInfo()
         {
             View.ChangeLiveHouseInfo(liveHouseContent);
-            if (liveHouseContent.liveHouseStatus == 0)
+            if (liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_NOT_READY)
             {
                 View.ShowPanel();
                 GalneTixPlayerManager.PLAYING = false;
                 SingletonMono<GalneTixPlayerManager>.Instance.startLiveCountDownTimer(liveHouseContent.countDown);
             }
-            else if (liveHouseContent.liveHouseStatus == 1)
+            else if (liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_PLAYING)
             {
                 if (!GalneTixPlayerManager.PLAYING)
                 {
@@ -277,7 +277,7 @@ namespace WelriRex
                     }
                 }
             }
-            else if (liveHouseContent.liveHouseStatus == 3 || liveHouseContent.liveHouseStatus == 2)
+            else if (liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_CLOSED_CAPTIONING || liveHouseContent.liveHouseStatus == ContentItemVO.LIVE_HOUSE_ENDING)
             {
                 GalneTixPlayerManager.PLAYING = false;
                 SingletonMono<GalneTixPlayerManager>.Instance.stopLive();
