@@ -193,7 +193,7 @@ namespace WelriRex
             ApplicationFacade.Instance.SendNotification(GalnetixNote.LOAD_LIVE_HOUSE_DATA);
             LoadingView.Hidden();
 
-            GalnetixReportManager.ReportLiveHouseViewTime(liveHouseContent.videoID, this.GetPlayTimeMicrosecondsForReport());
+            GalnetixReportManager.ReportLiveHouseViewTime(liveHouseContent.videoID, this.GetPlayTimeMillisecondsForReport());
         }
 
         public void PlayVideo()
@@ -238,7 +238,7 @@ namespace WelriRex
         /// 1090 give 90000. It resets the start, so each span is returned once, and it returns 0
         /// when nothing is timed.
         /// </summary>
-        public int GetPlayTimeMicrosecondsForReport()
+        public int GetPlayTimeMillisecondsForReport()
         {
             if (reportPlaytimeStart == 0)
                 return 0;
