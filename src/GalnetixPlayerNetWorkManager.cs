@@ -82,10 +82,9 @@ public class GalnetixPlayerNetworkManager : SingletonMono<GalnetixPlayerNetworkM
     /// </summary>
     public bool isNetWorkPanelActive()
     {
-        bool b = true;
         if (networkSwitchPanel != null)
         {
-            return networkSwitchPanel.activeSelf == b;
+            return networkSwitchPanel.activeSelf;
         }
         return false;
     }

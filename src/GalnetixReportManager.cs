@@ -82,8 +82,7 @@ public class GalnetixReportManager {
 
     static string GetUtf8(string s) {
         var bytes = System.Text.Encoding.Default.GetBytes(s);
-        s = System.Text.Encoding.UTF8.GetString(bytes);
-        return s;
+        return System.Text.Encoding.UTF8.GetString(bytes);
     }
 
     /// <summary>
