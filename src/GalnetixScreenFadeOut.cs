@@ -73,9 +73,9 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 	public static void HideMainScene()
 	{
 		var fadeOutArr=FindObjectsOfType<GalnetixScreenFadeOut>();
-		foreach (var ys in fadeOutArr)
+		foreach (var fade in fadeOutArr)
 		{
-			ys.hideMainScene();
+			fade.hideMainScene();
 		}
 	}
 
@@ -85,9 +85,9 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 	public static void ShowMainScene()
 	{
 		var fadeOutArr = FindObjectsOfType<GalnetixScreenFadeOut>();
-		foreach (var ys in fadeOutArr)
+		foreach (var fade in fadeOutArr)
 		{
-			ys.showMainScene();
+			fade.showMainScene();
 		}
 	}
 
@@ -105,13 +105,13 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 	private static void FadeOutStatic(float duration, Action callback)
 	{
 		var arr = FindObjectsOfType<GalnetixScreenFadeOut>();
-		var t = true;
+		var isFirst = true;
 		foreach (var fade in arr)
 		{
-			if (t)
+			if (isFirst)
 			{
 				fade.FadeOutSingle(duration, callback);
-				t = false;
+				isFirst = false;
 			}
 			else
 			{
@@ -124,13 +124,13 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 	private static void FadeInStatic(float duration, Action callback)
 	{
 		var arr = FindObjectsOfType<GalnetixScreenFadeOut>();
-		var t = true;
+		var isFirst = true;
 		foreach (var fade in arr)
 		{
-			if (t)
+			if (isFirst)
 			{
 				fade.FadeInSingle(duration, callback);
-				t = false;
+				isFirst = false;
 			}
 			else
 			{
@@ -149,8 +149,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 		fadeMaterial.color = startColor;
 		var endColor = new Color(0, 0, 0, 0); // black with alpha = 0
 
-		Tweener tweener; 
-		tweener=fadeMaterial.DOColor(Color.black, duration)
+		fadeMaterial.DOColor(Color.black, duration)
 			.SetEase(Ease.OutCubic).OnComplete(() =>
 			{
 				if (callback != null)
@@ -166,8 +165,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 		var startColor = new Color(1, 1, 1, 0); // white with alpha = 0
 		fadeMaterial.color = Color.black;
 		var endColor = new Color(0, 0, 0, 0); // black with alpha = 0
-		Tweener tweener;
-		tweener = fadeMaterial.DOColor(endColor, duration)
+		fadeMaterial.DOColor(endColor, duration)
 			.SetEase(Ease.Linear)
 			.OnComplete(() =>
 			{
@@ -181,13 +179,13 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 	private static void FadeStatic(WipeMode wipeMode, Action callback)
 	{
 		var arr = FindObjectsOfType<GalnetixScreenFadeOut>();
-		var t = true;
+		var isFirst = true;
 		foreach (var fade in arr)
 		{
-			if (t)
+			if (isFirst)
 			{
 				fade.FadeOut(wipeMode, callback);
-				t = false;
+				isFirst = false;
 			}
 			else
 			{
@@ -205,10 +203,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 			mat.color = startColor;
 			
 			var endColor = new Color(0, 0, 0, 0); // black with alpha = 0
-			Tweener tweener;
-			
-			
-			tweener = mat.DOColor(Color.black, duration)
+			mat.DOColor(Color.black, duration)
 				.SetEase(Ease.OutCubic)
 				.OnComplete(() =>
 				{
@@ -230,10 +225,7 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 			mat.color = startColor;
 			
 			var endColor = new Color(1, 1, 1, 0); // white with alpha = 0
-			Tweener tweener;
-			
-			
-			tweener = mat.DOColor(Color.black, duration)
+			mat.DOColor(Color.black, duration)
 				.SetEase(Ease.OutCubic)
 				.OnComplete(() =>
 				{
@@ -315,13 +307,13 @@ public class GalnetixScreenFadeOut : MonoBehaviour
 		isFading = false;
 	}
 
-	private void ChangeScenes(GameObject[] scene1, GameObject[] scene2)
+	private void ChangeScenes(GameObject[] toHide, GameObject[] toShow)
 	{
-		foreach (var o in scene1)
+		foreach (var o in toHide)
 		{
 			o.SetActive(false);
 		}
-		foreach (var o in scene2)
+		foreach (var o in toShow)
 		{
 			o.SetActive(true);
 		}
