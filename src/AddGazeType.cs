@@ -13,10 +13,10 @@ public class AddGazeType : MonoBehaviour {
 
     void Awake()
     {
-        YKey[] kes = GetComponentsInChildren<YKey>(true);
-        foreach (var ke in kes)
+        YKey[] keys = GetComponentsInChildren<YKey>(true);
+        foreach (var key in keys)
         {
-            OnGazeType[] oldGT = ke.gameObject.GetComponents<OnGazeType>();
+            OnGazeType[] oldGT = key.gameObject.GetComponents<OnGazeType>();
             foreach (var o in oldGT)
             {
                 // Destroy takes effect at the end of the frame, so the old and new components
@@ -24,7 +24,7 @@ public class AddGazeType : MonoBehaviour {
                 Destroy(o);
             }
 
-            OnGazeType GT = ke.gameObject.AddComponent<OnGazeType>();
+            OnGazeType GT = key.gameObject.AddComponent<OnGazeType>();
             GT.SetLoadingType(OnGazeType.LoadingType.LoadingBlue);
         }
     }
@@ -36,16 +36,16 @@ public class AddGazeType : MonoBehaviour {
     [ContextMenu("addGazeType")]
     void AddComs()
     {
-        YKey[] kes = GetComponentsInChildren<YKey>(true);
-        foreach (var ke in kes)
+        YKey[] keys = GetComponentsInChildren<YKey>(true);
+        foreach (var key in keys)
         {
-            OnGazeType[] oldGT = ke.gameObject.GetComponents<OnGazeType>();
+            OnGazeType[] oldGT = key.gameObject.GetComponents<OnGazeType>();
             foreach (var o in oldGT)
             {
                 DestroyImmediate(o);
             }
 
-            OnGazeType GT = ke.gameObject.AddComponent<OnGazeType>();
+            OnGazeType GT = key.gameObject.AddComponent<OnGazeType>();
             GT.SetLoadingType(OnGazeType.LoadingType.LoadingBlue);
         }
     }

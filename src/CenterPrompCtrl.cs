@@ -292,10 +292,10 @@ public class CenterPrompCtrl : MonoBehaviour {
     /// </summary>
     /// <param name="message"></param>
     void OnBatteryChange(string message) {
-        var m = message.Split('|');
+        var fields = message.Split('|');
         // The first field must be an integer or int.Parse throws. "15|..." gives 0.15, which
         // raises the 20% notice. "10" gives exactly 0.1f, which raises the 10% notice only.
-        float value = int.Parse(m[0]) / 100.0f;
+        float value = int.Parse(fields[0]) / 100.0f;
         value = Mathf.Clamp01(value);
         // Each notice is raised at most once per instance, because the flags are never cleared. A
         // drop from 25 to 5 skips the 20% notice.

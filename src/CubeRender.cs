@@ -8,38 +8,38 @@ public class CubeRender : MonoBehaviour {
         for (int i = 0; i < UV.Length; i++) {
             UV[i] = Vector2.zero;
         }
-        float adjective0 = 0.001650165f;
-        float adjective1 = 0.0024752475f;
+        float insetU = 0.001650165f;
+        float insetV = 0.0024752475f;
 
-        UV[3] = new Vector2(0f + adjective0, 1f - adjective1);
-        UV[2] = new Vector2(+0.33333334f - adjective0, 1f - adjective1);
-        UV[1] = new Vector2(0f + adjective0, 0.5f + adjective1);
-        UV[0] = new Vector2(+0.33333334f - adjective0, 0.5f + adjective1);
+        UV[3] = new Vector2(0f + insetU, 1f - insetV);
+        UV[2] = new Vector2(+0.33333334f - insetU, 1f - insetV);
+        UV[1] = new Vector2(0f + insetU, 0.5f + insetV);
+        UV[0] = new Vector2(+0.33333334f - insetU, 0.5f + insetV);
 
-        UV[4] = new Vector2(0.66666670f + adjective0, 1f - adjective1);
-        UV[8] = new Vector2(1f - adjective0, 1f - adjective1);
-        UV[5] = new Vector2(0.66666670f + adjective0, 0.5f + adjective1);
-        UV[9] = new Vector2(1f - adjective0, 0.5f + adjective1);
+        UV[4] = new Vector2(0.66666670f + insetU, 1f - insetV);
+        UV[8] = new Vector2(1f - insetU, 1f - insetV);
+        UV[5] = new Vector2(0.66666670f + insetU, 0.5f + insetV);
+        UV[9] = new Vector2(1f - insetU, 0.5f + insetV);
 
-        UV[10] = new Vector2(0.33333334f + adjective0, 1f - adjective1);
-        UV[11] = new Vector2(0.66666670f - adjective0, 1f - adjective1);
-        UV[6] = new Vector2(0.33333334f + adjective0, 0.5f + adjective1);
-        UV[7] = new Vector2(0.66666670f - adjective0, 0.5f + adjective1);
+        UV[10] = new Vector2(0.33333334f + insetU, 1f - insetV);
+        UV[11] = new Vector2(0.66666670f - insetU, 1f - insetV);
+        UV[6] = new Vector2(0.33333334f + insetU, 0.5f + insetV);
+        UV[7] = new Vector2(0.66666670f - insetU, 0.5f + insetV);
 
-        UV[15] = new Vector2(0f + adjective0, 0.5f - adjective1);
-        UV[14] = new Vector2(+0.33333334f - adjective0, 0.5f - adjective1);
-        UV[12] = new Vector2(0f + adjective0, 0f + (adjective1));
-        UV[13] = new Vector2(+0.33333334f - adjective0, 0f + (adjective1));
+        UV[15] = new Vector2(0f + insetU, 0.5f - insetV);
+        UV[14] = new Vector2(+0.33333334f - insetU, 0.5f - insetV);
+        UV[12] = new Vector2(0f + insetU, 0f + (insetV));
+        UV[13] = new Vector2(+0.33333334f - insetU, 0f + (insetV));
 
-        UV[18] = new Vector2(0.33333334f + adjective0, 0.5f - adjective1);
-        UV[17] = new Vector2(0.66666670f - adjective0, 0.5f - adjective1);
-        UV[19] = new Vector2(0.33333334f + adjective0, 0f + (adjective1));
-        UV[16] = new Vector2(0.66666670f - adjective0, 0f + (adjective1));
+        UV[18] = new Vector2(0.33333334f + insetU, 0.5f - insetV);
+        UV[17] = new Vector2(0.66666670f - insetU, 0.5f - insetV);
+        UV[19] = new Vector2(0.33333334f + insetU, 0f + (insetV));
+        UV[16] = new Vector2(0.66666670f - insetU, 0f + (insetV));
 
-        UV[22] = new Vector2(0.66666670f + adjective0, 0.5f - adjective1);
-        UV[21] = new Vector2(1f - adjective0, 0.5f - adjective1);
-        UV[20] = new Vector2(1f - adjective0, 0f + (adjective1));
-        UV[23] = new Vector2(0.66666670f + adjective0, 0f + (adjective1));
+        UV[22] = new Vector2(0.66666670f + insetU, 0.5f - insetV);
+        UV[21] = new Vector2(1f - insetU, 0.5f - insetV);
+        UV[20] = new Vector2(1f - insetU, 0f + (insetV));
+        UV[23] = new Vector2(0.66666670f + insetU, 0f + (insetV));
         transform.GetComponent<MeshFilter>().mesh.uv = UV;
 
     }

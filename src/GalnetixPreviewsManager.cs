@@ -66,10 +66,10 @@ public class GalnetixPreviewsManager : SingletonMono<GalnetixPreviewsManager> {
 
         url = previewsArray[section];
 
-        int times = timestamp / sectiontime;
+        int frame = timestamp / sectiontime;
 
-        postion.x = times % 10;
-        postion.y = times / 10;
+        postion.x = frame % 10;
+        postion.y = frame / 10;
 
         return postion;
     }

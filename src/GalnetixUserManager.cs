@@ -63,9 +63,9 @@ public class GalnetixUserManager {
         if (success == null) {
           return;
         }
-        string tempCiphertext = HttpAPIManager.DesDecryptFromServer (success);
+        string plainText = HttpAPIManager.DesDecryptFromServer (success);
 
-        HttpResponseWithResult<ResultsLoginInfo> response = JsonMapper.ToObject<HttpResponseWithResult<ResultsLoginInfo>> (tempCiphertext);
+        HttpResponseWithResult<ResultsLoginInfo> response = JsonMapper.ToObject<HttpResponseWithResult<ResultsLoginInfo>> (plainText);
         if (response.code == 1 && response.result.user != null) {
           // 登录成功
           SaveUserInfo (response.result.user);
