@@ -118,7 +118,7 @@ public class GalnetixScreenManager : MonoBehaviour {
         }
 
         if (rotationType == 2) {
-            if (threeD == 3) {
+            if (threeD == Constants.THREE_D_LEFT_RIGHT) {
                 SetScreen(ScreenType.Screen1803DLR);
             } else {
                 SetScreen(ScreenType.Screen180);
@@ -128,9 +128,9 @@ public class GalnetixScreenManager : MonoBehaviour {
                 material.SetFloat("_alpha", 0);
             }
         } else if (Paranoma == 1) {
-            if (threeD == 3) {
+            if (threeD == Constants.THREE_D_LEFT_RIGHT) {
                 SetScreen(ScreenType.Sphere3DLR);
-            } else if (threeD == 2) {
+            } else if (threeD == Constants.THREE_D_UP_DOWN) {
                 SetScreen(ScreenType.Sphere3DUD);
             } else {
                 SetScreen(ScreenType.Sphere);
@@ -142,7 +142,7 @@ public class GalnetixScreenManager : MonoBehaviour {
         } else if (Paranoma == 2) {
             SetScreen(ScreenType.Cube);
         } else if (Paranoma == 5) {
-            if (threeD == 2) {
+            if (threeD == Constants.THREE_D_UP_DOWN) {
                 SetScreen(ScreenType.Pyramid3DUD);
             } else {
                 SetScreen(ScreenType.Pyramid);
@@ -154,13 +154,13 @@ public class GalnetixScreenManager : MonoBehaviour {
                 material.SetFloat("_Lerp", 0);
             }
         } else {
-            if (threeD == 3) {
+            if (threeD == Constants.THREE_D_LEFT_RIGHT) {
                 if (choose219) {
                     SetScreen(ScreenType.Plane2193DLR);
                 } else {
                     SetScreen(ScreenType.Plane3DLR);
                 }
-            } else if (threeD == 2) {
+            } else if (threeD == Constants.THREE_D_UP_DOWN) {
                 if (choose219) {
                     SetScreen(ScreenType.Plane2193DUD);
                 } else {
