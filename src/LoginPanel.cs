@@ -28,7 +28,7 @@ public class LoginPanel : MonoBehaviour {
 	
 	private string mPassport;
 	private string mPassword;
-	private string mCapthchaCode;		
+	private string mCaptchaCode;		
 	private string mCaptchaKey;								    // 创建captchaKey
 
 	public Transform keyboardTransform;
@@ -60,7 +60,7 @@ public class LoginPanel : MonoBehaviour {
 				OnPageClose();
 			}
 		};
-		BtnRefreshCode.OnClick += CodeRresh;
+		BtnRefreshCode.OnClick += CodeRefresh;
 	}
 
 	void OnLoginClickHandle ()
@@ -68,7 +68,7 @@ public class LoginPanel : MonoBehaviour {
 		// 登录
 		if ( CheckInput () ) {
 			if ( OnLoginClick != null ) {
-				OnLoginClick (mPassport, mPassword, mCapthchaCode, mCaptchaKey);
+				OnLoginClick (mPassport, mPassword, mCaptchaCode, mCaptchaKey);
 			}
 		}
 	}
@@ -97,7 +97,7 @@ public class LoginPanel : MonoBehaviour {
     {
 		mPassport = null;
 		mPassword = null;
-		mCapthchaCode = null;
+		mCaptchaCode = null;
 		mCaptchaKey = null;
 	}
 
@@ -130,7 +130,7 @@ public class LoginPanel : MonoBehaviour {
 		// captcha is hidden.
 		mPassport = InputUserPassport.text;
 		mPassword = InputUserPassword.text;		
-		mCapthchaCode = InputVerification.text;
+		mCaptchaCode = InputVerification.text;
 		return true;
 	}
 
@@ -182,22 +182,22 @@ public class LoginPanel : MonoBehaviour {
 		// Invalid Base64 throws here. LoadImage resizes the 200x200 texture to the image's own
 		// size.
 		byte[] imageData = Convert.FromBase64String (captchaData);
-		Texture2D mask = new Texture2D (200, 200);
+		Texture2D captchaTexture = new Texture2D (200, 200);
 		
 		// The key is stored only when the image decodes, so the key always matches the image on
 		// screen. The old texture is destroyed first.
-		if (mask.LoadImage (imageData))
+		if (captchaTexture.LoadImage (imageData))
         {
 			if (mVerificationCode.texture != null)
             {
 				GameObject.Destroy(mVerificationCode.texture);
 			}
-			mVerificationCode.texture = mask;
+			mVerificationCode.texture = captchaTexture;
 			mCaptchaKey = captchaKey;
 		}
 	}
 
-	void CodeRresh ()
+	void CodeRefresh ()
     {
 		OnRequestDone onUpdateSuccess = delegate ( string result ) {
 			if ( string.IsNullOrEmpty( result ) ) {
@@ -205,8 +205,7 @@ public class LoginPanel : MonoBehaviour {
 			}
 
 			// The response must be decrypted before it can be parsed as JSON.
-			string _result = HttpAPIManager.DesDecryptFromServer( result );
-			HttpResponseWithResult<ResultsCaptcha> captchaDataResult = JsonMapper.ToObject<HttpResponseWithResult<ResultsCaptcha>> ( _result );
+			HttpResponseWithResult<ResultsCaptcha> captchaDataResult = JsonMapper.ToObject<HttpResponseWithResult<ResultsCaptcha>> ( HttpAPIManager.DesDecryptFromServer( result ) );
 	
 			if ( captchaDataResult.result != null ) {
 				setCode ( captchaDataResult.result.captchaData, captchaDataResult.result.captchaKey );
