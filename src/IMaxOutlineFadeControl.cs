@@ -9,7 +9,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
 
     private float fade_timer = 0f;
     private float progress_timer = 0f;
-    private int flag = 0;
+    private int phase = 0;
 
     public UnityEngine.GameObject hint;
 
@@ -24,7 +24,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
     {
         fade_timer = 0f;
         progress_timer = 0f;
-        flag = 0;
+        phase = 0;
         material.SetFloat("_Progress", 0);
         material.SetFloat("_Alpha", 0);
         if (hint != null)
@@ -36,41 +36,41 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
         var ang = PlatformManager.instance.getTrackingCameraTransform().eulerAngles;
         transform.eulerAngles = new UnityEngine.Vector3(ang.x, ang.y, ang.z);
 
-        if (fade_timer < FADE_TIME && flag == 1)
+        if (fade_timer < FADE_TIME && phase == 1)
         {
             fade_timer += UnityEngine.Time.deltaTime;
             material.SetFloat("_Alpha", fade_timer / FADE_TIME * maxAlpha);
         }
 
-        if (fade_timer >= FADE_TIME && flag == 1)
+        if (fade_timer >= FADE_TIME && phase == 1)
         {
             fade_timer = 0f;
             progress_timer = 0;
-            flag = 2;
+            phase = 2;
         }
 
-        if (progress_timer < PROGRESS_TIME && flag == 2)
+        if (progress_timer < PROGRESS_TIME && phase == 2)
         {
             progress_timer += UnityEngine.Time.deltaTime;
             material.SetFloat("_Progress", progress_timer * 100 / PROGRESS_TIME);
         }
 
-        if (progress_timer >= PROGRESS_TIME && flag == 2)
+        if (progress_timer >= PROGRESS_TIME && phase == 2)
         {
-            flag = 3;
+            phase = 3;
             fade_timer = 0;
         }
 
-        if (fade_timer < FADE_TIME && flag == 3)
+        if (fade_timer < FADE_TIME && phase == 3)
         {
             fade_timer += UnityEngine.Time.deltaTime;
             material.SetFloat("_Alpha", maxAlpha - fade_timer / FADE_TIME * maxAlpha);
         }
 
-        if (fade_timer >= FADE_TIME && flag == 3)
+        if (fade_timer >= FADE_TIME && phase == 3)
         {
             fade_timer = 0;
-            flag = 0;
+            phase = 0;
             if (hint != null)
                 hint.SetActive(false);
         }
@@ -80,7 +80,7 @@ public class IMaxOutlineFadeControl : UnityEngine.MonoBehaviour
     {
         progress_timer = 0f;
         fade_timer = 0f;
-        flag = 1;
+        phase = 1;
         if (hint != null)
             hint.SetActive(true);
 

@@ -133,27 +133,27 @@ public class LiveHouseEntryPanel : MonoBehaviour
 
 	IEnumerator AudioSourceVolume(AudioNode audioNode)
 	{
-		float initVolume = audioNode.audioSource.volume;
+		float volume = audioNode.audioSource.volume;
 		// The volume changes by volumeAdd / durationTime per second. With ±1 over 2 s that is 0.5
 		// per second. durationTime must be non-zero.
-		float preTime = 1f / audioNode.durationTime;
+		float perSecond = 1f / audioNode.durationTime;
 		if (!audioNode.audioSource.isPlaying) {
 			audioNode.audioSource.Play ();
 		}
 
 		while (true) {
-			initVolume += audioNode.volumeAdd * Time.deltaTime * preTime;
+			volume += audioNode.volumeAdd * Time.deltaTime * perSecond;
 			// The fade ends once the volume leaves 0..1, and the volume is clamped. Reaching 0
 			// pauses instead of stopping, so the next fade-in resumes from the same clip position.
-			if (initVolume > 1 || initVolume < 0) {
-				initVolume = Mathf.Clamp01(initVolume);
-				audioNode.audioSource.volume = initVolume;
-				if(initVolume==0){
+			if (volume > 1 || volume < 0) {
+				volume = Mathf.Clamp01(volume);
+				audioNode.audioSource.volume = volume;
+				if(volume==0){
 					audioNode.audioSource.Pause ();
 				}
 				break;
 			} else {
-				audioNode.audioSource.volume = initVolume;
+				audioNode.audioSource.volume = volume;
 				yield return 1;
 			}
 		}

@@ -69,17 +69,17 @@ public class WaterEffect : MonoBehaviour
 		if (timer <= GAZE_TIME && waiting) {
 			timer += Time.deltaTime;
 			material.SetFloat ("_OffsetY", 1 - (timer / GAZE_TIME));
-			float _scale;
-			float _x = timer / 2;
+			float scaleX;
+			float offsetX = timer / 2;
 			if (timer < GAZE_TIME * GROW_TIME) {
-				_scale = (timer / GAZE_TIME) * SCALE_SCALE;
-				_x = timer / 2;
+				scaleX = (timer / GAZE_TIME) * SCALE_SCALE;
+				offsetX = timer / 2;
 			} else {
-				_scale = (1 - timer / GAZE_TIME) * (GROW_TIME / (1 - GROW_TIME)) * SCALE_SCALE;
-				_x = (timer / 2) * 2.5f;
+				scaleX = (1 - timer / GAZE_TIME) * (GROW_TIME / (1 - GROW_TIME)) * SCALE_SCALE;
+				offsetX = (timer / 2) * 2.5f;
 			}
-			material.SetFloat ("_ScaleX", _scale * 0.5f);
-			material.SetFloat ("_OffsetX", _x);
+			material.SetFloat ("_ScaleX", scaleX * 0.5f);
+			material.SetFloat ("_OffsetX", offsetX);
 		}
 
 
@@ -107,10 +107,10 @@ public class WaterEffect : MonoBehaviour
 		material.SetFloat ("_Alpha", 1);
 	}
 
-	public void OnPointerIn (GameObject obj, float scale)
+	public void OnPointerIn (GameObject target, float scale)
 	{
 		CancelInvoke ("HideWater");
-		gameObject.transform.localPosition = obj.transform.localPosition;
+		gameObject.transform.localPosition = target.transform.localPosition;
 		gameObject.transform.DOScale (scale, 0.5f); 
 		ShowWater ();
 		StartTimer ();

@@ -223,10 +223,10 @@ namespace VRStandardAssets.Utils
         {
             // Set up Vector between the down position of the mouse and the up position of the mouse
             Vector2 swipeData = m_MouseUpPosition - m_MouseDownPosition;
-            int num = 25;
+            int minSwipeDistance = 25;
             // Releases less than 25 px from the down position count as taps and return NONE, which
             // lets the click handlers fire.
-            if (swipeData.magnitude < num)
+            if (swipeData.magnitude < minSwipeDistance)
             {
                 return SwipeDirection.NONE;
             }
