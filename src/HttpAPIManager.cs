@@ -57,9 +57,7 @@ public class HttpAPIManager : MonoBehaviour
             }
             else
             {
-                int xLength = x.Length;
-                int yLength = y.Length;
-                return xLength - yLength;
+                return x.Length - y.Length;
             }
         });
         foreach(string element in elements)
@@ -441,11 +439,11 @@ public class HttpAPIManager : MonoBehaviour
     /// <param name="error">Error.</param>
     public static void RecommandPageData(OnRequestDone success, OnRequestError error, int pn = 1, int pl = 20)
     {
-        Dictionary<string, string> sr = new Dictionary<string, string>();
-        sr ["pn"] = pn + "";
-        sr ["pl"] = pl + "";
+        Dictionary<string, string> ps = new Dictionary<string, string>();
+        ps ["pn"] = pn + "";
+        ps ["pl"] = pl + "";
 
-        string url = WWWHelper.getUrlWithParas(Constants.GetKooVRDomain() + "/recommand/recommandonly/videos4kr", sr);
+        string url = WWWHelper.getUrlWithParas(Constants.GetKooVRDomain() + "/recommand/recommandonly/videos4kr", ps);
 
         Instance.StartHttp(WWWHelper.Instance.GET(url, success, error));
 
@@ -582,8 +580,8 @@ public class HttpAPIManager : MonoBehaviour
     {
         if(!string.IsNullOrEmpty(vid))
         {
-            string _t_ = CommonUtils.currentUnixTime();
-            string _s_ = CommonUtils.ComputeMd5("GET","/common/v5/play",_t_,"PLAY_INFO_SECRET_PLACEHOLDER");
+            string timestamp = CommonUtils.currentUnixTime();
+            string signature = CommonUtils.ComputeMd5("GET","/common/v5/play",timestamp,"PLAY_INFO_SECRET_PLACEHOLDER");
             
             Dictionary<string,string> ps = new Dictionary<string, string>();
             ps["id"] = vid;
@@ -598,9 +596,9 @@ public class HttpAPIManager : MonoBehaviour
             ps["operator"] = "ios";  //默认值ios
             ps["network"] = "WIFI";  //传入值不同结果不同
             ps["pid"] = "PID_PLACEHOLDER";       //用户id必须参数
-            ps["_t_"] = _t_;
+            ps["_t_"] = timestamp;
             ps["_e_"] = "md5"; //1.0使用，暂时都写死
-            ps["_s_"] = _s_;  //1.0使用 _t_，_s_各参数的md5归集结果
+            ps["_s_"] = signature;  //1.0使用 _t_，_s_各参数的md5归集结果
             
             string url = WWWHelper.getUrlWithParas("http://play-api.example/common/v5/play", ps);
             
@@ -683,8 +681,7 @@ public class HttpAPIManager : MonoBehaviour
 		System.Random r = new System.Random ();
 		string text = r.Next (100, 999).ToString () + time.ToString () + r.Next (100, 999).ToString ();
 		AndroidJavaClass javaClass = new AndroidJavaClass("utils.com.deshelper.DesHelper");
-		string gtk = javaClass.CallStatic<string>("encode", text);
-		return gtk;
+		return javaClass.CallStatic<string>("encode", text);
 	}
 
 	public static void GetSystemTime(OnRequestDone success, OnRequestError error)
