@@ -184,17 +184,17 @@ public class LiveHouseEntryPanel : MonoBehaviour
 			// 3 mean ended. Any other value only clears the label and leaves the badge visibility
 			// as it was.
 			switch (liveHouseContent.liveHouseStatus) {
-			case 0:
+			case ContentItemVO.LIVE_HOUSE_NOT_READY:
 				liveStatusBg.gameObject.SetActive (false);
 				subTitleBg.gameObject.SetActive (true);
 				break;
-			case 1:
+			case ContentItemVO.LIVE_HOUSE_PLAYING:
 				StatusLabel.text = liveHouseContent.isRepeated ? "正在重播" : "正在直播";
 				liveStatusBg.gameObject.SetActive (true);
 				subTitleBg.gameObject.SetActive (false);
 				break;
-			case 2:
-			case 3:
+			case ContentItemVO.LIVE_HOUSE_ENDING:
+			case ContentItemVO.LIVE_HOUSE_CLOSED_CAPTIONING:
 				StatusLabel.text = liveHouseContent.isRepeated ? "重播已结束" : "直播已结束";
 				liveStatusBg.gameObject.SetActive (true);
 				subTitleBg.gameObject.SetActive (false);

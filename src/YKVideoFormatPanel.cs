@@ -28,13 +28,13 @@ public class YKVideoFormatPanel : MonoBehaviour
 		btn360.OnClick += () => Choose(0, dimension, 1);
 		btn180.OnClick += () => Choose(2, dimension, 1);
 		btn2D.OnClick += () => Choose(rotate, Is3D ? 0 : dimension, transcoding);
-		btn3DLR.OnClick += () => Choose(rotate, 3, transcoding);
-		btn3DUD.OnClick += () => Choose(rotate, 2, transcoding);
+		btn3DLR.OnClick += () => Choose(rotate, Constants.THREE_D_LEFT_RIGHT, transcoding);
+		btn3DUD.OnClick += () => Choose(rotate, Constants.THREE_D_UP_DOWN, transcoding);
 	}
 
 	bool Is3D
 	{
-		get { return dimension == 2 || dimension == 3; }
+		get { return dimension == Constants.THREE_D_UP_DOWN || dimension == Constants.THREE_D_LEFT_RIGHT; }
 	}
 
 	public void InitView(int rotate, int dimension, int transcoding)
@@ -71,8 +71,8 @@ public class YKVideoFormatPanel : MonoBehaviour
 		Light(btn360, rotate != 2 && transcoding != 3);
 		Light(btn180, rotate == 2);
 		Light(btn2D, !Is3D);
-		Light(btn3DLR, dimension == 3);
-		Light(btn3DUD, dimension == 2);
+		Light(btn3DLR, dimension == Constants.THREE_D_LEFT_RIGHT);
+		Light(btn3DUD, dimension == Constants.THREE_D_UP_DOWN);
 	}
 
 	static void Light(VRInteractiveItem button, bool on)
