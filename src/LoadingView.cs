@@ -63,7 +63,6 @@ public class LoadingView : MonoBehaviour {
     {
         loading.transform.Rotate(Vector3.forward, rotSpeed);
         Vector3 pos = target.TransformPoint(posoffset);
-        Vector3 eulerAngles = target.eulerAngles;
         transform.position = Vector3.SmoothDamp(transform.position, pos, ref velocity, smoothTime);
 
         transform.eulerAngles = target.eulerAngles;

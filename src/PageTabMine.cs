@@ -27,8 +27,7 @@ public class PageTabMine : WelriRexPage
         GalnetixDataManager.SetUseHistoryCategory();
         // A new lock id is generated for this request. CardListMediator drops any
         // REFRESH_CARD_LIST whose id is no longer the latest one.
-        var cc = new CategoryListProxy.CategoryInfo(GalnetixDataManager.currentHistoryCategory.categoryInfo.CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId());
-        ApplicationFacade.Instance.SendNotification(ApplicationFacade.LOAD_CARD_LIST, cc);
+        ApplicationFacade.Instance.SendNotification(ApplicationFacade.LOAD_CARD_LIST, new CategoryListProxy.CategoryInfo(GalnetixDataManager.currentHistoryCategory.categoryInfo.CategoryId, 1, LockManager.Instance.GenNextLoadCardListLockId()));
     }
 
     public override void Refresh()

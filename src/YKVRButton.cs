@@ -155,7 +155,6 @@ public class YKVRButton : MonoBehaviour
 		Vector3 centerHeadCamera = new Vector3(0f, 1.5f, 0f);
 		transform.DOComplete();
 		normalPosition = gameObject.transform.position;
-		float distance = Vector3.Distance(centerHeadCamera, normalPosition);
 
 		hoverPosition = Vector3.Lerp(centerHeadCamera, normalPosition, 0.98f);
 		clickPosition = Vector3.Lerp(centerHeadCamera, normalPosition, 0.96f);
