@@ -60,7 +60,7 @@ public class HelperTests
 
 	static ContentItemVO Video(string id, int storeType) => new ContentItemVO { type = 1, data = new ContentData { id = id, storeType = storeType } };
 
-	// Job 20: every request, answered by the server stand-in in the form the app reads it: CgiManager's
+	// Every request, answered by the server stand-in in the form the app reads it: CgiManager's
 	// loaders where the app loads through them, else HttpAPIManager's DES-encrypted {code, msg, result},
 	// the play API's AES data and the plain system time.
 	[Theory]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galnetix.Tests;
 
-// Jobs 1-5, 15 and 16: the start, the home page, the ball area, the banner, the album list, input, scenes.
+// The start, the home page, the ball area, the banner, the album list, input, scenes.
 public class HomeTests
 {
 	const string Home = "Screens(Clone)/Home/", Cards = Home + "HomeCardListPanel/", Lockers = Home + "CategoryListPanel/content/";
@@ -48,7 +48,7 @@ public class HomeTests
 		Frames.Run(1f);
 	}
 
-	// Job 1: the lockers fill the category list, the selected locker (the second) its cards, the banner
+	// The lockers fill the category list, the selected locker (the second) its cards, the banner
 	// and the live-house entry fill; back on home quits.
 	[Fact]
 	public void Start_ShowsTheHomePage_BackQuits()
@@ -61,7 +61,7 @@ public class HomeTests
 		Assert.EndsWith("(the app quit)", o.Trim());
 	}
 
-	// Job 2: a tapped locker opens on page 1; buttons, slides and a long slide page it; slide up and
+	// A tapped locker opens on page 1; buttons, slides and a long slide page it; slide up and
 	// down move the locker list, and the locker comes back on the page it was left on.
 	[Fact]
 	public void HomeLockers_PageByButtonsSlidesAndLongSlides_KeepTheirPage()
@@ -73,7 +73,7 @@ public class HomeTests
 		Assert.Contains(Cards + "Card0/title = 海底世界", ExampleRun.Shows(o)[6]);
 	}
 
-	// Job 3: the ball area shows every locker as a tile, without the live-house entry; a tile opens its
+	// The ball area shows every locker as a tile, without the live-house entry; a tile opens its
 	// locker; back closes the area.
 	[Fact]
 	public void AllCategories_TileOpensItsLocker_BackCloses()
@@ -90,7 +90,7 @@ public class HomeTests
 		Assert.Equal("1/2", Page(s[2]));
 	}
 
-	// Job 4: banner items open what they are: a video the player, an album its list, a locker the home
+	// Banner items open what they are: a video the player, an album its list, a locker the home
 	// page on that locker (from the album page too), a live house the waiting room.
 	[Fact]
 	public void Banner_OpensVideoAlbumLockerAndLiveHouse()
@@ -108,7 +108,7 @@ public class HomeTests
 		Assert.DoesNotContain("HomeCardListPanel", s[3]);
 	}
 
-	// Job 5: an album card opens the album's header and its paged cards; back returns home as it was.
+	// An album card opens the album's header and its paged cards; back returns home as it was.
 	[Fact]
 	public void AlbumList_ShowsHeaderAndPages_BackReturnsHome()
 	{
@@ -124,7 +124,7 @@ public class HomeTests
 		Assert.Equal("3/3", Page(s[2]));
 	}
 
-	// Job 5: the banner's album tapped again over its own page opens it afresh, and it pages on.
+	// The banner's album tapped again over its own page opens it afresh, and it pages on.
 	[Fact]
 	public void BannerAlbum_TappedAgain_OpensAfreshAndPages()
 	{
@@ -133,7 +133,7 @@ public class HomeTests
 		Assert.Contains(sub + "pageCount = 2/2", s[0]);
 	}
 
-	// Job 15: each gesture reaches its handler: slides and long slides the home lists, a tap on a gazed
+	// Each gesture reaches its handler: slides and long slides the home lists, a tap on a gazed
 	// card opens it, a tap on nothing in the player shows the controls, a tapped button clicks.
 	[Fact]
 	public void Input_GesturesReachTheirTargets()
@@ -145,7 +145,7 @@ public class HomeTests
 			@"[\s\S]*PagePlayVideo Active[\s\S]*VideoControlPlayPanelMovie/btnPause = [\s\S]*GvrViewer: recenter[\s\S]*PageHomeDiscovery Active[\s\S]*\(the app quit\)", o);
 	}
 
-	// Job 16: the app fades in; a card fades to black before the player shows; the scene and the screen
+	// The app fades in; a card fades to black before the player shows; the scene and the screen
 	// follow the video's format; back fades to the home scene.
 	[Theory]
 	[InlineData("Card0", true, "Plane3DLR")]
@@ -183,7 +183,7 @@ public class HomeTests
 		Assert.False(scenes.Find("Scene_Dark").gameObject.activeSelf);
 	}
 
-	// Job 15: the gazed item gets the hover and the reticle its ring; leaving restores the dot. A raycaster
+	// The gazed item gets the hover and the reticle its ring; leaving restores the dot. A raycaster
 	// without a reticle still hovers.
 	[Theory]
 	[InlineData(true)]
@@ -205,7 +205,7 @@ public class HomeTests
 		if (withReticle) Assert.True(!reticle.Circle.activeSelf && reticle.Dot.activeSelf);
 	}
 
-	// Job 15: SliderHoverManager reports the gazed point along a slider and one unhover when the gaze
+	// SliderHoverManager reports the gazed point along a slider and one unhover when the gaze
 	// leaves; PanelHoverManager unhovers the old panel before hovering the next.
 	[Fact]
 	public void HoverManagers_ReportEnterMoveAndLeave()

@@ -22,7 +22,7 @@ public class LiveTests
   ""users"": [], ""categories"": [], ""bullets"": [], ""lockers"": [ { ""id"": ""11"", ""name"": ""A"", ""items"": [] }, { ""id"": ""12"", ""name"": ""B"", ""items"": [] } ],
   ""contents"": [ { ""type"": 8, ""id"": ""5001"", ""name"": ""林晓"", ""intro"": ""歌手"", ""captions"": ""夏夜\n晚风"", ""waitSeconds"": 6, ""playSeconds"": 2 } ] }";
 
-	// Job 13: the example against a server of its own whose live house moves 0 -> 1 -> 2 while the room
+	// The example against a server of its own whose live house moves 0 -> 1 -> 2 while the room
 	// is open (the commands are fed as the server's clock moves). The entry shows the time and singer; a
 	// tap 3 s in opens the room with the server's countdown of then; at 1 the stream plays and the room
 	// hides, a tap on empty space brings it back, pause and resume; at 2 the room shows the ending; back
@@ -44,7 +44,7 @@ public class LiveTests
 			"> back", "LiveHouseViewTime=5001 value=", "> show", "liveStatusBg/StatusLabel = 直播已结束");
 	}
 
-	// Job 13: gazing at the entry fades its music in over 2 s and grows the bubble; gazing away fades the
+	// Gazing at the entry fades its music in over 2 s and grows the bubble; gazing away fades the
 	// music out from full and pauses it, and shrinks the bubble; the gazed bubble hidden (the tap), the
 	// room's music plays on.
 	[Fact]
@@ -76,7 +76,7 @@ public class LiveTests
 	static string Active(Transform room, params string[] paths) =>
 		string.Join(",", paths.Where(p => room.Find("ControlItems/" + p).gameObject.activeInHierarchy).Select(p => p.Split('/').Last()));
 
-	// Job 13's rule: the live house's status sets the entry's badge and the room's layout (from the detail
+	// The live house's status sets the entry's badge and the room's layout (from the detail
 	// the room asks for on entry, here replaced by this one). 0: the entry shows its time, the room its
 	// countdown and the music; 1: the badge, the music fades out, the stream plays and the room hides; 2 and
 	// 3: the music and the ending with the captions, still when short, scrolling when longer than 8 lines
@@ -135,7 +135,7 @@ public class LiveTests
 		Assert.False(GalneTixPlayerManager.LIVE_HOUSE_SCENE || GalneTixPlayerManager.PLAY_SCENE);
 	}
 
-	// Job 14: the example's toasts and the Android side's notices. A battery notice, replaced by a ringing
+	// The example's toasts and the Android side's notices. A battery notice, replaced by a ringing
 	// call, which the hang-up ends; a toast (the login page's empty field) that hides after 2 s; the
 	// temperature notice, whose end quits the app.
 	[Fact]
@@ -183,7 +183,7 @@ wait 6
 		return string.Join(",", shown);
 	}
 
-	// Job 14's rule: one notice at a time; a higher kind replaces a lower one, a lower or equal one waits
+	// One notice at a time; a higher kind replaces a lower one, a lower or equal one waits
 	// for the current to end (5 s); a ringing call stays, its hang-up ends it; battery notices at 20% and
 	// 10% (a drop past both gives only the 10% one); the temperature notice outranks a call and quits; an
 	// app's notice shows its name and text.
@@ -209,7 +209,7 @@ wait 6
 		Assert.Equal(shows, Notice(promp));
 	}
 
-	// Job 14's rule: how long a toast stays (numbers are seconds of frames, each recording the text shown).
+	// How long a toast stays (numbers are seconds of frames, each recording the text shown).
 	// Loading and data-fail toasts 5 s, empty data and a message 2 s, 0 until hidden; a newer toast is not
 	// closed by the older one's timer or fade-out; HideLoading and HideDataFail close only their own kind.
 	[Theory]
@@ -242,7 +242,7 @@ wait 6
 		Assert.Equal(shown, string.Join("|", seen));
 	}
 
-	// Job 14: the loading spinner turns and its label cycles the loading dots, then shows the first and
+	// The loading spinner turns and its label cycles the loading dots, then shows the first and
 	// second network errors; hidden, it fades and goes; shown again, it is loading anew.
 	[Fact]
 	public void LoadingView_ShowsLoadingThenNetworkErrorsAndFades()

@@ -25,7 +25,7 @@ public class MineTests
 		return m.Success ? m.Groups[1].Value.Trim() : null;
 	}
 
-	// Job 6: a video played shows first in the Mine tab's history, beside the logged-out user; local
+	// A video played shows first in the Mine tab's history, beside the logged-out user; local
 	// videos are the video files of the device's Movies folder; back and the Discovery tab return home.
 	[Fact]
 	public void MineTab_ShowsHistoryUserAndLocalVideos()
@@ -44,7 +44,7 @@ public class MineTests
 		Assert.Equal(2, Regex.Matches(output, "PageTabMine Hide\n=====PageHomeDiscovery Refresh\n=====PageHomeDiscovery Active").Count);
 	}
 
-	// Job 7: passport and password typed on the VR keyboard, its function key moving on and then
+	// Passport and password typed on the VR keyboard, its function key moving on and then
 	// submitting: the page closes and Mine shows the user. After a restart the saved login is restored:
 	// the name, the logout panel on the user button, and the user's own history.
 	[Fact]
@@ -60,7 +60,7 @@ public class MineTests
 		Assert.Contains("=====PageLogout Active", again);
 	}
 
-	// Job 8: back and cancel only close the logout panel; OK logs out: Mine shows logged-out, the user
+	// Back and cancel only close the logout panel; OK logs out: Mine shows logged-out, the user
 	// button opens the login page, and after a restart the app is still logged out.
 	[Fact]
 	public void Logout_OkLogsOut_BackAndCancelOnlyClose()

@@ -35,7 +35,7 @@ public class PlayerTests : IDisposable
 		return output.Substring(i, (j < 0 ? output.Length : j) - i);
 	}
 
-	// Job 9: a card plays its video on the screen of its format; a tap on empty space brings back the
+	// A card plays its video on the screen of its format; a tap on empty space brings back the
 	// hidden controls; pause and play; the seek bar previews the time under the gaze and seeks there;
 	// a swipe seeks 10 s from where it plays; at the end the next video counts down and plays; previous;
 	// each in its own scene (a movie's has the Ground); exit goes home.
@@ -56,7 +56,7 @@ public class PlayerTests : IDisposable
 		Assert.DoesNotContain("msg.text: 00:10/", output);
 	}
 
-	// Job 9: the system pausing the app (Android's OnApplicationPause) pauses the video.
+	// The system pausing the app (Android's OnApplicationPause) pauses the video.
 	[Fact]
 	public void AppPause_PausesTheVideo()
 	{
@@ -64,7 +64,7 @@ public class PlayerTests : IDisposable
 			"PLAYING http://media.vrback.example/v/2002/", "> send GalnetixApp OnApplicationPause true", "PAUSED http://media.vrback.example/v/2002/");
 	}
 
-	// Job 10: the movie panel's lock button hides the controls and shows the hint; a tap repeats the hint;
+	// The movie panel's lock button hides the controls and shows the hint; a tap repeats the hint;
 	// a double tap unlocks and shows the controls; back unlocks too and stays in the player.
 	[Fact]
 	public void Lock_HintTapRepeatsDoubleTapAndBackUnlock()
@@ -81,7 +81,7 @@ public class PlayerTests : IDisposable
 		Assert.DoesNotContain("PagePlayVideo Hide", output);
 	}
 
-	// Job 11: mobile data pauses the video and asks; Continue resumes (the controls then show Pause, not
+	// Mobile data pauses the video and asks; Continue resumes (the controls then show Pause, not
 	// Play). A video started on mobile data waits behind the panel and Wi-Fi starts it; on mobile data
 	// again Back stops it and goes home.
 	[Fact]
@@ -97,7 +97,7 @@ public class PlayerTests : IDisposable
 		Assert.DoesNotContain(Movie + "btnPlay = ", ExampleRun.Shows(output)[1]);
 	}
 
-	// Job 11 and 13: in the live house, opened first, Wi-Fi after mobile data hides the network panel without an error.
+	// In the live house, opened first, Wi-Fi after mobile data hides the network panel without an error.
 	[Fact]
 	public void NetworkGuard_WifiAgainInTheLiveHouse()
 	{
@@ -106,7 +106,7 @@ public class PlayerTests : IDisposable
 		Assert.DoesNotContain("Exception", output);
 	}
 
-	// Job 6 and 9: a local video's length comes from the player once it has loaded the file: the controls
+	// A local video's length comes from the player once it has loaded the file: the controls
 	// show it, and its card in the local list after it was played.
 	[Fact]
 	public void LocalVideo_LengthFromThePlayer()
@@ -123,7 +123,7 @@ public class PlayerTests : IDisposable
   ""contents"": [ { ""type"": 3, ""id"": ""4001"", ""name"": ""直播"", ""duration"": 60.0, ""transcodingType"": 1, ""dimensionType"": 1, ""playCount"": 12800,
     ""replayCount"": 320, ""waitSeconds"": 5, ""playSeconds"": 3, ""formatSeconds"": 2 } ] }";
 
-	// Job 12: the example against a server of its own whose live moves 0 -> 1 -> 2 -> 3 while it is open
+	// The example against a server of its own whose live moves 0 -> 1 -> 2 -> 3 while it is open
 	// (commands are fed as the server's clock moves): the countdown, then the stream with the watchers and
 	// the time since it began, then the ending, then the replay (stream and replay show Pause, not Play);
 	// back goes home.
@@ -141,7 +141,7 @@ public class PlayerTests : IDisposable
 		Assert.All(new[] { 1, 3 }, i => Assert.DoesNotContain("btnPlay = ", ExampleRun.Shows(output)[i]));
 	}
 
-	// Job 19: the analytics events of a play reach the Umeng stand-in (home, VV with the locker's name,
+	// The analytics events of a play reach the Umeng stand-in (home, VV with the locker's name,
 	// the panel's gaze events, the play time and its percent on leaving) and the play log reaches the
 	// server: the video heads Mine's history with one play more than the home showed.
 	[Fact]

@@ -21,7 +21,7 @@ public class SmallJobsTests
 		return string.Join(" ", b.Select(f => Math.Round(f, 5).ToString(CultureInfo.InvariantCulture)));
 	}
 
-	// Job 17: the screen the app picks for a stereo format gives each eye its half of the frame, as
+	// The screen the app picks for a stereo format gives each eye its half of the frame, as
 	// "u0 u1 v0 v1" of the left and right eye: planes, spheres, 180° (LR) and the pyramid (UD).
 	[Theory]
 	[InlineData(0, 3, 0, "0 0.5 0 1", "0.5 1 0 1")]
@@ -40,7 +40,7 @@ public class SmallJobsTests
 		Assert.Equal(right, UVBounds(eyes[1]));
 	}
 
-	// Job 17: CubeRender maps each face of the cube screen (two triangles) onto a cell of its own in the 3x2 frame.
+	// CubeRender maps each face of the cube screen (two triangles) onto a cell of its own in the 3x2 frame.
 	[Fact]
 	public void CubeScreen_MapsEachFaceToACellOf3x2()
 	{
@@ -61,7 +61,7 @@ public class SmallJobsTests
 		Assert.Equal(6, cells.Count);
 	}
 
-	// Job 18: the small components where the app's views place them. On load the login page's texts
+	// The small components where the app's views place them. On load the login page's texts
 	// take size 30 and each keyboard key one gaze loader. In the movie scene the ground takes its height,
 	// the sky stops rendering, the IMAX outline follows the head through fade-in, progress and fade-out,
 	// and the gaze 360 panel shows ahead of the head, shows the time under the gaze on its seek bar and
@@ -221,7 +221,7 @@ public class SmallJobsTests
 		if (posText) Assert.Equal("0.0100", text.text);
 	}
 
-	// Job 21: SceneLoader resolves its mock scene after 3 s; ControllerLocator gives SceneA's and SceneB's
+	// SceneLoader resolves its mock scene after 3 s; ControllerLocator gives SceneA's and SceneB's
 	// controllers and throws for others; FakeHttpClient calls back at once with the default value.
 	[Fact]
 	public void UPromiseSamples()
