@@ -12,7 +12,7 @@ using YTapping;
 
 namespace Galnetix.Tests;
 
-public class SmallJobsTests
+public class ComponentTests
 {
 	static string UVBounds(GameObject screen)
 	{
