@@ -122,8 +122,8 @@ public class GalnetixReportManager {
     /// A zero play time reports nothing, neither the time nor the percent.
     /// </summary>
     public static void ReportKoovrPlaytime(string key) {
-        int playTimeMicro = SingletonMono<GalneTixPlayerManager>.Instance.GetPlayTimeMicrosecondsForReport();
-        if (playTimeMicro == 0) {
+        int playTimeMs = SingletonMono<GalneTixPlayerManager>.Instance.GetPlayTimeMillisecondsForReport();
+        if (playTimeMs == 0) {
             return;
         }
 
@@ -134,9 +134,9 @@ public class GalnetixReportManager {
         Dictionary<string, string> keyvalues = new Dictionary<string, string>();
         keyvalues.Add(eventid, key);
         // Integer division: 2500 reports as 2.
-        Umeng.Analytics.Event(GalnetixReportConst.EventID_koovrPlaytime, keyvalues, playTimeMicro / 1000);
+        Umeng.Analytics.Event(GalnetixReportConst.EventID_koovrPlaytime, keyvalues, playTimeMs / 1000);
 
-        ReportKoovrPlaytimePercent(key, playTimeMicro);
+        ReportKoovrPlaytimePercent(key, playTimeMs);
     }
 
     public static void ReportKoovrPlaytimePercent(string key, int playtime) {
@@ -153,7 +153,7 @@ public class GalnetixReportManager {
         double duration = GalneTixPlayerManager.m_video.duration;
         if (duration > 0.1) {
             // Example: playtime 30000 with duration 60 gives 50.
-            double percent = playtime / 10f / duration; // micro second to second final 100
+            double percent = playtime / 10f / duration; // milliseconds to seconds, then to a percent
 
             string eventid = GalnetixDataManager.useLockerCategory || GalnetixDataManager.useHistoryCategory ? GalnetixReportConst.EventID_koovrPlaytimePercent : GalnetixReportConst.EventID_koovrSubPlaytimePercent;
             Dictionary<string, string> keyvalues = new Dictionary<string, string>();

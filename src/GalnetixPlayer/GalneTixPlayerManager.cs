@@ -298,7 +298,7 @@ namespace GalnetixPlayer
         }
 
         // milliseconds watched since the last read
-        public int GetPlayTimeMicrosecondsForReport()
+        public int GetPlayTimeMillisecondsForReport()
         {
             int ms = (int)watchedMs;
             watchedMs = 0;
